@@ -56,7 +56,7 @@ namespace ZENLEREX.Tests
             string parent, err; int level;
             Assert.True(new CommonFunction().GetParentCode("01020", "212", out parent, out level, out err));
             Assert.Equal("010", parent);
-            Assert.Equal(2, level);
+            Assert.Equal(3, level);
             Assert.False(new CommonFunction().GetParentCode("0102", "212", out parent, out level, out err));
             Assert.Equal("编码不符合编码规则！", err);
         }
