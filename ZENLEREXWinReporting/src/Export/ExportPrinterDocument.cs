@@ -68,7 +68,8 @@ namespace ZENLEREX.Win.Reporting.Export
 			Margins m;
 			try
 			{
-				b = ps.Bounds;
+				PaperSize z = ps.PaperSize;	//Mono 的 Bounds 已扣除边距，故按纸张计算
+				b = ps.Landscape ? new Rectangle(0, 0, z.Height, z.Width) : new Rectangle(0, 0, z.Width, z.Height);
 				m = ps.Margins;
 			}
 			catch (InvalidPrinterException)	//没有可用的打印机时按 A4、边距 1 英寸
