@@ -83,10 +83,14 @@ namespace ZENLEREX.Client.ClientUpdater
 			Info.Request = WReq;
 			Info.ProgressCallback += progressCB; // 反馈进度
 	
+			// 界面线程在下面等待,异步请求不得把完成回调投递回它(Mono 会一直等到超时)
+			SynchronizationContext sc = SynchronizationContext.Current;
+			SynchronizationContext.SetSynchronizationContext(null);
 			IAsyncResult r = (IAsyncResult)WReq.BeginGetResponse(
 					new AsyncCallback(ResponseCallback), Info);
 
 			allDone.WaitOne(); // 同步?
+			SynchronizationContext.SetSynchronizationContext(sc);
 
 			if (Info.useFastBuffers) 
 			{
@@ -430,8 +434,8 @@ namespace ZENLEREX.Client.ClientUpdater
 		/// </summary>
 		private string LocalPath(string sFileName)
 		{
-			string sBase = Path.GetFullPath(Application.StartupPath).TrimEnd('\\') + "\\";
-			string sFull = Path.GetFullPath(Application.StartupPath + "\\" + sFileName);
+			string sBase = Path.GetFullPath(Application.StartupPath).TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar;
+			string sFull = Path.GetFullPath(Path.Combine(Application.StartupPath, sFileName));
 			if(!sFull.StartsWith(sBase, StringComparison.OrdinalIgnoreCase))
 				return null;
 			return sFull;

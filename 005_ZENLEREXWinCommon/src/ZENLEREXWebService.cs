@@ -114,8 +114,8 @@ namespace ZENLEREX.Win.Common {
                     StaticVariable.sinDataSet=inDataSet;
                     ff.ShowDialog();
                     // If soutDataSet is still null after the dialog closes, the original failed
-                    // reply and false are returned. soutDataSet is never cleared here, so a value
-                    // left from an earlier timeout would also be used.
+                    // reply and false are returned. The login form clears soutDataSet when it
+                    // opens, so no value left from an earlier timeout is used.
                     if(StaticVariable.soutDataSet!=null)
                     {
                         outDataSet=StaticVariable.soutDataSet;                        
