@@ -254,10 +254,9 @@ namespace ZENLEREX.Win.UserControl
 
 		private void HNumericUpDown_Leave(object sender, System.EventArgs e)
 		{
-			// Format "###" rounds to a whole number, so 12.6 becomes 13. Zero is skipped because
-			// "###" prints nothing for it and decimal.Parse would throw on the empty string.
+			// Format "0" rounds to a whole number, so 12.6 becomes 13 and 0.4 becomes 0.
 			if(this.Value!=0)
-				this.Value=decimal.Parse(this.Value.ToString("###"));
+				this.Value=decimal.Parse(this.Value.ToString("0"));
 			// Rounding can step past a bound, so the result is clamped back into Minimum..Maximum.
 			if(this.Value<this.Minimum) this.Value=this.Minimum;
 			if(this.Value>this.Maximum) this.Value=this.Maximum;

@@ -183,7 +183,7 @@ namespace ZENLEREX.Win.UserControl
 
                 ds.Tables.Add(dt);
                 DataSet dsReturn = null;
-                if (StaticVariable.sZENLEREXWebService.Execute(ds, ref dsReturn))
+                if (StaticVariable.sZENLEREXWebService.Execute(ds, out dsReturn))
                     MessageWindow.Show("保存成功！ ", StaticVariable.MessageBoxTitle, MessageBoxButtons.OK, MessageBoxIcon.Information);
                 else
                     MessageWindow.Show("保存失败,此网格不能保存外观信息！", StaticVariable.MessageBoxTitle, MessageBoxButtons.OK, MessageBoxIcon.Error);
@@ -210,7 +210,7 @@ namespace ZENLEREX.Win.UserControl
 
                 ds.Tables.Add(dt);
                 DataSet dsReturn = null;
-                if (StaticVariable.sZENLEREXWebService.Execute(ds, ref dsReturn))
+                if (StaticVariable.sZENLEREXWebService.Execute(ds, out dsReturn))
                     MessageWindow.Show("恢复成功,请重新启动当前界面！ ", StaticVariable.MessageBoxTitle, MessageBoxButtons.OK, MessageBoxIcon.Information);
                 else
                     MessageWindow.Show("恢复失败！", StaticVariable.MessageBoxTitle, MessageBoxButtons.OK, MessageBoxIcon.Error);
@@ -462,7 +462,7 @@ namespace ZENLEREX.Win.UserControl
                 dr["GridStylesCode"] = this.StylesData.Rows[0]["GridCode"].ToString().Trim();
                 dt.Rows.Add(dr);
                 dsArg.Tables.Add(dt);
-                if (StaticVariable.sZENLEREXWebService.Execute(dsArg, ref dsResult))
+                if (StaticVariable.sZENLEREXWebService.Execute(dsArg, out dsResult))
                 {
                     DTBillConnect = dsResult.Tables["ReturnTable"].Copy();
                 }
@@ -1266,7 +1266,7 @@ namespace ZENLEREX.Win.UserControl
                 DataSet dsArg = new ZENLEREX.Win.Common.AccessDataSet().CreatInDataSet("Sys_GetRecordConnect");
                 dsArg.Tables.Add(dt);
                 DataSet dsResult = null;
-                if (StaticVariable.sZENLEREXWebService.Execute(dsArg, ref dsResult))
+                if (StaticVariable.sZENLEREXWebService.Execute(dsArg, out dsResult))
                 {
                     // Exactly one record-link row must be configured for this input style code;
                     // zero rows and several rows get the same message.

@@ -1992,7 +1992,7 @@ namespace ZENLEREX.Win.UserControl
                     // On success, each returned object names a grid column. That column in this
                     // row gets the field from the first JudgeData row, or null when the field is
                     // "null" or empty. Its stored message is cleared.
-                    if (StaticVariable.sZENLEREXWebService.Execute(bible, ref bible2))
+                    if (StaticVariable.sZENLEREXWebService.Execute(bible, out bible2))
                     {
                         //当确认更改时，将返回值注入相应网格
                         DataView view = bible2.Tables["JudgeData"].DefaultView;

@@ -33,7 +33,7 @@ namespace ZENLEREX.Win.Consult
                 row["Value"] = sObjectCode;
                 tbParameter.Rows.Add(row);
                 vInStylesDataSet.Tables.Add(tbParameter);
-                if (Common.StaticVariable.sZENLEREXWebService.Execute(vInStylesDataSet, ref vOutStylesDataSet))
+                if (Common.StaticVariable.sZENLEREXWebService.Execute(vInStylesDataSet, out vOutStylesDataSet))
                 {
                     if (vOutStylesDataSet.Tables["BaseSetDataTable"].Rows.Count == 0)
                     {

@@ -92,7 +92,7 @@ namespace ZENLEREX.Win.Consult
                 tbParameter.Rows.Add(row);
                 vInStylesDataSet = new DataSet();
                 vInStylesDataSet.Tables.Add(tbParameter);
-                if (StaticVariable.sZENLEREXWebService.Execute(vInStylesDataSet, ref vOutStylesDataSet))
+                if (StaticVariable.sZENLEREXWebService.Execute(vInStylesDataSet, out vOutStylesDataSet))
                 {
                     int iConsultType;
                     bool iPagination;

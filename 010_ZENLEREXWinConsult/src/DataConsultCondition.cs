@@ -270,7 +270,7 @@ namespace ZENLEREX.Win.Consult
                 vInStylesDataSet = new DataSet();
                 vInStylesDataSet.Tables.Add(tbParameter);
                 vInStylesDataSet.Tables.Add(tb);
-                if (StaticVariable.sZENLEREXWebService.Execute(vInStylesDataSet, ref vOutStylesDataSet))
+                if (StaticVariable.sZENLEREXWebService.Execute(vInStylesDataSet, out vOutStylesDataSet))
                     gridQuery1.DataInitialize(vOutStylesDataSet.Tables["HelpData"]);
                 else
                     ZENLEREX.Win.Common.MessageWindow.Show(vOutStylesDataSet.Tables[0].Rows[0]["Message"].ToString(), "", MessageBoxButtons.OK, MessageBoxIcon.Error);

@@ -408,7 +408,7 @@ namespace ZENLEREX.Win.Consult
 			ds.Tables["InOperation"].Rows[0]["HelpCode"]=this.ConsultCode;
 			ds.Tables.Add(this.InParameter);
 			DataSet RetDs=new DataSet();
-			if(ZENLEREX.Win.Common.StaticVariable.sZENLEREXWebService.Execute(ds,ref RetDs))
+			if(ZENLEREX.Win.Common.StaticVariable.sZENLEREXWebService.Execute(ds,out RetDs))
 			{
 				DataTable dtHelp=RetDs.Tables["HelpData"];
 				gridQueryPagination1.Grid.DataInitialize(dtHelp);
@@ -481,7 +481,7 @@ namespace ZENLEREX.Win.Consult
 			dsIn.Tables.Add(dtInOperation);
 			dsIn.Tables.Add(dtInParameter);
 			DataSet dsRet=new DataSet();
-			if(ZENLEREX.Win.Common.StaticVariable.sZENLEREXWebService.Execute(dsIn,ref dsRet))
+			if(ZENLEREX.Win.Common.StaticVariable.sZENLEREXWebService.Execute(dsIn,out dsRet))
 			{
 				gridQuery1.DataInitialize(dsRet.Tables["HelpData"]);
 				if(this.gridQuery1.Cols.Count>1)this.gridQuery1.Col=1;

@@ -376,7 +376,7 @@ namespace ZENLEREX.Win.Consult
             dsInParamters.Tables.Add(dtInOperation);
             dsInParamters.Tables.Add(dtInParameter);
             DataSet dsReturn = null;
-            if (StaticVariable.sZENLEREXWebService.Execute(dsInParamters, ref dsReturn))
+            if (StaticVariable.sZENLEREXWebService.Execute(dsInParamters, out dsReturn))
             {
                 this.gridQuery1.DataInitialize(dsReturn.Tables["HelpData"]);
                 if (bLoading)

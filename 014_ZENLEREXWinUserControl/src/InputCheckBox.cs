@@ -155,9 +155,9 @@ namespace ZENLEREX.Win.UserControl
 
 		public void ResumeDefaultValue()
 		{
-					// Only an empty value, "0" or lowercase "false" clears the box; any other
-					// text, including "False" or "no", checks it.
-					switch (DefaultValue.Trim ())
+					// An empty value, "0" or "false" in any letter case clears the box; any
+					// other text checks it.
+					switch (DefaultValue.Trim ().ToLower ())
 					{
 							//无默认值
 						case "":

@@ -645,7 +645,7 @@ namespace ZENLEREX.Win.UserControl
 				DataSet dsResult = null;	//返回的结果
 			
 				//提交服务器端执行
-				if (StaticVariable.sZENLEREXWebService.Execute(dsRequest, ref dsResult))
+				if (StaticVariable.sZENLEREXWebService.Execute(dsRequest, out dsResult))
 				{
 					//有效性判定正确
 					//得返回数据，并扩大到对应窗体
