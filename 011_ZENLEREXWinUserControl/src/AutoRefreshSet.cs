@@ -265,7 +265,7 @@ namespace ZENLEREX.Win.UserControl
 			DataSet outdata = new DataSet();
 			// On failure the fields keep their previous values and the dialog still closes, so the
 			// caller sees no change.
-			if(StaticVariable.sZENLEREXWebService.Execute(indata ,ref outdata))
+			if(StaticVariable.sZENLEREXWebService.Execute(indata ,out outdata))
 			{
 				bAutoRefreshFlag = AutoRefreshFlag.Checked;
 				iRefreshInterval = RefreshInterval.TextBoxText == "" ? 0 : Convert.ToInt32(RefreshInterval.TextBoxText);

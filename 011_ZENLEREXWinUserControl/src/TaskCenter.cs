@@ -198,7 +198,7 @@ namespace ZENLEREX.Win.UserControl
                 dsSendObject.Tables.Add(QueryCondition_User);
 
                 DataSet sOutDs = new DataSet();
-                if (!StaticVariable.sZENLEREXWebService.Execute(dsSendObject, ref sOutDs))
+                if (!StaticVariable.sZENLEREXWebService.Execute(dsSendObject, out sOutDs))
                 {
                     // On failure the service is expected to fill an "Exception" table. Only the
                     // first row's message is shown, and the dialog is not opened.
@@ -273,7 +273,7 @@ namespace ZENLEREX.Win.UserControl
 
             //调用删除事件
 
-            if (!StaticVariable.sZENLEREXWebService.Execute(dsDelete, ref sOutDs))
+            if (!StaticVariable.sZENLEREXWebService.Execute(dsDelete, out sOutDs))
                 MessageWindow.Show(sOutDs.Tables["Exception"].Rows[0]["Message"].ToString().Trim(), StaticVariable.MessageBoxTitle, MessageBoxButtons.OK, MessageBoxIcon.Error);
             else
                 RefreshButtonOperation();//刷新数据
@@ -529,7 +529,7 @@ namespace ZENLEREX.Win.UserControl
             //增加查询条件                
             dsQuery.Tables.Add(QueryCondition.Copy());
             //调用查询
-            if (StaticVariable.sZENLEREXWebService.Execute(dsQuery, ref sOutDs))
+            if (StaticVariable.sZENLEREXWebService.Execute(dsQuery, out sOutDs))
             {
                 DataTable dtShowData = sOutDs.Tables["ReturnTable"];
                 // A copy is kept for the edit dialog, while the list is filled from the returned
@@ -565,7 +565,7 @@ namespace ZENLEREX.Win.UserControl
             dsGetRefreshFlag.Tables.Add(QueryCondition);
 
             DataSet sOutDs = new DataSet();
-            if (StaticVariable.sZENLEREXWebService.Execute(dsGetRefreshFlag, ref sOutDs))
+            if (StaticVariable.sZENLEREXWebService.Execute(dsGetRefreshFlag, out sOutDs))
             {
                 if (sOutDs.Tables["ReturnTable"].Rows.Count > 0)
                 {

@@ -258,7 +258,7 @@ namespace ZENLEREX.Win.UserControl
 			AccessDataSet ads = new AccessDataSet();
 			DataSet indata = ads.CreatInDataSet("TaskCenter_SendObject");
 			DataSet outdata = new DataSet();
-			if(StaticVariable.sZENLEREXWebService.Execute(indata ,ref outdata))
+			if(StaticVariable.sZENLEREXWebService.Execute(indata ,out outdata))
 			{
 				DataTable outdt = outdata.Tables["ReturnTable"];
 				for (int i = 0 ; i<outdt.Rows.Count;i++)

@@ -2461,7 +2461,7 @@ namespace ZENLEREX.Win.Frm
                     // The period row's name is the combo name followed by "_Period".
                     dr2["Name"] = typeInputComboBox.Name + "_Period";
                     if (typeInputComboBox.Value.Trim() == string.Empty)
-                        dr1["Value"] = "";
+                        dr2["Value"] = "";
                     else
                         dr2["Value"] = typeInputComboBox.Value.Substring(5, 2);
                     dr2["FieldName"] = typeInputComboBox.ReferenceFieldName;

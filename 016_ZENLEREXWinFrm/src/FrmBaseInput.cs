@@ -517,7 +517,7 @@ namespace ZENLEREX.Win.Frm
 				DataSet _OutDataSet = null;
 				// On failure the server's first table is expected to carry a Message column, which
 				// is shown to the user.
-				if(StaticVariable.sZENLEREXWebService.Execute(_InDataSet,ref _OutDataSet))
+				if(StaticVariable.sZENLEREXWebService.Execute(_InDataSet,out _OutDataSet))
 				{
 					DataTable dt = _OutDataSet.Tables["InputControl"];
 					int iWidth = int.Parse( dt.Rows[0]["FormWidth"].ToString());

@@ -360,7 +360,7 @@ namespace ZENLEREX.Win.Frm
             }
 
             System.Data.DataSet ReturnDataSet=new System.Data.DataSet();
-			if(ZENLEREX.Win.Common.StaticVariable.sZENLEREXWebService.Execute(Ds,ref ReturnDataSet))
+			if(ZENLEREX.Win.Common.StaticVariable.sZENLEREXWebService.Execute(Ds,out ReturnDataSet))
 			{
                 System.Data.DataTable dt = ReturnDataSet.Tables[this.QueryReturnTableName];
                 ZENLEREX.Win.UserControl.GridInput grid = (ZENLEREX.Win.UserControl.GridInput)this.FindControl(GridName);

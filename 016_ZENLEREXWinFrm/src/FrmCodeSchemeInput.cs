@@ -83,7 +83,7 @@ namespace ZENLEREX.Win.Frm
 			tConditionTable.Rows.Add(tRow);
 			objSendDataSet.Tables.Add(tConditionTable);
 			DataSet objReturnDataSet=new DataSet();
-			if (StaticVariable.sZENLEREXWebService.Execute(objSendDataSet, ref objReturnDataSet))
+			if (StaticVariable.sZENLEREXWebService.Execute(objSendDataSet, out objReturnDataSet))
 			{
 				// Assumes the reply holds ReturnTable. When it has no rows, CodeScheme keeps its
 				// previous value and nothing is shown.

@@ -208,7 +208,7 @@ namespace ZENLEREX.Win.Frm
                 }
             }
             DataSet DsOut = new DataSet();
-            if (StaticVariable.sZENLEREXWebService.Execute(DsIn, ref DsOut))
+            if (StaticVariable.sZENLEREXWebService.Execute(DsIn, out DsOut))
             {
                 // A new RowChanged handler is attached on every successful query, and a missing
                 // return table leaves the grid and paging values unchanged.
@@ -268,7 +268,7 @@ namespace ZENLEREX.Win.Frm
             DsIn.Tables.Add(this.BrowseRowQueryCondition);
 
             DataSet DsOut = new DataSet();
-            if (StaticVariable.sZENLEREXWebService.Execute(DsIn, ref DsOut))
+            if (StaticVariable.sZENLEREXWebService.Execute(DsIn, out DsOut))
             {
                 // The local copy is changed only after the server reports success, and the table
                 // row is deleted before the grid row, since DelQueryReturnTableRow reads the key

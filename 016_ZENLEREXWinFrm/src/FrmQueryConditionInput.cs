@@ -20,6 +20,7 @@ namespace ZENLEREX.Win.Frm
         [Description("方案改变时产生"),
         Category("新增")]
 		public event System.EventHandler OnSchemeNameSelectedIndexChanged;
+		public event SubmitDataEventHandler OnSubmitData;
         public ZENLEREX.Win.UserControl.XPButton SetupSchemeButton;
         public ZENLEREX.Win.UserControl.XPButton DefaultButton;
         public ZENLEREX.Win.UserControl.XPButton OkButton;
@@ -841,7 +842,7 @@ namespace ZENLEREX.Win.Frm
                 // shown whatever the outcome.
                 if (this.OnSubmitData == null)
                 {
-                    if (StaticVariable.sZENLEREXWebService.Execute(DataSet_Edit, ref ReturnDataSet))
+                    if (StaticVariable.sZENLEREXWebService.Execute(DataSet_Edit, out ReturnDataSet))
                     {
                         // The name list is reloaded after a save, so a new name or a changed
                         // default shows up at once.
@@ -903,7 +904,7 @@ namespace ZENLEREX.Win.Frm
 
             if (this.OnSubmitData == null)
             {
-                if (StaticVariable.sZENLEREXWebService.Execute(DataSet_SelectName, ref ReturnDataSet))
+                if (StaticVariable.sZENLEREXWebService.Execute(DataSet_SelectName, out ReturnDataSet))
                 {
 
                     DataTable SchemeTable = ReturnDataSet.Tables["SchemeTable"];
@@ -994,7 +995,7 @@ namespace ZENLEREX.Win.Frm
 
                 if (this.OnSubmitData == null)
                 {
-                    if (StaticVariable.sZENLEREXWebService.Execute(DataSet_Select, ref ReturnDataSet))
+                    if (StaticVariable.sZENLEREXWebService.Execute(DataSet_Select, out ReturnDataSet))
                     {
                         DataTable SchemeTable = ReturnDataSet.Tables["SchemeTable"];
                         // An unknown scheme name returns no rows and leaves the current entries

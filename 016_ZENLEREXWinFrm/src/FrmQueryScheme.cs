@@ -270,7 +270,7 @@ namespace ZENLEREX.Win.Frm
 			
 			// On failure the error text is read from the first row of the first result table, so
 			// the service must fill objResultDataSet even then.
-			if (StaticVariable.sZENLEREXWebService.Execute(objDataSet,ref objResultDataSet)==true) 
+			if (StaticVariable.sZENLEREXWebService.Execute(objDataSet,out objResultDataSet)==true) 
 			{
 				DataTable dtbSchemeName=objResultDataSet.Tables["SchemeTable"];
 				// Cleared only after a successful request, so a failed reload leaves the old items
@@ -294,7 +294,7 @@ namespace ZENLEREX.Win.Frm
 			// first request. A copy is added here instead.
 			objDataSet.Tables.Add(dtbCondition.Copy());
 
-			if (StaticVariable.sZENLEREXWebService.Execute(objDataSet,ref objResultDataSet)==true) 
+			if (StaticVariable.sZENLEREXWebService.Execute(objDataSet,out objResultDataSet)==true) 
 			{
 				DataTable dtbSchemeName=objResultDataSet.Tables["SchemeTable"];
 				this.lvCommSchemeName.Items.Clear();
@@ -353,7 +353,7 @@ namespace ZENLEREX.Win.Frm
 
 			objDataSet.Tables.Add(dtbCondition);
 			
-			if (StaticVariable.sZENLEREXWebService.Execute(objDataSet,ref objResultDataSet)==true) 
+			if (StaticVariable.sZENLEREXWebService.Execute(objDataSet,out objResultDataSet)==true) 
 			{
 				//重新加载方案列表
 				this.FrmQueryScheme_Load(null,null);
@@ -404,7 +404,7 @@ namespace ZENLEREX.Win.Frm
 
 			objDataSet.Tables.Add(dtbCondition);
 			
-			if (StaticVariable.sZENLEREXWebService.Execute(objDataSet,ref objResultDataSet)==true) 
+			if (StaticVariable.sZENLEREXWebService.Execute(objDataSet,out objResultDataSet)==true) 
 			{
 				//重新加载方案列表
 				this.FrmQueryScheme_Load(null,null);
@@ -463,7 +463,7 @@ namespace ZENLEREX.Win.Frm
 
 			objDataSet.Tables.Add(dtbCondition);
 			
-			if (StaticVariable.sZENLEREXWebService.Execute(objDataSet,ref objResultDataSet)==true) 
+			if (StaticVariable.sZENLEREXWebService.Execute(objDataSet,out objResultDataSet)==true) 
 			{
 				//重新加载方案列表
 				this.FrmQueryScheme_Load(null,null);

@@ -308,7 +308,7 @@ namespace ZENLEREX.Win.Frm
 			if(QueryCondition!=null)
 				InDataSet.Tables.Add(QueryCondition);
 			DataSet OutDataSet = new DataSet();
-			if(StaticVariable.sZENLEREXWebService.Execute(InDataSet,ref OutDataSet))
+			if(StaticVariable.sZENLEREXWebService.Execute(InDataSet,out OutDataSet))
 				BillBrowseData(OutDataSet,false);
 			else
 				MessageWindow.Show(OutDataSet.Tables["Exception"].Rows[0]["Message"].ToString().Trim(),StaticVariable.MessageBoxTitle,MessageBoxButtons.OK,MessageBoxIcon.Error);
@@ -342,7 +342,7 @@ namespace ZENLEREX.Win.Frm
 			// The caller receives the server response through OutDataSet whether the call succeeds
 			// or fails.
 			OutDataSet = new DataSet();
-			if(StaticVariable.sZENLEREXWebService.Execute(InDataSet,ref OutDataSet))
+			if(StaticVariable.sZENLEREXWebService.Execute(InDataSet,out OutDataSet))
 				return true;
 			else
 				return false;

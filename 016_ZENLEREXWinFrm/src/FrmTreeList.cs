@@ -303,7 +303,7 @@ namespace ZENLEREX.Win.Frm
             if (QueryCondition!=null)
                 ds.Tables.Add(QueryCondition);
             DataSet ReturnDataSet=new DataSet ();
-            if(ZENLEREX.Win.Common.StaticVariable.sZENLEREXWebService.Execute(ds,ref ReturnDataSet))
+            if(ZENLEREX.Win.Common.StaticVariable.sZENLEREXWebService.Execute(ds,out ReturnDataSet))
             {
                 QueryReturnTable=ReturnDataSet.Tables[QueryReturnTableName];
                 QueryReturnTable.RowChanged +=new DataRowChangeEventHandler (Row_Changed );
@@ -346,7 +346,7 @@ namespace ZENLEREX.Win.Frm
             UpdateBrowseRowQueryCondition();
             ds.Tables.Add(BrowseRowQueryCondition);
             DataSet ReturnDataSet=new DataSet();
-            if(ZENLEREX.Win.Common.StaticVariable.sZENLEREXWebService.Execute(ds,ref ReturnDataSet))
+            if(ZENLEREX.Win.Common.StaticVariable.sZENLEREXWebService.Execute(ds,out ReturnDataSet))
             {
                 // The row index is read after the server call; the data row is removed first so
                 // the RowDeleting handler can still find its tree node, then the grid row is

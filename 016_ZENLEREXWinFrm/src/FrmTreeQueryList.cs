@@ -440,7 +440,7 @@ namespace ZENLEREX.Win.Frm
             }
 
             DataSet QueryOutDataSet = new DataSet();
-            if (StaticVariable.sZENLEREXWebService.Execute(QueryInDataSet, ref QueryOutDataSet) == true)
+            if (StaticVariable.sZENLEREXWebService.Execute(QueryInDataSet, out QueryOutDataSet) == true)
             {
                 //取DataSet数据集中返回结果表
                 this.QueryReturnTable = QueryOutDataSet.Tables[this.QueryReturnTableName];
@@ -509,7 +509,7 @@ namespace ZENLEREX.Win.Frm
 
             //显示数据库返回DataTable
             DataSet InDataSet = new DataSet();
-            if (( StaticVariable.sZENLEREXWebService.Execute(OutDataSet,ref InDataSet)) == true)
+            if (( StaticVariable.sZENLEREXWebService.Execute(OutDataSet,out InDataSet)) == true)
             {
                 //
                 int BrowseRow = this.gridQuery1.Row ;
@@ -542,7 +542,7 @@ namespace ZENLEREX.Win.Frm
             }
             DataSet QuerySortOutDataSet = new DataSet();
             
-            if (ZENLEREX.Win.Common.StaticVariable.sZENLEREXWebService.Execute(QuerySortInDataSet, ref QuerySortOutDataSet) == true)
+            if (ZENLEREX.Win.Common.StaticVariable.sZENLEREXWebService.Execute(QuerySortInDataSet, out QuerySortOutDataSet) == true)
             {
                 DataTable  QuerySortReturnTable  = QuerySortOutDataSet.Tables[this._QuerySortReturnTableName];
                 //显示树窗体

@@ -31,9 +31,11 @@ namespace ZENLEREX.Tests
 			Server="http://127.0.0.1:"+iPort;
 			for(int i=0;i<300;i++)
 			{
-				try{using(new TcpClient("127.0.0.1",iPort))return;}
+				try{using(new TcpClient("127.0.0.1",iPort))break;}
 				catch(SocketException){Thread.Sleep(100);}
 			}
+			// the first request starts the web application, which can take seconds
+			try{new WebClient().DownloadString(Server+"/ZENLEREX_ERP7.0SERVER/ZENLEREXWebService.asmx");}catch(WebException){}
 		}
 
 		public void Dispose()
@@ -98,7 +100,7 @@ namespace ZENLEREX.Tests
 					// posted, so this tick ends and the timer can fire again inside a message box
 					f.BeginInvoke(new MethodInvoker(Get<Button>(f,"btnOK").PerformClick));
 				}
-				else if(iStep>3&&f.Visible)Get<Button>(f,"btnCancel").PerformClick();
+				else if(iStep>20&&f.Visible)Get<Button>(f,"btnCancel").PerformClick();
 			};
 			t.Start();
 			f.ShowDialog();
