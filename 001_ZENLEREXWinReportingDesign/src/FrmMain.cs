@@ -314,6 +314,7 @@ namespace ZENLEREX.Win.Reporting.Design
 			this.SavemenuItem.Index = 5;
 			this.SavemenuItem.Shortcut = System.Windows.Forms.Shortcut.CtrlS;
 			this.SavemenuItem.Text = "保存";
+			this.SavemenuItem.Click+=delegate{SaveReportTemplateFile();};
 			// 
 			// SaveFilemenuItem
 			// 
@@ -1084,7 +1085,7 @@ namespace ZENLEREX.Win.Reporting.Design
 					// layout before it is handed to the print document.
 					CurrentReportDesign.ExportReportTemplate();
 					epd.DataSource=CurrentReportDesign.ReportTemplate;
-					PrintPreviewDialog ppd=new PrintPreviewDialog();
+					ZENLEREX.Win.Reporting.Export.PrintPreviewDialog ppd=new ZENLEREX.Win.Reporting.Export.PrintPreviewDialog();
 					epd.ReportTemplate=CurrentReportDesign.ReportTemplate;
 					ppd.Document=epd;
 					
@@ -1223,7 +1224,7 @@ namespace ZENLEREX.Win.Reporting.Design
 				dtCondition.Rows.Add(drNewRow);
 				dsQuery.Tables.Add(dtCondition);
 				DataSet dsReturn=null;
-				if(StaticVariable.sZENLEREXWebService.Execute(dsQuery,ref dsReturn))
+				if(StaticVariable.sZENLEREXWebService.Execute(dsQuery,out dsReturn))
 				{
 					DataTable dt=dsReturn.Tables["System_Report"];
 					if(dt==null) return;
@@ -1362,6 +1363,7 @@ namespace ZENLEREX.Win.Reporting.Design
 				rRerportDesign.SelectElementChanged +=new SelectElementChangedEventHandler(this._ReportDesign_SelectElementChanged);
 				rRerportDesign.Enter +=new EventHandler(this._ReportDesign_Enter);
 				rRerportDesign.DeleteElementEvent +=new EventHandler(this._ReportDesign_DeleteElementEvent);
+				rRerportDesign.Closed+=new EventHandler(this._ReportDesign_Closed);
 				rRerportDesign.MdiParent=this;
 				rRerportDesign.InputReportTemplate(ds,true);
 				CurrentReportDesign=rRerportDesign;
@@ -1394,8 +1396,8 @@ namespace ZENLEREX.Win.Reporting.Design
 			saveFileDialog.RestoreDirectory=true ; 
 			if(saveFileDialog.ShowDialog()==DialogResult.OK)    
 			{  
-				// Writes as a DiffGram, so the XML also keeps row states and original values.
-				CurrentReportDesign.ExportReportTemplate().WriteXml(saveFileDialog.FileName,System.Data.XmlWriteMode.DiffGram);
+				// Writes the schema with the data, so the import's plain ReadXml gets the tables back.
+				CurrentReportDesign.ExportReportTemplate().WriteXml(saveFileDialog.FileName,System.Data.XmlWriteMode.WriteSchema);
 			} 
 
 		}
@@ -1406,7 +1408,7 @@ namespace ZENLEREX.Win.Reporting.Design
 
 			DataSet dsReturn=null;
 			DataTable dtReport;
-			if(StaticVariable.sZENLEREXWebService.Execute(dsQuery,ref dsReturn))
+			if(StaticVariable.sZENLEREXWebService.Execute(dsQuery,out dsReturn))
 			{
 				// The report table is read once and then filtered for each group below.
 				dtReport=dsReturn.Tables["System_Report"];
@@ -1428,7 +1430,7 @@ namespace ZENLEREX.Win.Reporting.Design
 			dsQuery.Tables.Add(dtCondition);
 
 			dsReturn=null;
-			if(StaticVariable.sZENLEREXWebService.Execute(dsQuery,ref dsReturn))
+			if(StaticVariable.sZENLEREXWebService.Execute(dsQuery,out dsReturn))
 			{
 				DataTable dtGroup=dsReturn.Tables["System_GroupInput"];
 				int iGroupInputCount=dtGroup.Rows.Count;
@@ -1526,8 +1528,8 @@ namespace ZENLEREX.Win.Reporting.Design
 			rRerportDesign.SelectElementChanged +=new SelectElementChangedEventHandler(this._ReportDesign_SelectElementChanged);
 			rRerportDesign.Enter +=new EventHandler(this._ReportDesign_Enter);
 			rRerportDesign.DeleteElementEvent+=new EventHandler(this._ReportDesign_DeleteElementEvent);
-			// Only designers opened from the server hook Closed. Closing one clears the current
-			// designer so the toolbox and property grid are reset.
+			// Closing a designer clears the current designer so the toolbox and property grid are
+			// reset.
 			rRerportDesign.Closed+=new EventHandler(this._ReportDesign_Closed);
 
 			rRerportDesign.MdiParent=this;

@@ -507,7 +507,7 @@ namespace ZENLEREX.Win.Reporting.Design
             DataSet dataSetRes = null;
             // The query set carries one condition row, Name "GroupCode" with the current
             // GroupCode, so GroupCode must be set before the form loads.
-            if (StaticVariable.sZENLEREXWebService.Execute(quiryDataSet, ref dataSetRes))
+            if (StaticVariable.sZENLEREXWebService.Execute(quiryDataSet, out dataSetRes))
             {
                 dtGroupInputList = dataSetRes.Tables["System_GroupInputList"];
                 if (dtGroupInputList != null)

@@ -374,7 +374,7 @@ namespace ZENLEREX.Win.Reporting.Design
 			AccessDataSet dsqCondition = new AccessDataSet();
 			DataSet dsSource = dsqCondition.CreatInDataSet("Report_NewReportWizardSys");
 			DataSet dsTarget = null;
-			if ( StaticVariable.sZENLEREXWebService.Execute( dsSource,ref dsTarget) )
+			if ( StaticVariable.sZENLEREXWebService.Execute( dsSource,out dsTarget) )
 			{
 				DataTable dtSysInfo = dsTarget.Tables["System_SysInfo"];
 				dtGroupInput= dsTarget.Tables["System_GroupInput"];	
@@ -386,9 +386,9 @@ namespace ZENLEREX.Win.Reporting.Design
 					cSystemInfo.DataSource=dtSysInfo;
 					cSystemInfo.DisplayMember="SystemName";
 					cSystemInfo.ValueMember="SystemCode";
-					// Index 1 picks the second system row, so at least two rows must come back, or
-					// setting the index throws.
-					cSystemInfo.SelectedIndex=1;
+					// Binding selects the first system before ValueMember is set, so the list is
+					// filled again for it here.
+					if(cSystemInfo.SelectedIndex>=0) cSystemInfo_SelectedIndexChanged(null,null);
 				}
 			}
 			else
@@ -429,7 +429,7 @@ namespace ZENLEREX.Win.Reporting.Design
 				string sType=((int)cGropType.SelectedIndex).ToString();
 				// TypeCode is the SelectedIndex of cGropType, so the order of its items must match
 				// the type codes stored with each input group.
-				DataRow[] arySel =dtGroupInput.Select("SystemCode='"+sSystemCode+"' And TypeCode="+sType+"");
+				DataRow[] arySel =dtGroupInput.Select("SystemCode='"+sSystemCode.Replace("'","''")+"' And TypeCode="+sType+"");
 				int iSel=arySel.Length;
 				string sName,sCode;
 				for(int i=0;i<iSel;i++)
@@ -491,7 +491,7 @@ namespace ZENLEREX.Win.Reporting.Design
 			dsSource.Tables.Add(dtCon);	
 
 			DataSet dsTarget = null;
-			if( StaticVariable.sZENLEREXWebService.Execute( dsSource,ref dsTarget ) )
+			if( StaticVariable.sZENLEREXWebService.Execute( dsSource,out dsTarget ) )
 			{
 				DataTable dtGroupInputList = dsTarget.Tables["System_GroupInputList"];	// 组输入MetaData列表信息值				
 				DataTable dtGridList = dsTarget.Tables["System_GridList"];				// 输入列表的列信息			

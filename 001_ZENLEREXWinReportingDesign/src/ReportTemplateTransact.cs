@@ -148,7 +148,7 @@ namespace ZENLEREX.Win.Reporting.Design
 			bool bFontBold;
 
 			System.Windows.Forms.Label lblTest = new Label();	//用于得到文字的长度时使用
-			lblTest.AutoSize = true;
+			lblTest.AutoSize = true;	//文字长度取 PreferredWidth：未显示的标签在 Mono 下 Width 不随 Text 改变
 
 			//如果是勾选下面的选项就要许添加固定的元素
 			//PageNumber
@@ -169,6 +169,9 @@ namespace ZENLEREX.Win.Reporting.Design
 				sItemName = dr["ItemName"].ToString().Trim();
 				lblTest.Text = sItemName;
 				iConType= int.Parse(dr["ControlType"].ToString());
+				// 容器、单选项、表格、按钮、线和图片不生成元素(表格另由 arrGridList 生成)
+				if(iConType!=3 && iConType!=4 && iConType!=5 && iConType!=7 && iConType!=10 && iConType!=12 && iConType!=13)
+					continue;
 				iDataType = int.Parse(dr["DataType"].ToString());
 				// Form input has no Short type, so 7 is mapped to 0 before the date rule below can
 				// set 7 again.
@@ -176,7 +179,7 @@ namespace ZENLEREX.Win.Reporting.Design
 					//分组输入没有Short类型
 					iDataType = 0;
 				// Date pickers are exported with DataType 7 (text).
-				if(iConType==4)	//日期类型转化为文本型
+				if(iConType==13)	//日期类型转化为文本型
 					iDataType=7;
 				sFieldName = dr["FieldName"].ToString().Trim();
 				sReferenceFieldName = dr["ReferenceFieldName"].ToString().Trim();
@@ -188,6 +191,13 @@ namespace ZENLEREX.Win.Reporting.Design
 				iAnchor = int.Parse(dr["Anchor"].ToString());	//Anchor
 				fFontSize = float.Parse(dr["FontSize"].ToString());	//FontSize
 				bFontBold = bool.Parse(dr["FontBold"].ToString());	//FontBold
+				//容器(GroupBox、TabPage等)内控件的坐标相对于容器，加上各层容器的坐标
+				DataRow[] drParent=ParentItem(dtGroupInputList,dr);
+				for(int iDepth=0;drParent.Length>0 && iDepth<10;iDepth++,drParent=ParentItem(dtGroupInputList,drParent[0]))
+				{
+					iItemTop+=int.Parse(drParent[0]["ItemTop"].ToString());
+					iItemLeft+=int.Parse(drParent[0]["ItemLeft"].ToString());
+				}
 
 				if(bToolHeight)	//根据是否减去工具条高度
 				{
@@ -201,18 +211,11 @@ namespace ZENLEREX.Win.Reporting.Design
 					iMaxy=iItemTop+iItemHeight;
 
 
-						/*数据中的标准控件名称
-						 *1--TXBNormal文本输入框
-						 *2--TXBMoney金额输入框
-						 *3--IpAddress IP地址
-						 *4:DTPDate2年月日DateTimePicker控件
-						 *5:CMBCodeAndName组合框(代码+名称取出代码)
-						 *6:CMBCodeAndName组合框(代码+名称取出名称)
-						 *7:Label标签
-						 *8:TXBCreatorStepCode单子号输入5个框
-						 *9:TXBCreatorMultiCode复杂的代码输入框
-						 *10:TXBCreatorSimpleCode简单的代码输入框
-						 *13:TimePicker时间选择框
+						/*数据中的标准控件名称(与界面生成 CommonProcess 相同)
+						 *0:TabControl,1:TabPage,2:GroupBox,3:MyInputText(带标题的输入框)
+						 *4:MyCheckBox,5:MyGroupRadioButton,6:MyRadioButton,7:Label标签
+						 *8:GridInput,9:Button,10:MyComboBox(带标题的下拉框),11:Line
+						 *12:HNumericUpDown,13:HDateTimePicker,14:HPictureBox
 						 */
 					//插入基本控件
 
@@ -242,12 +245,12 @@ namespace ZENLEREX.Win.Reporting.Design
 					}
 					switch(iConType)
 					{
-						case 3:
-						case 4:	//DateTimePicker
-						case 5:	//CMBCodeAndName---取出代码
-						case 10:	//TXBCreatorSimpleCode--代码输入框  
-						case 12:	//TXBSimpleCodeaAndName--文本联动下拉控件
-						case 13:	//TimePicker 时间选择框
+						case 3:	//MyInputText
+						case 4:	//MyCheckBox
+						case 5:	//MyGroupRadioButton
+						case 10:	//MyComboBox
+						case 12:	//HNumericUpDown
+						case 13:	//HDateTimePicker
 							drNew["ElementType"] = 5;
 							drNew["DataSource"] = sPageHeaderDataSource;
 							drNew["FieldName"] = sFieldName;
@@ -281,7 +284,7 @@ namespace ZENLEREX.Win.Reporting.Design
 					drNew["SizeHeight"] = iItemHeight;
 
 
-					if(iConType == 7 || iConType==10)	//只有文本和文本框
+					if(iConType == 7 || iConType==12 || iConType==13)	//标签和不带标题的控件
 					{
 						if(iItemWidth == 0)
 							iItemWidth = 100;
@@ -298,8 +301,8 @@ namespace ZENLEREX.Win.Reporting.Design
 						// Other controls sit to the right of a caption: the element starts past
 						// the measured caption plus 5 pixels and loses its width. Example: left
 						// 10, caption 60 → X 75, width 140 from 200.
-						drNew["LocationX"] = iItemLeft + lblTest.Width + 5;
-						drNew["SizeWidth"] = iItemWidth - lblTest.Width ;
+						drNew["LocationX"] = iItemLeft + lblTest.PreferredWidth + 5;
+						drNew["SizeWidth"] = iItemWidth - lblTest.PreferredWidth ;
 					}
 					dtElementList.Rows.Add(drNew);
 
@@ -312,9 +315,10 @@ namespace ZENLEREX.Win.Reporting.Design
 							//TXBCreatorMultiCode：组合代码输入框，TXBCreatorSimpleCode：代码输入框
 							//CMBCodeAndName：文本和代码的联合下拉控件
 							//TXBSimpleCodeaAndName：文本联动控件
-						case 3:	//IP
-						case 4:	//DateTimePicker
-						case 5:	//CMBCodeAndName---取出代码
+						case 3:	//MyInputText
+						case 4:	//MyCheckBox
+						case 5:	//MyGroupRadioButton
+						case 10:	//MyComboBox
 							// No caption element when the item has no name.
 							if(sItemName == string.Empty)
 								break;
@@ -344,7 +348,7 @@ namespace ZENLEREX.Win.Reporting.Design
 							}
 							drNew["LocationX"] = iItemLeft ;
 							drNew["SizeHeight"] = iItemHeight;
-							drNew["SizeWidth"] = lblTest.Width + 5;
+							drNew["SizeWidth"] = lblTest.PreferredWidth + 5;
 							dtElementList.Rows.Add(drNew);
 							break;
 						default:
@@ -535,6 +539,15 @@ namespace ZENLEREX.Win.Reporting.Design
 			return dsReportTemplate;
 		}
 		/// <summary>
+		/// 控件所在的容器行(没有 Parent 列或容器未选时为空)
+		/// </summary>
+		private DataRow[] ParentItem(DataTable dtGroupInputList,DataRow dr)
+		{
+			if(!dtGroupInputList.Columns.Contains("Parent") || dr["Parent"].ToString().Trim()==string.Empty)
+				return new DataRow[0];
+			return dtGroupInputList.Select("ItemID='"+dr["Parent"].ToString().Trim().Replace("'","''")+"'");
+		}
+		/// <summary>
 		/// 插入GridElement到DtElementList
 		/// </summary>
 		/// <param name="dtElementList"></param>
@@ -613,7 +626,7 @@ namespace ZENLEREX.Win.Reporting.Design
 			drNew["LocationY"] = -5;	//固动元素默认
 			drNew["LocationX"] = 50;	//固动元素默认
 			drNew["SizeHeight"] = 24;	//固动元素默认
-			drNew["SizeWidth"] = lblTest.Width + 10;	//固动元素默认
+			drNew["SizeWidth"] = lblTest.PreferredWidth + 10;	//固动元素默认
 			dtElementList.Rows.Add(drNew);
  
 			lblTest.Dispose();
@@ -650,7 +663,7 @@ namespace ZENLEREX.Win.Reporting.Design
 			drNew["LocationY"] = 12;	//固动元素默认
 			drNew["LocationX"] = 100;	//固动元素默认
 			drNew["SizeHeight"] = 24;	//固动元素默认
-			drNew["SizeWidth"] = lblTest.Width + 10;	//固动元素默认
+			drNew["SizeWidth"] = lblTest.PreferredWidth + 10;	//固动元素默认
 			dtElementList.Rows.Add(drNew);
 
 			lblTest.Dispose();
