@@ -55,6 +55,8 @@ namespace ZENLEREX.Win.Common
 	   public static   string sDesignTitle=string.Empty;	
 	   public static string sPrintDesignTitle=string.Empty;	
 	   public static bool WebServiceConnect=false;	
+	   //窗体操作状态:0-新增,1-修改,2-浏览
+	   public const int Insert=0,Update=1,Query=2;
 		/// <summary>
 		/// 用户使用软件的单位名称([社该名称]仅供演示,不得用于其他商业用途)
 		/// </summary>

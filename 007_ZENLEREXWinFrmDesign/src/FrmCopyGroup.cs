@@ -141,7 +141,7 @@ namespace ZENLEREX.Win.Frm.Design
             // 
             this.butCopy.BtnShape = ZENLEREX.Win.UserControl.emunType.BtnShape.Rectangle;
             this.butCopy.BtnStyle = ZENLEREX.Win.UserControl.emunType.XPStyle.Default;
-            this.butCopy.DialogResult = System.Windows.Forms.DialogResult.Cancel;
+            this.butCopy.DialogResult = System.Windows.Forms.DialogResult.None;
             this.butCopy.Location = new System.Drawing.Point(98, 148);
             this.butCopy.Name = "butCopy";
             this.butCopy.OperationState = 0;
@@ -599,7 +599,7 @@ namespace ZENLEREX.Win.Frm.Design
 
 			#region 执行与反馈服务器端修改是否成功
 			DataSet msg = null;
-			if(StaticVariable.sZENLEREXWebService.Execute(dataset, ref msg))
+			if(StaticVariable.sZENLEREXWebService.Execute(dataset, out msg))
 			{
 				MessageWindow.Show("复制成功！", StaticVariable.MessageBoxTitle ,MessageBoxButtons.OK, MessageBoxIcon.Information);
 				Close();

@@ -704,7 +704,7 @@ namespace ZENLEREX.Win.Frm.Design
 				inDataTable1.Rows.Add(inDataRow);
 				inDataSet.Tables.Add(inDataTable1);
 				DataSet outDataSet = null;
-				if (ZENLEREX.Win.Common.StaticVariable.sZENLEREXWebService.Execute(inDataSet,ref outDataSet))
+				if (ZENLEREX.Win.Common.StaticVariable.sZENLEREXWebService.Execute(inDataSet,out outDataSet))
 				{
 					DataTable dtInputControlList = outDataSet.Tables["InputControlList"];
 					DataTable dtInputControl = outDataSet.Tables["InputControl"];
@@ -1148,7 +1148,7 @@ namespace ZENLEREX.Win.Frm.Design
 				QueryCondition.Rows.Add(QueryConditionList);
 				PIDataSet.Tables.Add(QueryCondition);
 				DataSet outPIDataSet = null;
-				if (ZENLEREX.Win.Common.StaticVariable.sZENLEREXWebService.Execute(PIDataSet,ref outPIDataSet))
+				if (ZENLEREX.Win.Common.StaticVariable.sZENLEREXWebService.Execute(PIDataSet,out outPIDataSet))
 				{
 					if (bTabPage)
 					{

@@ -114,7 +114,7 @@ namespace ZENLEREX.Win.Frm.Design
 			}
 
 
-			if(ZENLEREX.Win.Common.StaticVariable.sZENLEREXWebService.Execute(InDataSet,ref OutDataSet))
+			if(ZENLEREX.Win.Common.StaticVariable.sZENLEREXWebService.Execute(InDataSet,out OutDataSet))
 			{
 				// The caller's query result is refreshed only when the form was opened with one,
 				// so the re-query is skipped otherwise.
@@ -179,7 +179,7 @@ namespace ZENLEREX.Win.Frm.Design
 			InDataSet.Tables.Add(QueryCondition);
 
 			OutDataSet=null;
-			if(ZENLEREX.Win.Common.StaticVariable.sZENLEREXWebService.Execute(InDataSet,ref OutDataSet))
+			if(ZENLEREX.Win.Common.StaticVariable.sZENLEREXWebService.Execute(InDataSet,out OutDataSet))
 			{
 				InDataSet.Tables.Remove("QueryCondition");
 				InDataSet=null;

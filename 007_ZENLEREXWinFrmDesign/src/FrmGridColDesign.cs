@@ -140,7 +140,7 @@ namespace ZENLEREX.Win.Frm.Design
 
 			System.Data.DataSet OutDataSet=null;
 
-			if(ZENLEREX.Win.Common.StaticVariable.sZENLEREXWebService.Execute(InDataSet,ref OutDataSet))
+			if(ZENLEREX.Win.Common.StaticVariable.sZENLEREXWebService.Execute(InDataSet,out OutDataSet))
 			{
 				// The service returns the grid header in QueryGrid and its columns in
 				// QueryGridList; both must be set before StylesInitialize builds the grid.
@@ -193,7 +193,7 @@ namespace ZENLEREX.Win.Frm.Design
 			InData.Tables.Add(dt);		
 
 			System.Data.DataSet OutData=null;
-			if(ZENLEREX.Win.Common.StaticVariable.sZENLEREXWebService.Execute(InData,ref OutData))
+			if(ZENLEREX.Win.Common.StaticVariable.sZENLEREXWebService.Execute(InData,out OutData))
 			{
 				ZENLEREX.Win.Common.MessageWindow.Show("保存完毕！",ZENLEREX.Win.Common.StaticVariable.MessageBoxTitle,System.Windows.Forms.MessageBoxButtons.OK,System.Windows.Forms.MessageBoxIcon.Information);				
 			}

@@ -66,7 +66,19 @@ namespace ZENLEREX.Win.Frm.Design
 			this.butNew = new System.Windows.Forms.Button();
 			this.butDelete = new System.Windows.Forms.Button();
 			this.bExpression = new System.Windows.Forms.Button();
+			this.ColumnHeight = new MyInputText();
 			this.SuspendLayout();
+			// 
+			// ColumnHeight
+			// 
+			this.ColumnHeight.DataType = 1;
+			this.ColumnHeight.HelpButton = false;
+			this.ColumnHeight.LabelText = "";
+			this.ColumnHeight.Location = new System.Drawing.Point(48, 269);
+			this.ColumnHeight.Name = "ColumnHeight";
+			this.ColumnHeight.Size = new System.Drawing.Size(100, 21);
+			this.ColumnHeight.TabIndex = 1;
+			this.ColumnHeight.Leave += new System.EventHandler(this.ColumnHeight_Leave);
 			// 
 			// lBGridColumns
 			// 
@@ -159,6 +171,7 @@ namespace ZENLEREX.Win.Frm.Design
 			this.Controls.Add(this.btnExit);
 			this.Controls.Add(this.bProperty);
 			this.Controls.Add(this.label);
+			this.Controls.Add(this.ColumnHeight);
 			this.Controls.Add(this.lBGridColumns);
 			this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedSingle;
 			this.MaximizeBox = false;

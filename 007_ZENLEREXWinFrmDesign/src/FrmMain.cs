@@ -184,6 +184,7 @@ namespace ZENLEREX.Win.Frm.Design
 		private System.Windows.Forms.MenuItem InputComboBoxDatamenuItem;
 		private System.Windows.Forms.MenuItem menuItem2;
 		private System.Windows.Forms.MenuItem ExceptionmenuItem;
+		private System.Windows.Forms.MenuItem InterfaceInfomenuItem;
 		private System.Windows.Forms.MenuItem FunctionmenuItem;
 		private System.Windows.Forms.MenuItem HNumericUpDownmenuItem;
 		private System.Windows.Forms.MenuItem menuItem12;
@@ -296,6 +297,7 @@ namespace ZENLEREX.Win.Frm.Design
             this.FunctionmenuItem = new System.Windows.Forms.MenuItem();
             this.menuItem2 = new System.Windows.Forms.MenuItem();
             this.ExceptionmenuItem = new System.Windows.Forms.MenuItem();
+            this.InterfaceInfomenuItem = new System.Windows.Forms.MenuItem();
             this.menuItem3 = new System.Windows.Forms.MenuItem();
             this.menuItem7 = new System.Windows.Forms.MenuItem();
             this.menuItem8 = new System.Windows.Forms.MenuItem();
@@ -502,7 +504,8 @@ namespace ZENLEREX.Win.Frm.Design
                                                                                          this.menuItem15,
                                                                                          this.FunctionmenuItem,
                                                                                          this.menuItem2,
-                                                                                         this.ExceptionmenuItem});
+                                                                                         this.ExceptionmenuItem,
+                                                                                         this.InterfaceInfomenuItem});
             this.ElsemenuItem.Text = "其他(&E)";
             // 
             // ObjectManagemenuItem
@@ -575,6 +578,9 @@ namespace ZENLEREX.Win.Frm.Design
             this.ExceptionmenuItem.Index = 11;
             this.ExceptionmenuItem.Text = "数据库重复信息异常";
             this.ExceptionmenuItem.Click += new System.EventHandler(this.ExceptionmenuItem_Click);
+            this.InterfaceInfomenuItem.Index = 12;
+            this.InterfaceInfomenuItem.Text = "接口信息";
+            this.InterfaceInfomenuItem.Click += new System.EventHandler(this.InterfaceInfomenuItem_Click);
             // 
             // menuItem3
             // 
@@ -1742,7 +1748,7 @@ namespace ZENLEREX.Win.Frm.Design
 				//执行数据库操作
 				dsExecute.Tables.Add(dtGroupInputList);
 				dsExecute.Tables.Add(dtGrid);
-				if(StaticVariable.sZENLEREXWebService.Execute(dsExecute,ref dsExecuteOut))
+				if(StaticVariable.sZENLEREXWebService.Execute(dsExecute,out dsExecuteOut))
 					MessageWindow.Show("保存完毕！" ,StaticVariable.MessageBoxTitle,MessageBoxButtons.OK,MessageBoxIcon.Information);
 				else
 					MessageWindow.Show(dsExecuteOut.Tables["Exception"].Rows[0]["Message"].ToString().Trim(),StaticVariable.MessageBoxTitle,MessageBoxButtons.OK,MessageBoxIcon.Error);
@@ -1881,9 +1887,9 @@ namespace ZENLEREX.Win.Frm.Design
 				sGropuName=sGropuName.Substring(sGropuName.IndexOf(")")+1);
 				frm.GropuName=sGropuName;
 				string sSystemCode=this.tv.SelectedNode.Tag.ToString();
-				// The system code is the part of the screen code before the first "_", so the code
-				// must contain "_".
-				sSystemCode=sSystemCode.Substring(0,sSystemCode.IndexOf("_"));
+				// The system code is the part of the screen code before the first "_" (empty when
+				// the code has none).
+				sSystemCode=sSystemCode.Substring(0,Math.Max(0,sSystemCode.IndexOf("_")));
 
 				frm.SystemCode=sSystemCode;
 
@@ -1904,14 +1910,15 @@ namespace ZENLEREX.Win.Frm.Design
 					dr["GroupInputCode"]=this.tv.SelectedNode.Tag.ToString();
 					dt.Rows.Add(dr);
 					dsExecute.Tables.Add(dt);
-					if(StaticVariable.sZENLEREXWebService.Execute(dsExecute,ref dsExecuteOut))
+					if(StaticVariable.sZENLEREXWebService.Execute(dsExecute,out dsExecuteOut))
 					{
-						// The node is removed only after the server confirms the delete. The
-						// active MDI child is then closed, whether or not it is the deleted
-						// screen.
+						// The node is removed only after the server confirms the delete, and the
+						// deleted screen's own window is closed if it is open.
+						string sDelCode=this.tv.SelectedNode.Tag.ToString();
 						this.tv.SelectedNode.Remove();
-						if(this.ActiveMdiChild!=null)
-							this.ActiveMdiChild.Close();
+						foreach(Form fDel in this.MdiChildren)
+							if(fDel is FrmEdit&&((FrmEdit)fDel).GroupInputCode==sDelCode)
+								fDel.Close();
 						MessageWindow.Show("删除成功！" ,StaticVariable.MessageBoxTitle,MessageBoxButtons.OK,MessageBoxIcon.Information);
 					}
 					else
@@ -1924,9 +1931,13 @@ namespace ZENLEREX.Win.Frm.Design
 		{
 			
 			// The menu is only changed once the tree holds more than the root node. Until then the
-			// items keep the state they had from an earlier popup, or stay hidden.
+			// items keep the state they had from an earlier popup, or stay hidden. The node under a
+			// right-click becomes the selected node the commands act on.
+			TreeNode nRightNode=this.tv.GetNodeAt(this.tv.PointToClient(Control.MousePosition));
+			if(nRightNode!=null)
+				this.tv.SelectedNode=nRightNode;
 			if(this.tv.GetNodeCount(true)>1)
-				if(this.tv.SelectedNode.Tag!=null&&this.tv.SelectedNode.ImageIndex!=1)
+				if(this.tv.SelectedNode!=null&&this.tv.SelectedNode.Tag!=null&&this.tv.SelectedNode.ImageIndex!=1)
 				{
 					this.TvPropertymenuItem.Visible=true;			
 					this.TvOpenGroupInputmenuItem.Visible=true;	
@@ -2049,7 +2060,7 @@ namespace ZENLEREX.Win.Frm.Design
 			dsExecute.Tables.Add(dt);
 			DataSet dsExecuteOut=null;
 			//执行数据库操作
-			if(StaticVariable.sZENLEREXWebService.Execute(dsExecute,ref dsExecuteOut))
+			if(StaticVariable.sZENLEREXWebService.Execute(dsExecute,out dsExecuteOut))
 			{  
 				DataTable dtBaseSet=dsExecuteOut.Tables["BaseSetDataTable"] ;
 				int n=dtBaseSet.Rows.Count;

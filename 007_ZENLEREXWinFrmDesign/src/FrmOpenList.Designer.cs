@@ -1,5 +1,4 @@
 using C1.Win.C1FlexGrid;
-using ZENLEREX.Win.UserControl.GridInput;
 using System;
 using System.ComponentModel;
 using System.Data;
@@ -202,7 +201,7 @@ namespace ZENLEREX.Win.Frm.Design
 			dataSet.Tables.Add(dataTable);
 			GroupInputlistView.Items.Clear();
 			DataSet ds = null;
-			if (!ZENLEREX.Win.Common.StaticVariable.sZENLEREXWebService.Execute(dataSet, ref ds))
+			if (!ZENLEREX.Win.Common.StaticVariable.sZENLEREXWebService.Execute(dataSet, out ds))
 			{
 				ZENLEREX.Win.Common.MessageWindow.Show(ds.Tables["Exception"].Rows[0]["Message"].ToString().Trim(), "新世纪/ERP.net提示信息", MessageBoxButtons.OK, MessageBoxIcon.Hand);
 				return;
@@ -220,7 +219,7 @@ namespace ZENLEREX.Win.Frm.Design
 		private void SysInfoQueryOperation()
 		{
 			DataSet ds = null;
-			if (!ZENLEREX.Win.Common.StaticVariable.sZENLEREXWebService.Execute(new ZENLEREX.Win.Common.AccessDataSet().CreatInDataSet("GroupInput_SysInfoQueryOperation"), ref ds))
+			if (!ZENLEREX.Win.Common.StaticVariable.sZENLEREXWebService.Execute(new ZENLEREX.Win.Common.AccessDataSet().CreatInDataSet("GroupInput_SysInfoQueryOperation"), out ds))
 			{
 				ZENLEREX.Win.Common.MessageWindow.Show(ds.Tables["Exception"].Rows[0]["Message"].ToString().Trim(), "新世纪/ERP.net提示信息", MessageBoxButtons.OK, MessageBoxIcon.Hand);
 				return;

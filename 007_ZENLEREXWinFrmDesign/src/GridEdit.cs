@@ -101,7 +101,7 @@ namespace ZENLEREX.Win.Frm.Design
                 InDataSet = (new AccessDataSet()).CreatInDataSet(ServerUpdateOperationObjectCode);
                 CommonlyInputGetData(InDataSet);
             }
-            if (StaticVariable.sZENLEREXWebService.Execute(InDataSet, ref ReturnDataSet))
+            if (StaticVariable.sZENLEREXWebService.Execute(InDataSet, out ReturnDataSet))
             {
                 // Called before the re-query, which reads QueryCondition.
                 UpdateQueryCondition();
@@ -166,7 +166,7 @@ namespace ZENLEREX.Win.Frm.Design
             // A DataTable can belong to only one DataSet. Removing QueryCondition on both paths
             // lets the next query add the same table again; a save runs two queries in a row.
             InDataSet.Tables.Add(QueryCondition);
-            if (StaticVariable.sZENLEREXWebService.Execute(InDataSet, ref OutDataSet))
+            if (StaticVariable.sZENLEREXWebService.Execute(InDataSet, out OutDataSet))
             {
                 InDataSet.Tables.Remove("QueryCondition");
                 InDataSet = null;

@@ -239,7 +239,7 @@ namespace ZENLEREX.Win.Frm.Design
 			AccessDataSet ads=new AccessDataSet();
 			System.Data.DataSet dsInfo=ads.CreatInDataSet("InterfaceInfo_GetTablesAndViews");
 			System.Data.DataSet dsOut=null;
-			if(StaticVariable.sZENLEREXWebService.Execute(dsInfo,ref dsOut))
+			if(StaticVariable.sZENLEREXWebService.Execute(dsInfo,out dsOut))
 			{
 				System.Data.DataTable dt=dsOut.Tables["TablesViews"];
 				this.FillCheckedListBox(dt);
@@ -288,7 +288,7 @@ namespace ZENLEREX.Win.Frm.Design
 			// uses.
 			dsInfo.Tables.Add(dtTableNames);
 			System.Data.DataSet dsOut=null;
-			if(StaticVariable.sZENLEREXWebService.Execute(dsInfo,ref dsOut))
+			if(StaticVariable.sZENLEREXWebService.Execute(dsInfo,out dsOut))
 			{
 				string TableName;
 				// Only a blank or all-space box keeps each column under its own source table name.

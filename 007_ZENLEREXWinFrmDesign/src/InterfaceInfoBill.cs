@@ -765,9 +765,9 @@ namespace ZENLEREX.Win.Frm.Design
 		private void Model_OrderBillBill_Load(object sender, System.EventArgs e)
 		{
 			ToolState();
-			// A copy is browsed once on load, and then the flag is cleared so later browsing
+			// Browse, edit and copy load the record; a copy clears its flag afterwards so later browsing
 			// refreshes the toolbar normally.
-			if(this.OperationState == OperationStateType.Check || this.Copy)
+			if(this.OperationState == OperationStateType.Check || this.OperationState == OperationStateType.Edit || this.Copy)
 			{
 				this.BrowseOperation();	//="当前查询
 				if(this.Copy)

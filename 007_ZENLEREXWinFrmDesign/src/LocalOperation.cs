@@ -139,7 +139,7 @@ namespace ZENLEREX.Win.Frm.Design
 			dataSet.Tables.Add(dataTable);
 			dataSet.Tables.Add(dataTable2);
 			DataSet ds = null;
-			if (global::ZENLEREX.Win.Common.StaticVariable.sZENLEREXWebService.Execute(dataSet, ref ds))
+			if (global::ZENLEREX.Win.Common.StaticVariable.sZENLEREXWebService.Execute(dataSet, out ds))
 			{
 				for (int i = 0; i < _dsFormCtrls.Tables["InputControl"].Rows.Count; i++)
 				{
@@ -189,7 +189,7 @@ namespace ZENLEREX.Win.Frm.Design
 			dataSet.Tables.Add(dataTable);
 			dataSet.Tables.Add(dataTable2);
 			DataSet ds = null;
-			if (global::ZENLEREX.Win.Common.StaticVariable.sZENLEREXWebService.Execute(dataSet, ref ds))
+			if (global::ZENLEREX.Win.Common.StaticVariable.sZENLEREXWebService.Execute(dataSet, out ds))
 			{
 				for (int j = 0; j < _dsFormCtrls.Tables["InputControl"].Rows.Count; j++)
 				{

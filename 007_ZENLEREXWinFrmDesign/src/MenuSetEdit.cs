@@ -108,12 +108,12 @@ namespace ZENLEREX.Win.Frm.Design
     {
       // Read, Modify and Copy all start from the stored record. If it cannot be loaded, further
       // operation on the form is blocked.
-      if (this.OperationState == OperationState.Read || this.OperationState == OperationState.Modify || this.Copy)
+      if (this.OperationState == ZENLEREX.Data.ModeType.Browse || this.OperationState == ZENLEREX.Data.ModeType.Modify || this.Copy)
         if (!BrowseOperation())
           this.IsAllowOperation=false;   
       // Copy loads the source record first and then replaces its code with the auto-created one,
       // so a copy is saved under a new code.
-      if (this.OperationState == OperationState.Add || this.Copy)
+      if (this.OperationState == ZENLEREX.Data.ModeType.Add || this.Copy)
         ((MyInputText)this.FindControl(this.CodeInputObjectCode)).TextBoxText = _AutoCreatedCode;  
       // The coding scheme must be loaded before saving, because SaveOperation derives the parent
       // code from this.CodeScheme.
@@ -142,7 +142,7 @@ namespace ZENLEREX.Win.Frm.Design
       // Parent code and level come from the code text and the MenuSet coding scheme. They are
       // written back into their input controls before the input set is built, so the saved row
       // carries them.
-      if (comFun.GetParentCode(mytext.TextBoxText.Trim(), this.CodeScheme, ref ParentCode, ref CodeLevel, ref ErrorString))
+      if (comFun.GetParentCode(mytext.TextBoxText.Trim(), this.CodeScheme, out ParentCode, out CodeLevel, out ErrorString))
       {
         ((MyInputText)this.FindControl(this.ParentCodeObjectCode)).TextBoxText = ParentCode;
         ((MyInputText)this.FindControl(this.CodeLevelObjectCode)).TextBoxText = CodeLevel.ToString();
@@ -156,12 +156,12 @@ namespace ZENLEREX.Win.Frm.Design
       }
 
       //数据处理
-      if (this.OperationState == OperationState.Add)
+      if (this.OperationState == ZENLEREX.Data.ModeType.Add)
       {
         dsBeforeInvoke = new AccessDataSet().CreatInDataSet(this.ServerInsertOperationObjectCode);
         this.CommonlyInputGetData(dsBeforeInvoke); //将界面输入数据复制到调用Server方法的InDataSet中
       }
-      if (this.OperationState == OperationState.Modify)
+      if (this.OperationState == ZENLEREX.Data.ModeType.Modify)
       {
         dsBeforeInvoke = new AccessDataSet().CreatInDataSet(this.ServerUpdateOperationObjectCode);
         this.CommonlyInputGetData(dsBeforeInvoke); //将界面输入数据复制到调用Server方法的InDataSet中
@@ -172,7 +172,7 @@ namespace ZENLEREX.Win.Frm.Design
       dsBeforeInvoke.Tables[MainTableName].Columns.Add("SysNumber");
       dsBeforeInvoke.Tables[MainTableName].Rows[0]["SysNumber"] = this._SystemNumber;
       //执行新增/修改操作
-      if (StaticVariable.sZENLEREXWebService.Execute(dsBeforeInvoke, ref dsAfterInvoke))
+      if (StaticVariable.sZENLEREXWebService.Execute(dsBeforeInvoke, out dsAfterInvoke))
       {
         //更新QueryData
         if (this.QueryData != null)
@@ -229,7 +229,7 @@ namespace ZENLEREX.Win.Frm.Design
       // paths so the same table can be added to a later input set.
       dsBeforeInvoke.Tables.Add(this.QueryCondition);
 
-      if (StaticVariable.sZENLEREXWebService.Execute(dsBeforeInvoke, ref OutDataSet))
+      if (StaticVariable.sZENLEREXWebService.Execute(dsBeforeInvoke, out OutDataSet))
       {
         dsBeforeInvoke.Tables.Remove("QueryCondition");
         dsBeforeInvoke=null;
@@ -254,8 +254,8 @@ namespace ZENLEREX.Win.Frm.Design
       {
         // In Add mode the state is assigned again to raise OperationStateChange, and the form
         // stays open for the next entry. Any other mode closes after saving.
-        if(this.OperationState == OperationState.Add)
-          this.OperationState = OperationState.Add;
+        if(this.OperationState == ZENLEREX.Data.ModeType.Add)
+          this.OperationState = ZENLEREX.Data.ModeType.Add;
         else
           this.Close();
       }    
@@ -269,7 +269,7 @@ namespace ZENLEREX.Win.Frm.Design
     private void Gy_MaterialEdit_OperationStateChange(object sender, EventArgs e)
     {
       // Saving is disabled only when entering Read. No other state re-enables it here.
-      if (this.OperationState == OperationState.Read)
+      if (this.OperationState == ZENLEREX.Data.ModeType.Browse)
         SaveButton.Enabled=false;
     }
 

@@ -115,7 +115,7 @@ namespace ZENLEREX.Win.Frm.Design
             }
 
             //执行操作
-            if (StaticVariable.sZENLEREXWebService.Execute(iDataSet, ref ReturnDataSet))
+            if (StaticVariable.sZENLEREXWebService.Execute(iDataSet, out ReturnDataSet))
             {
                 // After a save, the caller's grid data is refreshed by querying the record again,
                 // but only when a caller passed QueryData.
@@ -176,7 +176,7 @@ namespace ZENLEREX.Win.Frm.Design
             // DataSet.
             iDataSet.Tables.Add(this.QueryCondition);
             OutDataSet = null;
-            if (StaticVariable.sZENLEREXWebService.Execute(iDataSet, ref OutDataSet))
+            if (StaticVariable.sZENLEREXWebService.Execute(iDataSet, out OutDataSet))
             {
                 //清除查询条件
                 iDataSet.Tables.Remove("QueryCondition");
