@@ -104,6 +104,8 @@ namespace ZENLEREX.Tests
 			};
 			t.Start();
 			f.ShowDialog();
+			// under Mono a modal loop can end at once after another test's Application.Exit: show it again
+			if(iStep==0)f.ShowDialog();
 			t.Stop();
 			t.Dispose();
 			return sMessage;
