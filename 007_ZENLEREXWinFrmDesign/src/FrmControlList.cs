@@ -219,7 +219,7 @@ namespace ZENLEREX.Win.Frm.Design
 			{
 				FrmControlQueryCondition QueryConditionFrm=new FrmControlQueryCondition();
 				QueryConditionFrm.ShowDialog();
-				this.QueryCondition=QueryConditionFrm.QueryCondition;
+				if(QueryConditionFrm.QueryCondition == null) return; this.QueryCondition=QueryConditionFrm.QueryCondition;
 			}
 			// A null condition skips the query, so refreshing before any condition is set does
 			// nothing.

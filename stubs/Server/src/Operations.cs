@@ -221,6 +221,7 @@ namespace ZENLEREX.BR.SimulatorWebService
 					{
 						if (store.Columns.Count == 0) foreach (DataColumn c in data.Columns) store.Columns.Add(c.ColumnName);
 						DataRow[] found = FindByKeys(store, dr, keys);
+						foreach (string k in keys) if (dr[k].ToString().Trim() == "") throw new ServerException("DataError", "关键字[" + k + "]不能为空！");
 						if (sVerb == "Insert" && found.Length > 0) throw new ServerException("DataRepeat", "编码[" + dr[keys[keys.Length - 1]].ToString().Trim() + "]已经存在！");
 						if (sVerb == "Update" && found.Length == 0) throw new ServerException("DataError", "此记录已被其他用户删除！");
 						if (sVerb == "Insert") { DataRow n = store.NewRow(); CopyInto(dr, n); store.Rows.Add(n); }
