@@ -20,29 +20,18 @@ namespace ZENLEREX.Tests
 	public class DesignerServerFixture : IDisposable
 	{
 		public readonly string Server;
-		readonly Process host;
+		readonly TestHost host;
 		readonly string sData = Path.Combine(Path.GetTempPath(), "zlx-designer-" + Guid.NewGuid().ToString("N"));
 
 		public DesignerServerFixture()
 		{
-			TcpListener l = new TcpListener(IPAddress.Loopback, 0);
-			l.Start();
-			int iPort = ((IPEndPoint)l.LocalEndpoint).Port;
-			l.Stop();
-			string sExe = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "ZENLEREX.Server.Host.exe"));
-			host = Process.Start(new ProcessStartInfo("mono", "\"" + sExe + "\" --port " + iPort + " --data \"" + sData + "\"") { UseShellExecute = false });
-			Server = "http://127.0.0.1:" + iPort;
-			for (int i = 0; i < 900; i++)
-			{
-				try { using (new TcpClient("127.0.0.1", iPort)) return; }
-				catch (SocketException) { Thread.Sleep(100); }
-			}
+			host = new TestHost(sData);
+			Server = host.Server;
 		}
 
 		public void Dispose()
 		{
-			try { host.Kill(); host.WaitForExit(5000); } catch { }
-			try { Directory.Delete(sData, true); } catch { }
+			host.Dispose();
 		}
 	}
 

@@ -22,32 +22,22 @@ namespace ZENLEREX.Tests
 	public class ExampleServerFixture : IDisposable
 	{
 		public readonly ZENLEREXWebService Service;
-		readonly Process host;
+		readonly TestHost host;
 		readonly string sData = Path.Combine(Path.GetTempPath(), "zlx-example-" + Guid.NewGuid().ToString("N"));
 
 		public ExampleServerFixture()
 		{
-			TcpListener l = new TcpListener(IPAddress.Loopback, 0);
-			l.Start();
-			int iPort = ((IPEndPoint)l.LocalEndpoint).Port;
-			l.Stop();
-			string sExe = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "ZENLEREX.Server.Host.exe"));
-			host = Process.Start(new ProcessStartInfo("mono", "\"" + sExe + "\" --port " + iPort + " --data \"" + sData + "\"") { UseShellExecute = false });
-			for (int i = 0; i < 300; i++)
-			{
-				try { using (new TcpClient("127.0.0.1", iPort)) break; }
-				catch (SocketException) { Thread.Sleep(100); }
-			}
+			host = new TestHost(sData);
+
 			ZENLEREXWebService.ConnectType = 0;
-			Service = new ZENLEREXWebService("http://127.0.0.1:" + iPort);
+			Service = new ZENLEREXWebService(host.Server);
 			DataSet ds;
 			Assert.True(Service.Login("001", "admin", "admin", "2026-03-15", "", "test", "127.0.0.1", out ds));
 		}
 
 		public void Dispose()
 		{
-			try { host.Kill(); host.WaitForExit(5000); } catch { }
-			try { Directory.Delete(sData, true); } catch { }
+			host.Dispose();
 		}
 	}
 

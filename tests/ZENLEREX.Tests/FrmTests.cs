@@ -20,25 +20,8 @@ namespace ZENLEREX.Tests
 	public class FrmServerFixture : IDisposable
 	{
 		public readonly ZENLEREXWebService Service;
-		readonly Process host;
+		readonly TestHost host;
 		readonly string sData = Path.Combine(Path.GetTempPath(), "zlx-frm-" + Guid.NewGuid().ToString("N"));
-
-		/// <summary>A store table file; each row is "Column=Value;...".</summary>
-		static void Table(string sDir, string sName, params string[] rows)
-		{
-			StringBuilder sb = new StringBuilder("<" + sName + ">");
-			foreach (string r in rows)
-			{
-				sb.Append("<Row>");
-				foreach (string kv in r.Split(';'))
-				{
-					string[] p = kv.Split(new[] { '=' }, 2);
-					sb.Append("<" + p[0] + ">" + System.Security.SecurityElement.Escape(p[1]) + "</" + p[0] + ">");
-				}
-				sb.Append("</Row>");
-			}
-			File.WriteAllText(Path.Combine(sDir, sName + ".xml"), sb.Append("</" + sName + ">").ToString());
-		}
 
 		static string Item(string sScreen, int iType, string sId, string sName, int iTop, int iLeft, int iWidth, int iHeight, string sMore)
 		{
@@ -50,11 +33,11 @@ namespace ZENLEREX.Tests
 		public static void WriteScreens(string sDir)
 		{
 			Directory.CreateDirectory(sDir);
-			Table(sDir, "System_GroupInput", "GroupInputCode=Test_All;GroupInputName=全部控件;FormWidth=720;FormHeight=560",
+			TestHost.Table(sDir, "System_GroupInput", "GroupInputCode=Test_All;GroupInputName=全部控件;FormWidth=720;FormHeight=560",
 				"GroupInputCode=Test_Bill;GroupInputName=测试单据;FormWidth=640;FormHeight=440",
 				"GroupInputCode=Test_Query;GroupInputName=测试查询;FormWidth=420;FormHeight=300");
 			const string A = "Test_All", B = "Test_Bill", Q = "Test_Query", N = "DataType=2;InputIntlength=10;InputDeciLength=2;ReturnData=True;";
-			Table(sDir, "System_GroupInputList",
+			TestHost.Table(sDir, "System_GroupInputList",
 				Item(A, 0, "tc", "", 10, 10, 660, 300, "Anchor=5"),
 				Item(A, 1, "tp1", "基本", 0, 0, 0, 0, "Parent=tc"),
 				Item(A, 2, "gb", "分组", 10, 10, 300, 150, "Anchor=3;Parent=tp1"),
@@ -83,42 +66,32 @@ namespace ZENLEREX.Tests
 				Item(Q, 3, "MaxQty", "到:", 70, 10, 200, 21, "FieldName=Qty;" + N + "QueryConnectionType=4"),
 				Item(Q, 3, "Memo", "备注:", 100, 10, 200, 21, "FieldName=Memo"),
 				Item(Q, 10, "Period", "期间:", 130, 10, 200, 21, "FieldName=KjYear;ReferenceFieldName=Period;ReturnData=True;QueryConnectionType=1;YearAndPeriod=True;InsertPeriod=True"));
-			Table(sDir, "System_Grid", "GridCode=Test_Grid;DataTableName=BillDetail;KeepDataRows=2");
+			TestHost.Table(sDir, "System_Grid", "GridCode=Test_Grid;DataTableName=BillDetail;KeepDataRows=2");
 			const string C = "GridCode=Test_Grid;EditFlag=True;InputIntLength=10;InputDeciLength=2;";
-			Table(sDir, "System_GridList",
+			TestHost.Table(sDir, "System_GridList",
 				C + "ColumnId=Item;FieldsName=Item;HeaderText1=物品;ColumnOrder=1;Columnwidth=120;DataType=0;ChartAnalyse=1",
 				C + "ColumnId=Qty;FieldsName=Qty;HeaderText1=数量;ColumnOrder=2;Columnwidth=80;DataType=2;ExpressionCode=E2;ChartAnalyse=3",
 				C + "ColumnId=Price;FieldsName=Price;HeaderText1=单价;ColumnOrder=3;Columnwidth=80;DataType=2;ExpressionCode=E2;ChartAnalyse=2",
 				C + "ColumnId=Money;FieldsName=Money;HeaderText1=金额;ColumnOrder=4;Columnwidth=100;DataType=2;ChartAnalyse=2");
-			Table(sDir, "System_ComboBoxItem", "HelpCode=Test_Type;Name=甲类;Value=A", "HelpCode=Test_Type;Name=乙类;Value=B");
-			Table(sDir, "System_Expression", "GroupInputCode=Test_Bill;ItemID=Qty;Code=E1;Expression=Amount=[Qty]*[Price]",
+			TestHost.Table(sDir, "System_ComboBoxItem", "HelpCode=Test_Type;Name=甲类;Value=A", "HelpCode=Test_Type;Name=乙类;Value=B");
+			TestHost.Table(sDir, "System_Expression", "GroupInputCode=Test_Bill;ItemID=Qty;Code=E1;Expression=Amount=[Qty]*[Price]",
 				"GroupInputCode=Test_Bill;ItemID=Grid;ColumnId=Qty;Code=E2;Expression=Money=[Qty]*[Price]");
 		}
 
 		public FrmServerFixture()
 		{
 			WriteScreens(sData);
-			TcpListener l = new TcpListener(IPAddress.Loopback, 0);
-			l.Start();
-			int iPort = ((IPEndPoint)l.LocalEndpoint).Port;
-			l.Stop();
-			string sExe = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "ZENLEREX.Server.Host.exe"));
-			host = Process.Start(new ProcessStartInfo("mono", "\"" + sExe + "\" --port " + iPort + " --data \"" + sData + "\"") { UseShellExecute = false });
-			for (int i = 0; i < 300; i++)
-			{
-				try { using (new TcpClient("127.0.0.1", iPort)) break; }
-				catch (SocketException) { Thread.Sleep(100); }
-			}
+			host = new TestHost(sData);
+
 			ZENLEREXWebService.ConnectType = 0;
-			Service = new ZENLEREXWebService("http://127.0.0.1:" + iPort);
+			Service = new ZENLEREXWebService(host.Server);
 			DataSet ds;
 			Assert.True(Service.Login("001", "admin", "admin", "2026-03-15", "", "test", "127.0.0.1", out ds));
 		}
 
 		public void Dispose()
 		{
-			try { host.Kill(); host.WaitForExit(5000); } catch { }
-			try { Directory.Delete(sData, true); } catch { }
+			host.Dispose();
 		}
 	}
 

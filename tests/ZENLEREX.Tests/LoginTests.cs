@@ -17,31 +17,18 @@ namespace ZENLEREX.Tests
 	public class LoginServerFixture : IDisposable
 	{
 		public readonly string Server;
-		readonly Process host;
+		readonly TestHost host;
 		readonly string sData=Path.Combine(Path.GetTempPath(),"zlx-login-"+Guid.NewGuid().ToString("N"));
 
 		public LoginServerFixture()
 		{
-			TcpListener l=new TcpListener(IPAddress.Loopback,0);
-			l.Start();
-			int iPort=((IPEndPoint)l.LocalEndpoint).Port;
-			l.Stop();
-			string sExe=Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory,"..","ZENLEREX.Server.Host.exe"));
-			host=Process.Start(new ProcessStartInfo("mono","\""+sExe+"\" --port "+iPort+" --data \""+sData+"\" --timeout 0.05"){UseShellExecute=false});
-			Server="http://127.0.0.1:"+iPort;
-			for(int i=0;i<300;i++)
-			{
-				try{using(new TcpClient("127.0.0.1",iPort))break;}
-				catch(SocketException){Thread.Sleep(100);}
-			}
-			// the first request starts the web application, which can take seconds
-			try{new WebClient().DownloadString(Server+"/ZENLEREX_ERP7.0SERVER/ZENLEREXWebService.asmx");}catch(WebException){}
+			host=new TestHost(sData,"--timeout 0.05");
+			Server=host.Server;
 		}
 
 		public void Dispose()
 		{
-			try{host.Kill();host.WaitForExit(5000);}catch{}
-			try{Directory.Delete(sData,true);}catch{}
+			host.Dispose();
 		}
 	}
 

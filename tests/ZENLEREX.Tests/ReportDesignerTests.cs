@@ -26,33 +26,17 @@ namespace ZENLEREX.Tests
 	{
 		public readonly ZENLEREXWebService Service;
 		public readonly string Server;
-		readonly Process host;
+		readonly TestHost host;
 		readonly string sData = Path.Combine(Path.GetTempPath(), "zlx-rd-" + Guid.NewGuid().ToString("N"));
-
-		static void Table(string sDir, string sName, params string[] rows)
-		{
-			StringBuilder sb = new StringBuilder("<" + sName + ">");
-			foreach (string r in rows)
-			{
-				sb.Append("<Row>");
-				foreach (string kv in r.Split(';'))
-				{
-					string[] p = kv.Split(new[] { '=' }, 2);
-					sb.Append("<" + p[0] + ">" + System.Security.SecurityElement.Escape(p[1]) + "</" + p[0] + ">");
-				}
-				sb.Append("</Row>");
-			}
-			File.WriteAllText(Path.Combine(sDir, sName + ".xml"), sb.Append("</" + sName + ">").ToString());
-		}
 
 		public ReportDesignerFixture()
 		{
 			Directory.CreateDirectory(sData);
-			Table(sData, "System_System", "SystemCode=XS;SystemName=销售管理", "SystemCode=SYS;SystemName=系统设置");
-			Table(sData, "System_GroupInput", "GroupInputCode=XS_Order;GroupInputName=销售订单;SystemCode=XS;TypeCode=1",
+			TestHost.Table(sData, "System_System", "SystemCode=XS;SystemName=销售管理", "SystemCode=SYS;SystemName=系统设置");
+			TestHost.Table(sData, "System_GroupInput", "GroupInputCode=XS_Order;GroupInputName=销售订单;SystemCode=XS;TypeCode=1",
 				"GroupInputCode=XS_Customer;GroupInputName=客户资料;SystemCode=XS;TypeCode=0");
 			const string O = "GroupInputCode=XS_Order;ItemID=";
-			Table(sData, "System_GroupInputList",
+			TestHost.Table(sData, "System_GroupInputList",
 				O + "gbHead;ControlType=2;ItemName=单据头;ItemTop=48;ItemLeft=8;ItemWidth=600;ItemHeight=90",
 				O + "BillCode;ControlType=3;ItemName=单号:;ItemTop=20;ItemLeft=10;ItemWidth=180;ItemHeight=21;Parent=gbHead;FieldName=BillCode",
 				O + "Customer;ControlType=10;ItemName=客户:;ItemTop=20;ItemLeft=220;ItemWidth=180;ItemHeight=21;Parent=gbHead;FieldName=Customer",
@@ -63,24 +47,15 @@ namespace ZENLEREX.Tests
 				O + "btnOk;ControlType=9;ItemName=确定;ItemTop=360;ItemLeft=8;ItemWidth=80;ItemHeight=24",
 				O + "Maker;ControlType=3;ItemName=制单人:;ItemTop=390;ItemLeft=8;ItemWidth=180;ItemHeight=21;Anchor=2;FieldName=Maker",
 				"GroupInputCode=XS_Customer;ItemID=Code;ControlType=3;ItemName=编码:;ItemTop=50;ItemLeft=10;ItemWidth=200;ItemHeight=21;FieldName=Code");
-			Table(sData, "System_Grid", "GridCode=XS_OrderGrid;DataTableName=OrderDetail;FixRows=1;FixRowHeight=22");
+			TestHost.Table(sData, "System_Grid", "GridCode=XS_OrderGrid;DataTableName=OrderDetail;FixRows=1;FixRowHeight=22");
 			const string G = "GridCode=XS_OrderGrid;ColumnId=";
-			Table(sData, "System_GridList", G + "Item;FieldsName=Item;HeaderText1=物品;ColumnOrder=1;Columnwidth=120",
+			TestHost.Table(sData, "System_GridList", G + "Item;FieldsName=Item;HeaderText1=物品;ColumnOrder=1;Columnwidth=120",
 				G + "Qty;FieldsName=Qty;HeaderText1=数量;ColumnOrder=2;Columnwidth=80;DataType=2;ColumnAlignment=2;ColumnSum=True",
 				G + "Money;FieldsName=Money;HeaderText1=金额;ColumnOrder=3;Columnwidth=100;DataType=2;ColumnAlignment=2;ColumnSum=True");
-			TcpListener l = new TcpListener(IPAddress.Loopback, 0);
-			l.Start();
-			int iPort = ((IPEndPoint)l.LocalEndpoint).Port;
-			l.Stop();
-			string sExe = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "ZENLEREX.Server.Host.exe"));
-			host = Process.Start(new ProcessStartInfo("mono", "\"" + sExe + "\" --port " + iPort + " --data \"" + sData + "\"") { UseShellExecute = false });
-			for (int i = 0; i < 300; i++)
-			{
-				try { using (new TcpClient("127.0.0.1", iPort)) break; }
-				catch (SocketException) { Thread.Sleep(100); }
-			}
+			host = new TestHost(sData);
+
 			ZENLEREXWebService.ConnectType = 0;
-			Server = "http://127.0.0.1:" + iPort;
+			Server = host.Server;
 			Service = new ZENLEREXWebService(Server);
 			DataSet ds;
 			Assert.True(Service.Login("001", "admin", "admin", "2026-03-15", "", "test", "127.0.0.1", out ds));
@@ -100,8 +75,7 @@ namespace ZENLEREX.Tests
 
 		public void Dispose()
 		{
-			try { host.Kill(); host.WaitForExit(5000); } catch { }
-			try { Directory.Delete(sData, true); } catch { }
+			host.Dispose();
 		}
 	}
 

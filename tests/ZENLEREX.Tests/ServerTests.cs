@@ -15,7 +15,7 @@ namespace ZENLEREX.Tests
 	{
 		public readonly int Port;
 		public readonly string Files = Path.Combine(Path.GetTempPath(), "zlx-files-" + Guid.NewGuid().ToString("N"));
-		readonly Process host;
+		readonly TestHost host;
 
 		public ServerHostFixture()
 		{
@@ -23,23 +23,13 @@ namespace ZENLEREX.Tests
 			File.WriteAllText(Path.Combine(Files, "ClientVersion.xml"), "<ClientVersion><Version>7.0.0.2</Version></ClientVersion>");
 			File.WriteAllText(Path.Combine(Files, "UpdTestA.txt"), "server A");
 			File.WriteAllText(Path.Combine(Files, "UpdTestB.txt"), "server B");
-			TcpListener l = new TcpListener(System.Net.IPAddress.Loopback, 0);
-			l.Start();
-			Port = ((System.Net.IPEndPoint)l.LocalEndpoint).Port;
-			l.Stop();
-			string exe = Path.GetFullPath(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "..", "ZENLEREX.Server.Host.exe"));
-			string data = Path.Combine(Path.GetTempPath(), "zlx-data-" + Guid.NewGuid().ToString("N"));
-			host = Process.Start(new ProcessStartInfo("mono", "\"" + exe + "\" --port " + Port + " --files \"" + Files + "\" --data \"" + data + "\"") { UseShellExecute = false });
-			for (int i = 0; i < 100; i++)
-			{
-				try { using (new TcpClient("127.0.0.1", Port)) return; }
-				catch (SocketException) { Thread.Sleep(200); }
-			}
+			host = new TestHost(Path.Combine(Path.GetTempPath(), "zlx-data-" + Guid.NewGuid().ToString("N")), "--files \"" + Files + "\"");
+			Port = host.Port;
 		}
 
 		public void Dispose()
 		{
-			try { host.Kill(); } catch { }
+			host.Dispose();
 		}
 	}
 
