@@ -102,6 +102,8 @@ namespace ZENLEREX.Win.UserControl
                 col.Width = int.Parse(StyleValue(dr, "ColumnWidth", "100"));
                 col.Visible = bVisible;
                 col.AllowMerging = true;
+                // 查询网格只显示数据; 选择列由使用者在 Click 中切换
+                col.AllowEditing = false;
                 col.TextAlignFixed = TextAlignEnum.CenterCenter;
                 switch (StyleValue(dr, "ColumnAlignment", "0"))
                 {

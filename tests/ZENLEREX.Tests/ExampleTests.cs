@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Diagnostics;
+using System.Drawing;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
@@ -174,6 +175,18 @@ namespace ZENLEREX.Tests
 
 		static void F2(MyInputText t) { Call(t, "myTextBox1_KeyDown", t, new KeyEventArgs(Keys.F2)); }
 
+		/// <summary>A left click in the middle of a grid cell: mouse down, up, then Click, as WinForms raises them.</summary>
+		static void ClickCell(C1.Win.C1FlexGrid.C1FlexGrid g, int r, string sCol)
+		{
+			const BindingFlags nonPublic = BindingFlags.Instance | BindingFlags.NonPublic;
+			int c = g.Cols[sCol].Index;
+			Rectangle rc = (Rectangle)typeof(C1.Win.C1FlexGrid.C1FlexGridBase).GetMethod("CellRect", nonPublic).Invoke(g, new object[] { r, c, r, c });
+			MouseEventArgs e = new MouseEventArgs(MouseButtons.Left, 1, rc.X + rc.Width / 2, rc.Y + rc.Height / 2, 0);
+			typeof(Control).GetMethod("OnMouseDown", nonPublic).Invoke(g, new object[] { e });
+			typeof(Control).GetMethod("OnMouseUp", nonPublic).Invoke(g, new object[] { e });
+			typeof(Control).GetMethod("OnClick", nonPublic).Invoke(g, new object[] { EventArgs.Empty });
+		}
+
 		[Fact]
 		public void ListLookUpPagesFindsAndPicks()
 		{
@@ -212,8 +225,8 @@ namespace ZENLEREX.Tests
 					tv.SelectedNode = tv.Nodes[1].Nodes[0];
 					GridQuery g = F<GridQuery>(d, "gridQuery1");
 					Assert.Equal(7, g.Rows.Count - g.Rows.Fixed);
-					g[g.Rows.Fixed, "Select"] = true;
-					g[g.Rows.Fixed + 2, "Select"] = true;
+					ClickCell(g, g.Rows.Fixed, "Select");
+					ClickCell(g, g.Rows.Fixed + 2, "Select");
 					F<XPButton>(d, "OKButton").PerformClick();
 				});
 				sPicked = t.Text;
@@ -383,8 +396,7 @@ namespace ZENLEREX.Tests
 				g[g.Rows.Fixed + 2, "Select"] = true;
 				f.OkButton.PerformClick();
 			});
-			// OK returns (the ticked rows come back through GridInput.GridDataSource, see the report on its first row)
-			Assert.NotNull(s);
+			Assert.Equal("G014,G015", s);
 		}
 	}
 }

@@ -102,11 +102,8 @@ namespace ZENLEREX.Examples
 			if (!bOk) return null;
 			DataTable dt = ((GridInput)f.FindControl(f.GridName)).GridDataSource;
 			var codes = new System.Collections.Generic.List<string>();
-			foreach (DataRow dr in dt.Rows)
-			{
-				bool b;
-				if (dt.Columns.Contains("Select") && bool.TryParse(dr["Select"].ToString(), out b) && b) codes.Add(dr["GoodsCode"].ToString().Trim());
-			}
+			// with the select column shown, the grid hands back the ticked rows only
+			foreach (DataRow dr in dt.Rows) codes.Add(dr["GoodsCode"].ToString().Trim());
 			StatusBar1.Text = "选中商品:" + string.Join(",", codes.ToArray());
 			return string.Join(",", codes.ToArray());
 		}
