@@ -249,14 +249,35 @@ namespace ZENLEREX.Tests
 					F<XPButton>(l, "OkButton").PerformClick();
 				});
 				Assert.Equal("zhang@zenlerex.local,admin@zenlerex.local", f.FindControl("Email").Text);
-				iMsgID = int.Parse(f.FindControl("MsgID").Text);
 				f.FindControl("MsgName").Text = "盘点完成";
 				f.FindControl("MsgContent").Text = "请查收。";
 				Press(f.toolBarBase, "SendButton");
 				Assert.Equal(2, f.OperationState);
+				iMsgID = int.Parse(f.FindControl("MsgID").Text);
 				f.Close();
 			});
 			Assert.Contains(iMsgID.ToString(), ItemTexts(tc));
+		}
+
+		[Fact]
+		public void TaskCenterTransmitsThenTakesBackFromEdit()
+		{
+			TaskCenter tc = main.ShowTaskCenter();
+			Select(tc, "2");
+			Modal<TaskCenterEdit>(() => Bar(tc, "TransmitButton"), f =>
+			{
+				Assert.Equal("Fw:月末盘点安排", f.FindControl("MsgName").Text);
+				f.FindControl("Email").Text = "admin@zenlerex.local";
+				Press(f.toolBarBase, "SendButton");
+				string sMsgID = f.FindControl("MsgID").Text;
+				Bar(tc, "RefreshButton");
+				Assert.Contains(sMsgID, ItemTexts(tc));
+				Press(f.toolBarBase, "DelButton");
+				Bar(tc, "RefreshButton");
+				Assert.DoesNotContain(sMsgID, ItemTexts(tc));
+				f.Close();
+			});
+			Assert.Equal("是否删除当前邮件？", messages[0]);
 		}
 
 		[Fact]

@@ -109,27 +109,35 @@ namespace ZENLEREX.BR.SimulatorWebService
 			return Reply(id);
 		}
 
-		static int NextMsgID()
+		static int NextMsgID() { return MaxMsgID() + 1; }
+
+		static int MaxMsgID()
 		{
 			int iMax = 0;
 			DataTable store = DataStore.Table("System_TaskCenter", true);
 			if (store.Columns.Contains("MsgID"))
 				foreach (DataRow dr in store.Rows) iMax = Math.Max(iMax, Int(dr["MsgID"], 0));
-			return iMax + 1;
+			return iMax;
 		}
 
+		/// <summary>The current maximum MsgID: the edit form shows it, and after sending it is the stored message's.</summary>
 		public static DataSet TaskCenter_GetMaxID(DataSet ds, Session session)
 		{
 			DataTable dt = new DataTable("ReturnTable");
 			dt.Columns.Add("MsgID", typeof(int));
-			dt.Rows.Add(NextMsgID());
+			dt.Rows.Add(MaxMsgID());
 			return Reply(dt);
 		}
 
-		/// <summary>Deletes the session user's copies of the messages named by MsgID rows.</summary>
+		/// <summary>Deletes the session user's copies of the messages named by MsgID rows; with OldMsgID (the
+		/// maximum before the edit form sent) it takes back every copy the user sent after it, up to MsgID.</summary>
 		public static DataSet TaskCenter_Delete(DataSet ds, Session session)
 		{
-			DataRow[] rows = MyMessages(ds.Tables["QueryCondition"], "MsgID", session);
+			DataTable qc = ds.Tables["QueryCondition"];
+			string sOld = Param(qc, "OldMsgID");
+			DataRow[] rows = sOld == null ? MyMessages(qc, "MsgID", session)
+				: DataStore.Table("System_TaskCenter", true).Select("Sender=" + DataStore.Quote(session == null ? "" : session.UserName)
+					+ " AND Convert(MsgID, 'System.Int32') > " + Int(sOld, 0) + " AND Convert(MsgID, 'System.Int32') <= " + Int(Param(qc, "MsgID"), 0));
 			if (rows.Length == 0) throw new ServerException("DataError", "此邮件已被删除！");
 			foreach (DataRow dr in rows) dr.Delete();
 			DataStore.Save(DataStore.Table("System_TaskCenter"));
