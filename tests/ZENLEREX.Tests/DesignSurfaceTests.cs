@@ -16,40 +16,17 @@ using ZENLEREX.Win.UserControl;
 
 namespace ZENLEREX.Tests
 {
-	/// <summary>The server host on a free 127.0.0.1 port, its data in a scratch folder, logged in as admin.</summary>
-	public class DesignSurfaceFixture : IDisposable
-	{
-		public readonly ZENLEREXWebService Service;
-		readonly TestHost host;
-		readonly string sData = Path.Combine(Path.GetTempPath(), "zlx-surface-" + Guid.NewGuid().ToString("N"));
-
-		public DesignSurfaceFixture()
-		{
-			host = new TestHost(sData);
-
-			ZENLEREXWebService.ConnectType = 0;
-			Service = new ZENLEREXWebService(host.Server);
-			DataSet ds;
-			Assert.True(Service.Login("001", "admin", "admin", "2026-03-15", "", "test", "127.0.0.1", out ds));
-		}
-
-		public void Dispose()
-		{
-			host.Dispose();
-		}
-	}
-
 	/// <summary>The design surface of the form designer: FrmMain's tree and toolbar, FrmEdit and its dialogs.</summary>
-	public class DesignSurfaceTests : IClassFixture<DesignSurfaceFixture>, IDisposable
+	public class DesignSurfaceTests : IClassFixture<HostFixture>, IDisposable
 	{
 		const BindingFlags Any = BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic;
 		readonly FrmMain main;
 		readonly List<string> messages = new List<string>();
 
-		public DesignSurfaceTests(DesignSurfaceFixture fx)
+		public DesignSurfaceTests(HostFixture fx)
 		{
 			ZENLEREXWebService.ConnectType = 0;
-			StaticVariable.sZENLEREXWebService = fx.Service;
+			StaticVariable.sZENLEREXWebService = fx.Admin;
 			StaticVariable.OperationUserCode = "admin";
 			main = new FrmMain("test") { ShowInTaskbar = false };
 			main.Show();

@@ -16,27 +16,8 @@ using ZENLEREX.Win.UserControl;
 
 namespace ZENLEREX.Tests
 {
-	/// <summary>The server host on a free 127.0.0.1 port with its data in a scratch folder.</summary>
-	public class DesignerServerFixture : IDisposable
-	{
-		public readonly string Server;
-		readonly TestHost host;
-		readonly string sData = Path.Combine(Path.GetTempPath(), "zlx-designer-" + Guid.NewGuid().ToString("N"));
-
-		public DesignerServerFixture()
-		{
-			host = new TestHost(sData);
-			Server = host.Server;
-		}
-
-		public void Dispose()
-		{
-			host.Dispose();
-		}
-	}
-
 	/// <summary>The form designer as a user runs it: FrmMain.Main, the login, the main menu and the dialogs.</summary>
-	public class DesignerTests : IClassFixture<DesignerServerFixture>
+	public class DesignerTests : IClassFixture<HostFixture>
 	{
 		const BindingFlags Any = BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic;
 		static object Get(object o, string n) { return o.GetType().GetField(n, Any).GetValue(o); }
@@ -44,7 +25,7 @@ namespace ZENLEREX.Tests
 		static Form MessageBoxForm() { return Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Visible && f.GetType().Name == "MessageBoxForm"); }
 
 		static string Server;
-		public DesignerTests(DesignerServerFixture fx)
+		public DesignerTests(HostFixture fx)
 		{
 			Server = fx.Server;
 			File.WriteAllText(Path.Combine(Application.StartupPath, "LoginInfo"), "<LoginInfo><BRServer>" + Server + "</BRServer><ConnectType>0</ConnectType></LoginInfo>");

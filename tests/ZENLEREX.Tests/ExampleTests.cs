@@ -18,40 +18,15 @@ using ZENLEREX.Win.UserControl;
 
 namespace ZENLEREX.Tests
 {
-	/// <summary>The server host over SOAP with the shipped Database/ and a scratch working copy; logged in as admin.
-	/// One per test, as the jobs change the store (messages read, sent, deleted).</summary>
-	public class ExampleServerFixture : IDisposable
-	{
-		public readonly ZENLEREXWebService Service;
-		readonly TestHost host;
-		readonly string sData = Path.Combine(Path.GetTempPath(), "zlx-example-" + Guid.NewGuid().ToString("N"));
-
-		public ExampleServerFixture()
-		{
-			host = new TestHost(sData);
-
-			ZENLEREXWebService.ConnectType = 0;
-			Service = new ZENLEREXWebService(host.Server);
-			DataSet ds;
-			Assert.True(Service.Login("001", "admin", "admin", "2026-03-15", "", "test", "127.0.0.1", out ds));
-		}
-
-		public void Dispose()
-		{
-			host.Dispose();
-		}
-	}
-
 	public class ExampleTests : IDisposable
 	{
-		readonly ExampleServerFixture fx = new ExampleServerFixture();
+		readonly TestHost fx = new TestHost(); // one per test, as the jobs change the store (messages read, sent, deleted)
 		readonly ExampleMain main;
 		readonly List<string> messages = new List<string>();
 
 		public ExampleTests()
 		{
-			ZENLEREXWebService.ConnectType = 0;
-			StaticVariable.sZENLEREXWebService = fx.Service;
+			StaticVariable.sZENLEREXWebService = fx.Admin;
 			StaticVariable.OperationUserCode = "admin";
 			StaticVariable.OperationUserName = "系统管理员";
 			main = new ExampleMain("") { ShowInTaskbar = false };

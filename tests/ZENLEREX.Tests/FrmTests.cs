@@ -82,11 +82,7 @@ namespace ZENLEREX.Tests
 		{
 			WriteScreens(sData);
 			host = new TestHost(sData);
-
-			ZENLEREXWebService.ConnectType = 0;
-			Service = new ZENLEREXWebService(host.Server);
-			DataSet ds;
-			Assert.True(Service.Login("001", "admin", "admin", "2026-03-15", "", "test", "127.0.0.1", out ds));
+			Service = host.Admin;
 		}
 
 		public void Dispose()

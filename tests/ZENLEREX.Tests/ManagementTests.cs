@@ -16,27 +16,8 @@ using SystemException = ZENLEREX.Win.Frm.Design.SystemException;
 
 namespace ZENLEREX.Tests
 {
-	/// <summary>The server host on a free 127.0.0.1 port, its changes in a scratch folder.</summary>
-	public class ManagementServerFixture : IDisposable
-	{
-		public readonly string Server;
-		readonly TestHost host;
-		readonly string sData = Path.Combine(Path.GetTempPath(), "zlx-manage-" + Guid.NewGuid().ToString("N"));
-
-		public ManagementServerFixture()
-		{
-			host = new TestHost(sData);
-			Server = host.Server;
-		}
-
-		public void Dispose()
-		{
-			host.Dispose();
-		}
-	}
-
 	/// <summary>The designer's management screens, opened from the main menu as a user does.</summary>
-	public class ManagementTests : IClassFixture<ManagementServerFixture>
+	public class ManagementTests : IClassFixture<HostFixture>
 	{
 		const BindingFlags Any = BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic;
 		static object Get(object o, string n) { return o.GetType().GetField(n, Any).GetValue(o); }
@@ -45,7 +26,7 @@ namespace ZENLEREX.Tests
 		static T Find<T>(Control c, string s) where T : Control { return (T)CommonFunction.FindControl(c, s); }
 		static string sMessage;
 
-		public ManagementTests(ManagementServerFixture fx)
+		public ManagementTests(HostFixture fx)
 		{
 			File.WriteAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "LoginInfo"), "<LoginInfo><BRServer>" + fx.Server + "</BRServer><ConnectType>0</ConnectType></LoginInfo>");
 		}

@@ -53,12 +53,9 @@ namespace ZENLEREX.Tests
 				G + "Qty;FieldsName=Qty;HeaderText1=数量;ColumnOrder=2;Columnwidth=80;DataType=2;ColumnAlignment=2;ColumnSum=True",
 				G + "Money;FieldsName=Money;HeaderText1=金额;ColumnOrder=3;Columnwidth=100;DataType=2;ColumnAlignment=2;ColumnSum=True");
 			host = new TestHost(sData);
-
-			ZENLEREXWebService.ConnectType = 0;
 			Server = host.Server;
-			Service = new ZENLEREXWebService(Server);
+			Service = host.Admin;
 			DataSet ds;
-			Assert.True(Service.Login("001", "admin", "admin", "2026-03-15", "", "test", "127.0.0.1", out ds));
 			StaticVariable.sZENLEREXWebService = Service;
 			// reports to open, save and delete, built and stored as the batch wizard does
 			DataSet dsIn = new AccessDataSet().CreatInDataSet("Report_NewReportWizardCQO");
