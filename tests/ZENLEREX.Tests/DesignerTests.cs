@@ -28,7 +28,7 @@ namespace ZENLEREX.Tests
 		public DesignerTests(HostFixture fx)
 		{
 			Server = fx.Server;
-			File.WriteAllText(Path.Combine(Application.StartupPath, "LoginInfo"), "<LoginInfo><BRServer>" + Server + "</BRServer><ConnectType>0</ConnectType></LoginInfo>");
+			File.WriteAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "LoginInfo"), "<LoginInfo><BRServer>" + Server + "</BRServer><ConnectType>0</ConnectType></LoginInfo>");
 		}
 
 		/// <summary>Runs FrmMain.Main on a UI thread; a timer inside its message loops does each step in turn (a step

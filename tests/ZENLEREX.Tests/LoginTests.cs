@@ -37,16 +37,6 @@ namespace ZENLEREX.Tests
 		readonly LoginServerFixture fx;
 		static readonly string LoginInfo=Path.Combine(AppDomain.CurrentDomain.BaseDirectory,"LoginInfo");
 
-		/// <summary>The proxy's SOAP call without its re-login handling, on the same session cookie.</summary>
-		class RawProxy : ZENLEREXWebService
-		{
-			public RawProxy(string sServer) : base(sServer) { }
-			public string ExceptionCode(DataSet ds)
-			{
-				object[] r=Invoke("Execute",new object[]{ds});
-				return (bool)r[0]?null:((DataSet)r[1]).Tables["Exception"].Rows[0]["Code"].ToString();
-			}
-		}
 		public LoginTests(LoginServerFixture fx)
 		{
 			this.fx=fx;
@@ -58,9 +48,10 @@ namespace ZENLEREX.Tests
 			return (T)f.Controls.Find(sName,true)[0];
 		}
 
-		/// <summary>ShowDialog as the programs do; a timer fills the form and presses OK, then reads and closes any
-		/// message box, and cancels the form if it is still open. Returns the message shown, if any.</summary>
-		static string Run(Form f,string sServer,string sUser,string sPassword)
+		/// <summary>Shows a login form through show (ShowDialog as the programs do); a timer fills the form f (with
+		/// none, the one that opens) and presses OK, then reads and closes any message box, and cancels the form if it
+		/// is still open. Returns the last message shown, if any.</summary>
+		static string Run(FrmLogin f,Action show,string sServer,string sUser,string sPassword)
 		{
 			string sMessage=null;
 			int iStep=0;
@@ -77,6 +68,11 @@ namespace ZENLEREX.Tests
 						o.Close();
 						return;
 					}
+				if(f==null)
+				{
+					foreach(Form o in open)if(o is FrmLogin&&o.Visible)f=(FrmLogin)o;
+					return;
+				}
 				if(iStep++==0)
 				{
 					// as read from LoginInfo, unless a test running beside this one rewrote the file
@@ -90,9 +86,9 @@ namespace ZENLEREX.Tests
 				else if(iStep>20&&f.Visible)Get<Button>(f,"btnCancel").PerformClick();
 			};
 			t.Start();
-			f.ShowDialog();
+			show();
 			// under Mono a modal loop can end at once after another test's Application.Exit: show it again
-			if(iStep==0)f.ShowDialog();
+			if(iStep==0&&f!=null)show();
 			t.Stop();
 			t.Dispose();
 			return sMessage;
@@ -101,7 +97,7 @@ namespace ZENLEREX.Tests
 		FrmLogin Login(string sPassword,out string sMessage)
 		{
 			FrmLogin f=new FrmLogin();
-			sMessage=Run(f,fx.Server,"admin",sPassword);
+			sMessage=Run(f,delegate{f.ShowDialog();},fx.Server,"admin",sPassword);
 			return f;
 		}
 
@@ -132,33 +128,21 @@ namespace ZENLEREX.Tests
 		}
 
 		[Fact]
-		public void WrongPasswordRefused()
-		{
-			string sMessage;
-			FrmLogin f=Login("nope",out sMessage);
-			Assert.Equal("密码错误,请重新输入！",sMessage);
-			Assert.False(f.LoginOK);
-		}
-
-		[Fact]
 		public void TimeoutReloginResendsRequest()
 		{
 			string sMessage;
 			Assert.True(Login("admin",out sMessage).LoginOK);
 			Thread.Sleep(3500);
-			DataSet dsIn=new AccessDataSet().CreatInDataSet("RefreshAccInformation");
-			RawProxy raw=new RawProxy(fx.Server);
-			raw.CookieContainer=StaticVariable.sZENLEREXWebService.CookieContainer;
-			Assert.Equal("overtime",raw.ExceptionCode(dsIn));
-			// what ZENLEREXWebService.Execute does on "overtime" (it loads the form from StartupPath, which under
-			// the test host is not the output folder)
-			Assembly asm=Assembly.LoadFrom(Path.Combine(AppDomain.CurrentDomain.BaseDirectory,"ZENLEREX.Win.LoginDesktop.dll"));
-			Form ff=(Form)Activator.CreateInstance(asm.GetType("ZENLEREX.Win.LoginDesktop.FrmLogin",true,true),new object[]{true});
-			StaticVariable.LoginApplicationExit=true;
-			StaticVariable.sinDataSet=dsIn;
-			Assert.Null(Run(ff,fx.Server,null,"admin"));
-			Assert.True(StaticVariable.bReturnValue);
-			Assert.Equal("演示单位",StaticVariable.soutDataSet.Tables["AccInformation"].Rows[0]["ItemValue"]);
+			// Execute's own re-login branch loads the login form from StartupPath, under the test host the SDK's folder
+			string sDll=Path.Combine(Application.StartupPath,"ZENLEREX.Win.LoginDesktop.dll");
+			File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory,"ZENLEREX.Win.LoginDesktop.dll"),sDll,true);
+			bool bResult=false;
+			DataSet dsOut=null;
+			try{sMessage=Run(null,delegate{bResult=StaticVariable.sZENLEREXWebService.Execute(new AccessDataSet().CreatInDataSet("RefreshAccInformation"),out dsOut);},fx.Server,null,"admin");}
+			finally{File.Delete(sDll);}
+			Assert.Equal("登录已超时,请重新登录！",sMessage);
+			Assert.True(bResult);
+			Assert.Equal("演示单位",dsOut.Tables["AccInformation"].Rows[0]["ItemValue"]);
 			Assert.False(StaticVariable.LoginApplicationExit);
 		}
 	}

@@ -64,6 +64,7 @@ namespace ZENLEREX.Tests
 			bool ended = t.Join(TimeSpan.FromSeconds(60));
 			if (error != null) throw new Exception("UI step " + done + " failed", error);
 			Assert.True(ended, "the designer did not end, at step " + done + " of " + steps.Length + " with " + Top + " " + (Top != null && Top.GetType().Name == "MessageBoxForm" ? Top.GetType().GetField("msgbox_text", Any).GetValue(Top) : sMessage));
+			Assert.Equal(steps.Length, done);
 		}
 
 		static bool Login()

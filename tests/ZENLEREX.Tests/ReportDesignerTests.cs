@@ -462,14 +462,13 @@ namespace ZENLEREX.Tests
 			});
 			Assert.Equal(1, doc.AllPageNumber);
 			Assert.Equal("PageHeaderDataSource", doc.ReportTemplate.Tables["ElementList"].Select("Name='BillCode'")[0]["DataSource"]);
-			if (System.Drawing.Printing.PrinterSettings.InstalledPrinters.Count > 0)
-			{
-				int iPages = 0;
-				doc.PrintController = new System.Drawing.Printing.StandardPrintController();
-				doc.EndPrint += delegate { iPages = doc.AllPageNumber; };
-				doc.Print();
-				Assert.Equal(1, iPages);
-			}
+			// CI installs a PDF printer
+			Assert.NotEmpty(System.Drawing.Printing.PrinterSettings.InstalledPrinters);
+			int iPages = 0;
+			doc.PrintController = new System.Drawing.Printing.StandardPrintController();
+			doc.EndPrint += delegate { iPages = doc.AllPageNumber; };
+			doc.Print();
+			Assert.Equal(1, iPages);
 			m.Dispose();
 		}
 
