@@ -1031,17 +1031,17 @@ namespace ZENLEREX.Win.Reporting.Design
 
 		private void miMdiLayout_Click(object sender, System.EventArgs e)
 		{
-			if(sender.Equals(mItemCascade))
+			if(((MenuItem)sender).Text==mItemCascade.Text)
 				LayoutMdi(MdiLayout.Cascade);
-			else if(sender.Equals(mItemTileHorizontal))
+			else if(((MenuItem)sender).Text==mItemTileHorizontal.Text)
 				LayoutMdi(MdiLayout.TileHorizontal);
-			else if(sender.Equals(mItemTileVertical))
+			else if(((MenuItem)sender).Text==mItemTileVertical.Text)
 				LayoutMdi(MdiLayout.TileVertical);
 		}
 
 		private void miHelp_Click(object sender, System.EventArgs e)
 		{
-			if(sender.Equals(mItemHelpAbout))
+			if(((MenuItem)sender).Text==mItemHelpAbout.Text)
 			{
 				About about=new About();
 				about.AboutWindowCaption=StaticVariable.sPrintDesignTitle;
@@ -1050,7 +1050,7 @@ namespace ZENLEREX.Win.Reporting.Design
 
 				about.ShowDialog();
 			}
-			else if(sender.Equals(mItemHelpTopic))
+			else if(((MenuItem)sender).Text==mItemHelpTopic.Text)
 			{
 				SendKeys.Send("{F1}");
 			}
@@ -1302,7 +1302,7 @@ namespace ZENLEREX.Win.Reporting.Design
 
 		private void MenuItem_Click(object sender, System.EventArgs e)
 		{
-			if(sender==SaveFilemenuItem)
+			if(((MenuItem)sender).Text==SaveFilemenuItem.Text)
 			{
 				SaveAsReportTemplateFile();
 			}

@@ -473,6 +473,33 @@ namespace ZENLEREX.Tests
 			m.Dispose();
 		}
 
+		/// <summary>The copy of a main menu item that Mono's menu bar shows while a designer is maximized.</summary>
+		static MenuItem MaximizedCopy(FrmMain m, string sText)
+		{
+			MainMenu bar = (MainMenu)typeof(Form).GetProperty("ActiveMenu", All).GetValue(m, null);
+			Assert.NotSame(m.Menu, bar);
+			foreach (MenuItem top in bar.MenuItems)
+				foreach (MenuItem i in top.MenuItems)
+					if (i.Text == sText) return i;
+			return null;
+		}
+
+		[Fact]
+		public void MenuCopiesWorkWhileTheDesignerIsMaximized()
+		{
+			FrmMain m = NewMain();
+			ReportDesign d = OpenReport(m, "XS_Order");
+			Assert.Equal(FormWindowState.Maximized, d.WindowState);
+			string sFile = Path.Combine(Path.GetTempPath(), "zlx-rd-" + Guid.NewGuid().ToString("N") + ".xml");
+			Modal(() => MaximizedCopy(m, "另存为文件").PerformClick(), "DialogForm", f => FileAnswer(f, sFile));
+			Assert.True(File.Exists(sFile));
+			File.Delete(sFile);
+			Modal(() => MaximizedCopy(m, "关于").PerformClick(), "About", f => f.Close());
+			MaximizedCopy(m, "垂直平铺(&V)").PerformClick();
+			Assert.Equal(FormWindowState.Normal, d.WindowState);
+			m.Dispose();
+		}
+
 		[Fact]
 		public void WindowsAboutCloseLogoutAndExit()
 		{
