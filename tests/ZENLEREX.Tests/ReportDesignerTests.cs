@@ -455,21 +455,18 @@ namespace ZENLEREX.Tests
 			FrmMain m = NewMain();
 			OpenReport(m, "XS_Order");
 			ExportPrinterDocument doc = null;
+			int iPages = 0;
 			Modal(() => Call(m, "mPrintPreview_Click", null, null), "PrintPreviewDialog", f =>
 			{
 				doc = (ExportPrinterDocument)((System.Windows.Forms.PrintPreviewDialog)f).Document;
+				doc.EndPrint += delegate { if (!doc.PrintController.IsPreview) iPages = doc.AllPageNumber; };
+				ToolBar bar = (ToolBar)f.Controls[0];
+				Call(bar, "OnButtonClick", new ToolBarButtonClickEventArgs(bar.Buttons[0]));	// the dialog's print button
 				f.Close();
 			});
 			Assert.Equal(1, doc.AllPageNumber);
 			Assert.Equal("PageHeaderDataSource", doc.ReportTemplate.Tables["ElementList"].Select("Name='BillCode'")[0]["DataSource"]);
-			if (System.Drawing.Printing.PrinterSettings.InstalledPrinters.Count > 0)
-			{
-				int iPages = 0;
-				doc.PrintController = new System.Drawing.Printing.StandardPrintController();
-				doc.EndPrint += delegate { iPages = doc.AllPageNumber; };
-				doc.Print();
-				Assert.Equal(1, iPages);
-			}
+			Assert.Equal(1, iPages);
 			m.Dispose();
 		}
 

@@ -176,6 +176,17 @@ namespace ZENLEREX.Win.Reporting.Export
 		{
 			Text = "打印预览";
 			UseAntiAlias = true;
+			foreach (System.Windows.Forms.Control c in Controls)
+				if (c is System.Windows.Forms.ToolBar) ((System.Windows.Forms.ToolBar)c).ButtonClick += ToolBar_ButtonClick;
+		}
+
+		/// <summary>Mono 预览窗口的打印按钮（工具栏第一个按钮）自身不打印，由此把文档送到打印机；
+		/// 预览后文档上还留着预览的 PrintController，先换回标准的</summary>
+		private void ToolBar_ButtonClick(object sender, System.Windows.Forms.ToolBarButtonClickEventArgs e)
+		{
+			if (e.Button != ((System.Windows.Forms.ToolBar)sender).Buttons[0]) return;
+			Document.PrintController = new StandardPrintController();
+			Document.Print();
 		}
 	}
 }
