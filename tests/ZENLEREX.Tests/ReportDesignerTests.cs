@@ -412,6 +412,23 @@ namespace ZENLEREX.Tests
 		}
 
 		[Fact]
+		public void NewReportWizardOnAScreenWithoutGrid()
+		{
+			FrmMain m = NewMain();
+			TreeView tv = OpenSolution(m);
+			tv.SelectedNode = Node(tv, "客户资料");
+			Modal(() => Call(m, "tvcontextMenuItem_Click", Get<MenuItem>(m, "mNewReport"), null), "NewReportWizard", f =>
+			{
+				Get<TextBox>(f, "tReportCode").Text = "XS_CustNew";
+				Get<Crownwood.Magic.Controls.WizardControl>(f, "wizardCReport").SelectedIndex = 2;
+				Call(f, "wizardCReport_FinishClick", null, null);
+			});
+			Assert.Equal("XS_CustNew", m.CurrentReportDesign.Text);
+			Assert.Single(ServerTemplate("XS_CustNew").Tables["ElementList"].Select("Name='Code'"));
+			m.Dispose();
+		}
+
+		[Fact]
 		public void BatchWizardStartsOnFirstSystemAndGenerates()
 		{
 			FrmMain m = NewMain();

@@ -108,13 +108,14 @@ namespace ZENLEREX.BR.SimulatorWebService
 		{
 			string sKey = "GroupInputCode=" + DataStore.Quote((Param(ds.Tables["QueryCondition"], "GroupCode") ?? "").Trim());
 			DataTable list = Complete(Select("System_GroupInputList", sKey, "System_GroupInputList"), ControlColumns);
+			const string sColumns = ColumnColumns + ";HeaderText2=;HeaderText3=;ColumnHidden=False;DataType=0;ColumnAlignment=0;DataTableName=;FixRows=1;FixRowHeight=20";
 			DataTable cols = new DataTable("System_GridList");
 			foreach (DataRow dr in list.Select("ControlType='8'"))
 			{
 				DataTable grid = Complete(Select("System_Grid", "GridCode=" + DataStore.Quote(dr["GridStylesCode"].ToString().Trim()), "System_Grid"), GridColumns);
 				if (grid.Rows.Count == 0) continue;
 				DataTable c = Complete(Select("System_GridList", "GridCode=" + DataStore.Quote(grid.Rows[0]["GridCode"].ToString()), "System_GridList"),
-					ColumnColumns + ";HeaderText2=;HeaderText3=;ColumnHidden=False;DataType=0;ColumnAlignment=0;DataTableName=;FixRows=1;FixRowHeight=20");
+					sColumns);
 				foreach (DataRow r in c.Rows)
 					foreach (string s in new[] { "DataTableName", "FixRows", "FixRowHeight" }) r[s] = grid.Rows[0][s];
 				c.Columns.Add("ColumnOrderNo", typeof(int), "Convert(ColumnOrder,'System.Int32')");
@@ -124,6 +125,7 @@ namespace ZENLEREX.BR.SimulatorWebService
 				sorted.Columns.Remove("ColumnOrderNo");
 				cols.Merge(sorted);
 			}
+			Complete(cols, sColumns);	//没有网格时表也带着列
 			foreach (DataTable dt in new[] { list, cols })	//向导用 Select("ColumnHidden=false") 过滤
 				foreach (string s in new[] { "ColumnHidden", "Visible" })
 					if (dt.Columns.Contains(s))
