@@ -412,6 +412,23 @@ namespace ZENLEREX.Tests
 		}
 
 		[Fact]
+		public void NewReportWizardOnAScreenWithoutGrid()
+		{
+			FrmMain m = NewMain();
+			TreeView tv = OpenSolution(m);
+			tv.SelectedNode = Node(tv, "客户资料");
+			Modal(() => Call(m, "tvcontextMenuItem_Click", Get<MenuItem>(m, "mNewReport"), null), "NewReportWizard", f =>
+			{
+				Get<TextBox>(f, "tReportCode").Text = "XS_CustNew";
+				Get<Crownwood.Magic.Controls.WizardControl>(f, "wizardCReport").SelectedIndex = 2;
+				Call(f, "wizardCReport_FinishClick", null, null);
+			});
+			Assert.Equal("XS_CustNew", m.CurrentReportDesign.Text);
+			Assert.Single(ServerTemplate("XS_CustNew").Tables["ElementList"].Select("Name='Code'"));
+			m.Dispose();
+		}
+
+		[Fact]
 		public void BatchWizardStartsOnFirstSystemAndGenerates()
 		{
 			FrmMain m = NewMain();
@@ -455,20 +472,45 @@ namespace ZENLEREX.Tests
 			FrmMain m = NewMain();
 			OpenReport(m, "XS_Order");
 			ExportPrinterDocument doc = null;
+			int iPages = 0;
 			Modal(() => Call(m, "mPrintPreview_Click", null, null), "PrintPreviewDialog", f =>
 			{
 				doc = (ExportPrinterDocument)((System.Windows.Forms.PrintPreviewDialog)f).Document;
+				doc.EndPrint += delegate { if (!doc.PrintController.IsPreview) iPages = doc.AllPageNumber; };
+				ToolBar bar = (ToolBar)f.Controls[0];
+				Call(bar, "OnButtonClick", new ToolBarButtonClickEventArgs(bar.Buttons[0]));	// the dialog's print button
 				f.Close();
 			});
 			Assert.Equal(1, doc.AllPageNumber);
 			Assert.Equal("PageHeaderDataSource", doc.ReportTemplate.Tables["ElementList"].Select("Name='BillCode'")[0]["DataSource"]);
-			// CI installs a PDF printer
-			Assert.NotEmpty(System.Drawing.Printing.PrinterSettings.InstalledPrinters);
-			int iPages = 0;
-			doc.PrintController = new System.Drawing.Printing.StandardPrintController();
-			doc.EndPrint += delegate { iPages = doc.AllPageNumber; };
-			doc.Print();
 			Assert.Equal(1, iPages);
+			m.Dispose();
+		}
+
+		/// <summary>The copy of a main menu item that Mono's menu bar shows while a designer is maximized.</summary>
+		static MenuItem MaximizedCopy(FrmMain m, string sText)
+		{
+			MainMenu bar = (MainMenu)typeof(Form).GetProperty("ActiveMenu", All).GetValue(m, null);
+			Assert.NotSame(m.Menu, bar);
+			foreach (MenuItem top in bar.MenuItems)
+				foreach (MenuItem i in top.MenuItems)
+					if (i.Text == sText) return i;
+			return null;
+		}
+
+		[Fact]
+		public void MenuCopiesWorkWhileTheDesignerIsMaximized()
+		{
+			FrmMain m = NewMain();
+			ReportDesign d = OpenReport(m, "XS_Order");
+			Assert.Equal(FormWindowState.Maximized, d.WindowState);
+			string sFile = Path.Combine(Path.GetTempPath(), "zlx-rd-" + Guid.NewGuid().ToString("N") + ".xml");
+			Modal(() => MaximizedCopy(m, "另存为文件").PerformClick(), "DialogForm", f => FileAnswer(f, sFile));
+			Assert.True(File.Exists(sFile));
+			File.Delete(sFile);
+			Modal(() => MaximizedCopy(m, "关于").PerformClick(), "About", f => f.Close());
+			MaximizedCopy(m, "垂直平铺(&V)").PerformClick();
+			Assert.Equal(FormWindowState.Normal, d.WindowState);
 			m.Dispose();
 		}
 
