@@ -265,6 +265,7 @@ namespace ZENLEREX.Win.Frm.Design
 			this.Paint += new System.Windows.Forms.PaintEventHandler(this.FrmEdit_Paint);
 			this.Leave += new System.EventHandler(this.FrmEdit_Leave);
 			this.Enter += new System.EventHandler(this.FrmEdit_Enter);
+			this.GotFocus += new System.EventHandler(this.FrmEdit_Enter);
 			this.ResumeLayout(false);
 
 		}

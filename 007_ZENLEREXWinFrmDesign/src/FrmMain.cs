@@ -1067,7 +1067,7 @@ namespace ZENLEREX.Win.Frm.Design
 					frmEdit=(FrmEdit)this.MdiChildren[i];
 					if(frmEdit.GroupInputCode==sGroupInputCode)
 					{
-						frmEdit.Focus();
+						frmEdit.Activate();
 						tv.Focus();
 						return;
 					}
