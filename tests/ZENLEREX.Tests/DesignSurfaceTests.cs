@@ -108,7 +108,7 @@ namespace ZENLEREX.Tests
 			Assert.True(StaticVariable.sZENLEREXWebService.Execute(ds, out o));
 			return o.Tables[sName].Rows.Count == 0 ? null : o.Tables[sName].Rows[0];
 		}
-		static DataRow Control(string sGroup, string sItem) { return Row("GroupInputList_QueryOneOperation", "BaseSetDataTable", "GroupInputCode", sGroup, "ItemID", sItem); }
+		internal static DataRow Control(string sGroup, string sItem) { return Row("GroupInputList_QueryOneOperation", "BaseSetDataTable", "GroupInputCode", sGroup, "ItemID", sItem); }
 
 		/// <summary>Double-clicks the screen node sCode in the solution tree (added as the project opening does).</summary>
 		FrmEdit Open(string sCode)

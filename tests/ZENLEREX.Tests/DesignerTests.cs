@@ -258,6 +258,43 @@ namespace ZENLEREX.Tests
 		}
 
 		[Fact]
+		public void SaveAndCloseActOnTheScreenBroughtToFront()
+		{
+			Form order = null;
+			Run(Start(OpenProject().Concat(new[]
+			{
+				OpenScreen("销售订单"), OpenScreen("客户资料"),
+				() =>
+				{
+					order = Designer.MdiChildren.Single(f => f.Text == "销售订单");
+					MenuItem window = Item(Designer.Menu, "窗口(&W)");
+					typeof(MenuItem).GetMethod("OnPopup", Any).Invoke(window, new object[] { EventArgs.Empty });
+					window.MenuItems.Cast<MenuItem>().Single(i => i.Text.EndsWith("销售订单")).PerformClick();
+					return true;
+				},
+				() =>
+				{
+					// the property panel's object list follows the screen in front
+					Assert.Contains(Designer.cbObj.Items.Cast<string>(), s => s.StartsWith("btnOk "));
+					CommonFunction.FindControl(order, "btnOk").Left = 120;
+					return Click("文件(&F)", "保存");
+				},
+				() =>
+				{
+					Form b = MessageBoxForm();
+					if (b == null) return false;
+					b.Close();
+					Assert.Equal("120", DesignSurfaceTests.Control("XS_Order", "btnOk")["ItemLeft"].ToString());
+					return true;
+				},
+				// opening an open screen from the tree (its double-click) brings it forward
+				OpenScreen("客户资料"),
+				() => Designer.ActiveMdiChild.Text == "客户资料" && Click("文件(&F)", "关闭"),
+				() => Designer.MdiChildren.Length == 1 && Designer.MdiChildren[0] == order,
+			}).ToArray()));
+		}
+
+		[Fact]
 		public void AboutShowsVersion()
 		{
 			string sTitle = null;
