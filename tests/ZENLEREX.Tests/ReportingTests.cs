@@ -83,6 +83,8 @@ namespace ZENLEREX.Tests
 		/// </summary>
 		private class BitmapPrint : ExportPrinterDocument
 		{
+			public BitmapPrint() { PrintController = new PreviewPrintController(); }	// pages drawn as the preview draws them
+
 			public List<Bitmap> Render()
 			{
 				List<Bitmap> pages = new List<Bitmap>();

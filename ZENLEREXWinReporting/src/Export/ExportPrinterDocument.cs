@@ -123,12 +123,23 @@ namespace ZENLEREX.Win.Reporting.Export
 		{
 			base.OnQueryPageSettings(e);
 			e.PageSettings.Landscape = Model.Landscape;
+			if (Model.Landscape && PrintController.IsPreview)	//Mono 的预览按纸张的纵向宽高出图，横向时换成宽高对调的纸张
+			{
+				PaperSize z = e.PageSettings.PaperSize;
+				e.PageSettings.PaperSize = new PaperSize(z.PaperName, z.Height, z.Width);
+				e.PageSettings.Landscape = false;
+			}
 		}
 
 		protected override void OnPrintPage(PrintPageEventArgs e)
 		{
 			base.OnPrintPage(e);
 			if (_Pages == null) Paginate();
+			if (!PrintController.IsPreview)	//Mono 的打印机 Graphics 在 Display 单位下按磅放置文字并放大字号，改用磅再缩放到 1/100 英寸，文字与预览一致
+			{
+				e.Graphics.PageUnit = GraphicsUnit.Point;
+				e.Graphics.ScaleTransform(0.72f, 0.72f);
+			}
 			if (_PrintPage < _Pages.Count)
 				DrawPage(e.Graphics, e.MarginBounds, _PrintPage);
 			_PrintPage++;
