@@ -1,5 +1,7 @@
 using System;
 using System.Diagnostics;
+using System.Drawing;
+using System.Drawing.Printing;
 using System.IO;
 using System.Linq;
 using System.Net;
@@ -407,17 +409,38 @@ namespace ZENLEREX.Tests
 				On<ObjectList>(l => l.Close()));
 		}
 
+		static bool Ink(Bitmap b, int x, int y, int w, int h)
+		{
+			for (int i = x; i < x + w; i++)
+				for (int j = y; j < y + h; j++)
+					if (b.GetPixel(i, j).GetBrightness() < 0.5f) return true;
+			return false;
+		}
+
+		/// <summary>The list's preview page (1/100 inch a pixel): the header section ends at 200, then one row
+		/// 21 high per list row, its code in the first cell (x 100..220), and nothing below the last row.</summary>
 		[Fact]
 		public void ListPrintPreview()
 		{
+			int n = 0;
 			Run(Menu("其他(&E)", "对象注册"), On<ObjectQueryCondition>(q => Press(q, "OkButton")),
-				() => { ObjectList l = Open<ObjectList>(); return l != null && Rows(l) > 0; },
+				() => { ObjectList l = Open<ObjectList>(); return l != null && (n = Rows(l)) > 0; },
 				On<ObjectList>(l =>
 				{
 					Type b = typeof(ZENLEREX.Win.Frm.FrmBaseList);
 					b.GetMethod("toolBarBase_ButtonClick", Any).Invoke(l, new object[] { null, new ToolBarButtonClickEventArgs((ToolBarButton)b.GetField("PrintViewButton", Any).GetValue(l)) });
 				}),
-				On<PrintPreviewDialog>(p => { Assert.NotNull(p.Document); p.Close(); }),
+				On<PrintPreviewDialog>(p =>
+				{
+					PreviewPrintController c = new PreviewPrintController();
+					p.Document.PrintController = c;
+					p.Document.Print();
+					Bitmap b = (Bitmap)c.GetPreviewPageInfo()[0].Image;
+					p.Close();
+					for (int i = 0; i < n; i++)
+						Assert.True(Ink(b, 102, 202 + 21 * i, 100, 16), "row " + i);
+					Assert.False(Ink(b, 100, 200 + 21 * n + 2, 600, 60));
+				}),
 				On<ObjectList>(l => { Assert.Equal("ObjectList", Convert.ToString(((System.Data.DataTable)typeof(ZENLEREX.Win.Frm.FrmBaseInput).GetProperty("ReportTemplate", Any).GetValue(l)).Rows[0]["ReportCode"])); l.Close(); }));
 		}
 	}
