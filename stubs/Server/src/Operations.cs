@@ -233,7 +233,7 @@ namespace ZENLEREX.BR.SimulatorWebService
 					if (store == null) return null;
 					DataTable qc = ds.Tables["QueryCondition"];
 					if (qc == null || qc.Rows.Count == 0) throw new ServerException("DataError", "没有删除条件！");
-					foreach (DataRow dr in store.Select(ConditionFilter(qc, store))) dr.Delete();
+					foreach (DataRow dr in store.Select(ConditionFilter(qc, store) ?? "1=0")) dr.Delete();
 					DataStore.Save(store);
 					return null;
 				default:
