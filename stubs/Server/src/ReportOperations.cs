@@ -114,7 +114,7 @@ namespace ZENLEREX.BR.SimulatorWebService
 				DataTable grid = Complete(Select("System_Grid", "GridCode=" + DataStore.Quote(dr["GridStylesCode"].ToString().Trim()), "System_Grid"), GridColumns);
 				if (grid.Rows.Count == 0) continue;
 				DataTable c = Complete(Select("System_GridList", "GridCode=" + DataStore.Quote(grid.Rows[0]["GridCode"].ToString()), "System_GridList"),
-					ColumnColumns + ";HeaderText2=;HeaderText3=;ColumnHidden=False;DataType=0;ColumnAlignment=0;DataTableName=;FixRows=1;FixRowHeight=20");
+					ColumnColumns + ";ColumnHidden=False;DataType=0;ColumnAlignment=0;DataTableName=;FixRows=1;FixRowHeight=20");
 				foreach (DataRow r in c.Rows)
 					foreach (string s in new[] { "DataTableName", "FixRows", "FixRowHeight" }) r[s] = grid.Rows[0][s];
 				c.Columns.Add("ColumnOrderNo", typeof(int), "Convert(ColumnOrder,'System.Int32')");
