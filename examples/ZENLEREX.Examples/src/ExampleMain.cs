@@ -1,8 +1,8 @@
 // Example host program (not part of the product): logs in through FrmLogin and, as the business desktop would,
 // creates the library parts that no program of this project hosts: the task center (011), the universal query
 // (004), the tree query list and the bill data-source consult (016), the multi-business proxy (015), the quick
-// locate box (017) and the look-up condition form (010). Each part then does its jobs through its own code; the
-// layouts, look-ups and data they use are rows in Database/.
+// locate box (017), the look-up condition form (010) and the menu-rights check (005). Each part then does its jobs
+// through its own code; the layouts, look-ups, grants and data they use are rows in Database/.
 // Start: ZENLEREX.Examples.exe [--server http://127.0.0.1:8080]  (with --server: SOAP to the server host, which the
 // multi-business proxy and the session-timeout re-login need; LoginInfo is put back on exit).
 using System;
@@ -35,6 +35,9 @@ namespace ZENLEREX.Examples
 			m.MenuItems.Add("快速定位", delegate { ShowQuickLocate(); });
 			m.MenuItems.Add("参照条件", delegate { ShowDataConsultCondition(); });
 			m.MenuItems.Add("多业务调用", delegate { CallMultiBiz(); });
+			MenuItem r = m.MenuItems.Add("菜单权限");
+			r.MenuItems.Add("客户资料", delegate { CheckSecurity("3"); });
+			r.MenuItems.Add("销售订单", delegate { CheckSecurity("5"); });
 			m.MenuItems.Add("-");
 			m.MenuItems.Add("退出(&X)", delegate { Close(); });
 			menu.MenuItems.Add("窗口(&W)").MdiList = true;
@@ -164,6 +167,14 @@ namespace ZENLEREX.Examples
 			string s = b ? "单位:" + dsOut.Tables["AccInformation"].Select("ItemCode='CompanyName'")[0]["ItemValue"] : dsOut.Tables[0].Rows[0]["Message"].ToString();
 			MessageWindow.Show("多业务调用返回: " + s, StaticVariable.MessageBoxTitle, MessageBoxButtons.OK, MessageBoxIcon.Information);
 			return dsOut;
+		}
+
+		/// <summary>The check the desktop makes before opening a menu (MenuIndex of System_MenuSet); no right shows the server's message.</summary>
+		public bool CheckSecurity(string sMenuIndex)
+		{
+			bool b = CommonFunction.Security(sMenuIndex);
+			if (b) StatusBar1.Text = "菜单[" + sMenuIndex + "]权限检查通过";
+			return b;
 		}
 
 		[STAThread]

@@ -125,6 +125,17 @@ namespace ZENLEREX.BR.SimulatorWebService
 			DataStore.Save(store);
 			return null;
 		}
+
+		/// <summary>The user's right to the menu MenuIndex: a grant (MenuSet_AddRight) of its menu code.</summary>
+		public static DataSet Security_Execute(DataSet ds, Session session)
+		{
+			string sIndex = In(ds, "InParameter", "MenuIndex").Trim(), sUser = In(ds, "InParameter", "UserCode").Trim();
+			DataRow[] menu = Store("System_MenuSet", MenuColumns).Select("MenuIndex=" + DataStore.Quote(sIndex));
+			DataTable rights = Store("System_UserRight", "UserCode,Right");
+			if (menu.Length == 0 || rights.Select("UserCode=" + DataStore.Quote(sUser) + " AND [Right]=" + DataStore.Quote(menu[0]["MenuCode"].ToString().Trim())).Length == 0)
+				throw new ServerException("NoRight", "您没有使用菜单[" + (menu.Length == 0 ? sIndex : menu[0]["MenuName"].ToString().Trim()) + "]的权限！");
+			return null;
+		}
 		#endregion
 
 		#region 数据库重复信息异常
