@@ -342,6 +342,33 @@ namespace ZENLEREX.Tests
 		}
 
 		[Fact]
+		public void TreeQueryListColumnChooserHidesAndShowsColumn()
+		{
+			GridQuery g = main.ShowTreeQueryList().gridQuery1;
+			foreach (bool bShow in new[] { false, true })
+			{
+				Modal<ColumnShowForm>(() => g.ContextMenu.MenuItems[2].PerformClick(), d =>
+				{
+					C1.Win.C1FlexGrid.C1FlexGrid list = F<C1.Win.C1FlexGrid.C1FlexGrid>(d, "flexGrid");
+					Assert.Equal("分类", list[3, 1]);
+					list[3, 2] = bShow;
+					F<Button>(d, "butOK").PerformClick();
+				});
+				Assert.Equal(bShow, g.Cols["TypeCode"].Visible);
+			}
+		}
+
+		[Fact]
+		public void MenuRightsCheckPassesGrantedMenuOnly()
+		{
+			bool bGranted = false, bOther = true;
+			Modal<Form>(() => { bGranted = main.CheckSecurity("3"); bOther = main.CheckSecurity("5"); }, null);
+			Assert.True(bGranted);
+			Assert.False(bOther);
+			Assert.Equal(new[] { "您没有使用菜单[销售订单]的权限！" }, messages.ToArray());
+		}
+
+		[Fact]
 		public void QuickLocateFindsRowAndNext()
 		{
 			QuickLocateMyInputText q = main.ShowQuickLocate();
