@@ -342,6 +342,16 @@ namespace ZENLEREX.Tests
 		}
 
 		[Fact]
+		public void MenuRightsCheckPassesGrantedMenuOnly()
+		{
+			bool bGranted = false, bOther = true;
+			Modal<Form>(() => { bGranted = main.CheckSecurity("3"); bOther = main.CheckSecurity("5"); }, null);
+			Assert.True(bGranted);
+			Assert.False(bOther);
+			Assert.Equal(new[] { "您没有使用菜单[销售订单]的权限！" }, messages.ToArray());
+		}
+
+		[Fact]
 		public void QuickLocateFindsRowAndNext()
 		{
 			QuickLocateMyInputText q = main.ShowQuickLocate();
