@@ -239,7 +239,7 @@ namespace ZENLEREX.Win.Frm.Design
 			{
 				ComboBoxQueryCondition QueryConditionForm_Temp = new ComboBoxQueryCondition();
 				QueryConditionForm_Temp.ShowDialog();
-				if(QueryConditionForm_Temp.QueryCondition == null) return; QueryCondition = QueryConditionForm_Temp.QueryCondition;
+				QueryCondition = QueryConditionForm_Temp.QueryCondition;
 			}			
 			// The query runs only when a condition exists. Refresh reuses the last condition
 			// instead of asking again.

@@ -219,7 +219,7 @@ namespace ZENLEREX.Win.Frm.Design
 			{
 				FrmControlQueryCondition QueryConditionFrm=new FrmControlQueryCondition();
 				QueryConditionFrm.ShowDialog();
-				if(QueryConditionFrm.QueryCondition == null) return; this.QueryCondition=QueryConditionFrm.QueryCondition;
+				this.QueryCondition=QueryConditionFrm.QueryCondition;
 			}
 			// A null condition skips the query, so refreshing before any condition is set does
 			// nothing.

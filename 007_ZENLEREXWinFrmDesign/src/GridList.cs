@@ -243,7 +243,7 @@ namespace ZENLEREX.Win.Frm.Design
 				NewQueryCondition.ShowDialog();
 				// The condition is read back after the dialog closes. When it is null the query
 				// below is skipped and the list keeps its rows.
-				if(NewQueryCondition.QueryCondition == null) return; this.QueryCondition=NewQueryCondition.QueryCondition;
+				this.QueryCondition=NewQueryCondition.QueryCondition;
 			}
 			//检验查询条件
 			if(this.QueryCondition!=null)

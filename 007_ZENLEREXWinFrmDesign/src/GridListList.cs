@@ -236,7 +236,7 @@ namespace ZENLEREX.Win.Frm.Design
 				NewQueryCondition.ShowDialog();
 				// Read after the dialog closes. A null condition skips the query and leaves the
 				// list unchanged.
-				if(NewQueryCondition.QueryCondition == null) return; this.QueryCondition=NewQueryCondition.QueryCondition;
+				this.QueryCondition=NewQueryCondition.QueryCondition;
 			}
 			//检验查询条件
 			if(this.QueryCondition!=null)

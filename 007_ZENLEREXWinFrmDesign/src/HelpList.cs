@@ -184,8 +184,8 @@ namespace ZENLEREX.Win.Frm.Design
             {
                 HelpQueryCondition Dialog = new HelpQueryCondition(); 
                 Dialog.ShowDialog();
-                // A cancelled dialog keeps the list's previous condition for Refresh.
-                if(Dialog.QueryCondition == null) return; this.QueryCondition = Dialog.QueryCondition;
+                // The list's condition is replaced by whatever the dialog built.
+                this.QueryCondition = Dialog.QueryCondition;
             }
 
             // No query runs without a condition. Refresh (false) reruns the last condition without

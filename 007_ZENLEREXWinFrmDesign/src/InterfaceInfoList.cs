@@ -259,7 +259,7 @@ namespace ZENLEREX.Win.Frm.Design
 				InterfaceInfoQc Model_OrderBillQueryCondition=new InterfaceInfoQc();
 
 				Model_OrderBillQueryCondition.ShowDialog();
-				if(Model_OrderBillQueryCondition.QueryCondition == null) return; this.QueryCondition=Model_OrderBillQueryCondition.QueryCondition;	
+				this.QueryCondition=Model_OrderBillQueryCondition.QueryCondition;	
 			}
 			// A null condition skips the query. Refresh before any query has run therefore does
 			// nothing.

@@ -250,7 +250,7 @@ namespace ZENLEREX.Win.Frm.Design
 				JudgeQueryCondition QueryCondition=new JudgeQueryCondition();
 
 				QueryCondition.ShowDialog();
-				if(QueryCondition.QueryCondition == null) return; this.QueryCondition=QueryCondition.QueryCondition;	
+				this.QueryCondition=QueryCondition.QueryCondition;	
 			}
 			// A null condition skips the query, so refresh does nothing before a first query.
 			if(this.QueryCondition != null)

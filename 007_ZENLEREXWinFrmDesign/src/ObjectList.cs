@@ -226,7 +226,7 @@ namespace ZENLEREX.Win.Frm.Design
 			{	
 				ObjectQueryCondition objQueryCondition= new ObjectQueryCondition();
 				objQueryCondition.ShowDialog();
-				if(objQueryCondition.QueryCondition == null) return; QueryCondition = objQueryCondition.QueryCondition;
+				QueryCondition = objQueryCondition.QueryCondition;
 			}
 
 			// A null condition, for example after the dialog closes without one, skips the query
