@@ -358,10 +358,7 @@ namespace ZENLEREX.Win.Frm.Design
 			// First-level nodes cannot be deleted here.
 			if (this.treeView1.SelectedNode.Parent == this.treeView1.Nodes[0]) { return; }
 
-			int iRows = this.gridQuery1.Rows.Count;
 			this.DeleteOperation();
-			// A cancelled or failed delete leaves the grid as it was and nothing is renumbered.
-			if (this.gridQuery1.Rows.Count == iRows) return;
 
 			//刷新Tree中数据
 			this.SaveMoveOperation();
