@@ -1887,9 +1887,9 @@ namespace ZENLEREX.Win.Frm.Design
 				sGropuName=sGropuName.Substring(sGropuName.IndexOf(")")+1);
 				frm.GropuName=sGropuName;
 				string sSystemCode=this.tv.SelectedNode.Tag.ToString();
-				// The system code is the part of the screen code before the first "_" (empty when
-				// the code has none).
-				sSystemCode=sSystemCode.Substring(0,Math.Max(0,sSystemCode.IndexOf("_")));
+				// The system code is the part of the screen code before the first "_", so the code
+				// must contain "_".
+				sSystemCode=sSystemCode.Substring(0,sSystemCode.IndexOf("_"));
 
 				frm.SystemCode=sSystemCode;
 
@@ -1931,13 +1931,9 @@ namespace ZENLEREX.Win.Frm.Design
 		{
 			
 			// The menu is only changed once the tree holds more than the root node. Until then the
-			// items keep the state they had from an earlier popup, or stay hidden. The node under a
-			// right-click becomes the selected node the commands act on.
-			TreeNode nRightNode=this.tv.GetNodeAt(this.tv.PointToClient(Control.MousePosition));
-			if(nRightNode!=null)
-				this.tv.SelectedNode=nRightNode;
+			// items keep the state they had from an earlier popup, or stay hidden.
 			if(this.tv.GetNodeCount(true)>1)
-				if(this.tv.SelectedNode!=null&&this.tv.SelectedNode.Tag!=null&&this.tv.SelectedNode.ImageIndex!=1)
+				if(this.tv.SelectedNode.Tag!=null&&this.tv.SelectedNode.ImageIndex!=1)
 				{
 					this.TvPropertymenuItem.Visible=true;			
 					this.TvOpenGroupInputmenuItem.Visible=true;	

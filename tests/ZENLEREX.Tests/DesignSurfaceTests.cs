@@ -278,15 +278,15 @@ namespace ZENLEREX.Tests
 		}
 
 		[Fact]
-		public void TreeCommandsActOnTheRightClickedScreen()
+		public void TreeCommandsActOnTheSelectedScreen()
 		{
 			FrmEdit customer = Open("XS_Customer");
 			TreeNode n = Tree.Nodes[0].Nodes[0].Nodes.Cast<TreeNode>().First(x => (string)x.Tag == "XS_Customer");
 			n.Text = "(XS_Customer)客户资料";
 			FrmEdit order = Open("XS_Order");
-			Cursor.Position = Tree.PointToScreen(new System.Drawing.Point(n.Bounds.X + 2, n.Bounds.Y + 2));
+			Tree.SelectedNode = n;
 			Call(main, "tvcontextMenu_Popup", null, EventArgs.Empty);
-			Assert.Same(n, Tree.SelectedNode);
+			Assert.True(((MenuItem)Get(main, "TvCopyGroupItem")).Visible);
 			Modal(() => Call(main, "TvPropertymenuItem_Click", null, null), Fill("GroupInputName", "客户"), Save);
 			Assert.Equal("客户", Row("GroupInput_QueryOneOperation", "BaseSetDataTable", "GroupInputCode", "XS_Customer")["GroupInputName"]);
 			Modal(() => Call(main, "TvCopyGroupItem_Click", null, null), Press("butCopy"),
