@@ -191,13 +191,6 @@ namespace ZENLEREX.Win.Reporting.Design
 				iAnchor = int.Parse(dr["Anchor"].ToString());	//Anchor
 				fFontSize = float.Parse(dr["FontSize"].ToString());	//FontSize
 				bFontBold = bool.Parse(dr["FontBold"].ToString());	//FontBold
-				//容器(GroupBox、TabPage等)内控件的坐标相对于容器，加上各层容器的坐标
-				DataRow[] drParent=ParentItem(dtGroupInputList,dr);
-				for(int iDepth=0;drParent.Length>0 && iDepth<10;iDepth++,drParent=ParentItem(dtGroupInputList,drParent[0]))
-				{
-					iItemTop+=int.Parse(drParent[0]["ItemTop"].ToString());
-					iItemLeft+=int.Parse(drParent[0]["ItemLeft"].ToString());
-				}
 
 				if(bToolHeight)	//根据是否减去工具条高度
 				{
@@ -310,11 +303,9 @@ namespace ZENLEREX.Win.Reporting.Design
 					//然后处理生成标签
 					switch(iConType)
 					{
-							//Label的类型名称
-							//Label：标签,TXBNormal：文本输入框，TXBMoney：金额文本输入框
-							//TXBCreatorMultiCode：组合代码输入框，TXBCreatorSimpleCode：代码输入框
-							//CMBCodeAndName：文本和代码的联合下拉控件
-							//TXBSimpleCodeaAndName：文本联动控件
+							//带标题的控件另生成标题标签(Label)：
+							//MyInputText：输入框，MyCheckBox：复选框
+							//MyGroupRadioButton：单选组，MyComboBox：下拉框
 						case 3:	//MyInputText
 						case 4:	//MyCheckBox
 						case 5:	//MyGroupRadioButton
@@ -537,15 +528,6 @@ namespace ZENLEREX.Win.Reporting.Design
 				dtSections.Rows.Add(drNew);
 			}
 			return dsReportTemplate;
-		}
-		/// <summary>
-		/// 控件所在的容器行(没有 Parent 列或容器未选时为空)
-		/// </summary>
-		private DataRow[] ParentItem(DataTable dtGroupInputList,DataRow dr)
-		{
-			if(!dtGroupInputList.Columns.Contains("Parent") || dr["Parent"].ToString().Trim()==string.Empty)
-				return new DataRow[0];
-			return dtGroupInputList.Select("ItemID='"+dr["Parent"].ToString().Trim().Replace("'","''")+"'");
 		}
 		/// <summary>
 		/// 插入GridElement到DtElementList

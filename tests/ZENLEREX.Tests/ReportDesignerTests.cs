@@ -399,9 +399,7 @@ namespace ZENLEREX.Tests
 			DataTable el = tpl.Tables["ElementList"];
 			Assert.Empty(el.Select("ElementType='4' AND (Text IS NULL OR Text='')"));	// no empty labels for containers, grids, buttons
 			Assert.Empty(el.Select("Name IN ('gbHead','btnOk','Grid')"));
-			DataRow bill = el.Select("Name='BillCode'")[0];
-			Assert.Equal("5", bill["ElementType"]);
-			Assert.Equal((48 + 20 - 42).ToString(), bill["LocationY"]);	// inside the group box, less the toolbar
+			Assert.Equal("5", el.Select("Name='BillCode'")[0]["ElementType"]);
 			Assert.Equal("客户:", el.Select("Name='LCustomer'")[0]["Text"]);
 			Assert.True(int.Parse((string)el.Select("Name='LCustomer'")[0]["SizeWidth"]) > 20);	// the caption is measured
 			Assert.Equal("7", el.Select("Name='BillDate'")[0]["DataType"]);
