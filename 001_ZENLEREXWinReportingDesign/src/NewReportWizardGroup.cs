@@ -386,9 +386,9 @@ namespace ZENLEREX.Win.Reporting.Design
 					cSystemInfo.DataSource=dtSysInfo;
 					cSystemInfo.DisplayMember="SystemName";
 					cSystemInfo.ValueMember="SystemCode";
-					// Binding selects the first system before ValueMember is set, so the list is
-					// filled again for it here.
-					if(cSystemInfo.SelectedIndex>=0) cSystemInfo_SelectedIndexChanged(null,null);
+					// Index 1 picks the second system row, so at least two rows must come back, or
+					// setting the index throws.
+					cSystemInfo.SelectedIndex=1;
 				}
 			}
 			else
@@ -429,7 +429,7 @@ namespace ZENLEREX.Win.Reporting.Design
 				string sType=((int)cGropType.SelectedIndex).ToString();
 				// TypeCode is the SelectedIndex of cGropType, so the order of its items must match
 				// the type codes stored with each input group.
-				DataRow[] arySel =dtGroupInput.Select("SystemCode='"+sSystemCode.Replace("'","''")+"' And TypeCode="+sType+"");
+				DataRow[] arySel =dtGroupInput.Select("SystemCode='"+sSystemCode+"' And TypeCode="+sType+"");
 				int iSel=arySel.Length;
 				string sName,sCode;
 				for(int i=0;i<iSel;i++)

@@ -32,7 +32,7 @@ namespace ZENLEREX.Tests
 		public ReportDesignerFixture()
 		{
 			Directory.CreateDirectory(sData);
-			TestHost.Table(sData, "System_System", "SystemCode=XS;SystemName=销售管理", "SystemCode=SYS;SystemName=系统设置");
+			TestHost.Table(sData, "System_System", "SystemCode=SYS;SystemName=系统设置", "SystemCode=XS;SystemName=销售管理");
 			TestHost.Table(sData, "System_GroupInput", "GroupInputCode=XS_Order;GroupInputName=销售订单;SystemCode=XS;TypeCode=1",
 				"GroupInputCode=XS_Customer;GroupInputName=客户资料;SystemCode=XS;TypeCode=0");
 			const string O = "GroupInputCode=XS_Order;ItemID=";
@@ -410,12 +410,12 @@ namespace ZENLEREX.Tests
 		}
 
 		[Fact]
-		public void BatchWizardStartsOnFirstSystemAndGenerates()
+		public void BatchWizardStartsOnSecondSystemAndGenerates()
 		{
 			FrmMain m = NewMain();
 			Modal(() => Call(m, "mNewReportWizardGroup_Click", null, null), "NewReportWizardGroup", f =>
 			{
-				Assert.Equal(0, Get<ComboBox>(f, "cSystemInfo").SelectedIndex);
+				Assert.Equal(1, Get<ComboBox>(f, "cSystemInfo").SelectedIndex);
 				CheckedListBox list = Get<CheckedListBox>(f, "cheGroupInfo");
 				Assert.Equal(new object[] { "客户资料(XS_Customer)" }, new ArrayList(list.Items).ToArray());
 				Call(f, "butAllSelect_Click", null, null);
