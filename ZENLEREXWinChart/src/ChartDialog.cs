@@ -27,27 +27,50 @@ namespace ZENLEREX.Win.Chart
             Text = "图形显示";
             Size = new Size(760, 500);
             StartPosition = FormStartPosition.CenterParent;
-            Panel left = new Panel { Dock = DockStyle.Left, Width = 180, Padding = new Padding(4) };
+            Panel left = new Panel();
+            left.Dock = DockStyle.Left;
+            left.Width = 180;
+            left.Padding = new Padding(4);
             cbType.DropDownStyle = ComboBoxStyle.DropDownList;
             cbType.Items.AddRange(new object[] { "柱状图", "折线图", "饼图" });
             cbType.SelectedIndex = 0;
             cbType.Dock = DockStyle.Top;
-            cbType.SelectedIndexChanged += (s, e) => panChart.Invalidate();
-            foreach (CheckedListBox c in new[] { clbColumns, clbRows })
+            cbType.SelectedIndexChanged += new EventHandler(cbType_SelectedIndexChanged);
+            foreach (CheckedListBox c in new CheckedListBox[] { clbColumns, clbRows })
             {
                 c.CheckOnClick = true;
                 c.Dock = DockStyle.Top;
                 c.Height = 170;
-                c.ItemCheck += ListItemCheck;
+                c.ItemCheck += new ItemCheckEventHandler(ListItemCheck);
             }
-            left.Controls.Add(clbRows); left.Controls.Add(new Label { Text = "数据行", Dock = DockStyle.Top, Height = 20 });
-            left.Controls.Add(clbColumns); left.Controls.Add(new Label { Text = "数据列", Dock = DockStyle.Top, Height = 20 });
-            left.Controls.Add(cbType); left.Controls.Add(new Label { Text = "图形类型", Dock = DockStyle.Top, Height = 20 });
+            left.Controls.Add(clbRows); left.Controls.Add(TitleLabel("数据行"));
+            left.Controls.Add(clbColumns); left.Controls.Add(TitleLabel("数据列"));
+            left.Controls.Add(cbType); left.Controls.Add(TitleLabel("图形类型"));
             panChart.Dock = DockStyle.Fill;
             panChart.BackColor = Color.White;
-            panChart.Paint += (s, e) => DrawChart(e.Graphics, panChart.ClientRectangle);
+            panChart.Paint += new PaintEventHandler(panChart_Paint);
             Controls.Add(panChart);
             Controls.Add(left);
+        }
+
+        // A caption over one of the left-hand choices.
+        private static Label TitleLabel(string sText)
+        {
+            Label lbl = new Label();
+            lbl.Text = sText;
+            lbl.Dock = DockStyle.Top;
+            lbl.Height = 20;
+            return lbl;
+        }
+
+        private void cbType_SelectedIndexChanged(object sender, EventArgs e)
+        {
+            panChart.Invalidate();
+        }
+
+        private void panChart_Paint(object sender, PaintEventArgs e)
+        {
+            DrawChart(e.Graphics, panChart.ClientRectangle);
         }
 
         public DataTable DataSource { get; set; }
@@ -128,16 +151,15 @@ namespace ZENLEREX.Win.Chart
             double max = 0, min = 0;
             foreach (double d in v) { max = Math.Max(max, d); min = Math.Min(min, d); }
             if (max == min) max = min + 1;
-            Func<double, float> y = d => plot.Bottom - (float)((d - min) / (max - min) * plot.Height);
             for (int i = 0; i <= 5; i++)
             {
                 double d = min + (max - min) * i / 5;
-                float yy = y(d);
+                float yy = PlotY(plot, min, max, d);
                 g.DrawLine(Pens.Gainsboro, plot.Left, yy, plot.Right, yy);
                 TextRenderer.DrawText(g, d.ToString("#,##0.##"), Font, new Rectangle(plot.Left - 60, (int)yy - 8, 56, 16), Color.Black, TextFormatFlags.Right);
             }
             g.DrawLine(Pens.Black, plot.Left, plot.Top, plot.Left, plot.Bottom);
-            g.DrawLine(Pens.Black, plot.Left, y(0), plot.Right, y(0));
+            g.DrawLine(Pens.Black, plot.Left, PlotY(plot, min, max, 0), plot.Right, PlotY(plot, min, max, 0));
             float slot = (float)plot.Width / rows.Count, bar = slot * 0.8f / series.Count;
             for (int r = 0; r < rows.Count; r++)
                 TextRenderer.DrawText(g, rows[r]["Name"].ToString(), Font, new Rectangle((int)(plot.Left + r * slot), plot.Bottom + 4, (int)slot, Font.Height * 2),
@@ -148,8 +170,8 @@ namespace ZENLEREX.Win.Chart
                 PointF[] pts = new PointF[rows.Count];
                 for (int r = 0; r < rows.Count; r++)
                 {
-                    float top = y(Math.Max(v[s, r], 0)), bottom = y(Math.Min(v[s, r], 0));
-                    pts[r] = new PointF(plot.Left + (r + 0.5f) * slot, y(v[s, r]));
+                    float top = PlotY(plot, min, max, Math.Max(v[s, r], 0)), bottom = PlotY(plot, min, max, Math.Min(v[s, r], 0));
+                    pts[r] = new PointF(plot.Left + (r + 0.5f) * slot, PlotY(plot, min, max, v[s, r]));
                     if (!line)
                         using (Brush b = new SolidBrush(c)) g.FillRectangle(b, plot.Left + r * slot + slot * 0.1f + s * bar, top, bar, Math.Max(1, bottom - top));
                 }
@@ -164,6 +186,12 @@ namespace ZENLEREX.Win.Chart
             List<string> names = new List<string>();
             foreach (DataRow s in series) names.Add(s["Name"].ToString());
             DrawLegend(g, plot, names);
+        }
+
+        // The height on the plot of value d, the plot spanning min to max.
+        private static float PlotY(Rectangle plot, double min, double max, double d)
+        {
+            return plot.Bottom - (float)((d - min) / (max - min) * plot.Height);
         }
 
         private void DrawPie(Graphics g, Rectangle plot, string name, List<DataRow> rows, double[,] v)
