@@ -18,14 +18,14 @@ namespace ZENLEREX.Win.Reporting.Basics
 			DataTable dt = ds == null ? null : ds.Tables["ReportTemplate"];
 			if (dt != null && dt.Rows.Count > 0)
 			{
-				m.DetailsDataSource = R.S(dt.Rows[0], "DetailsDataSource");
-				m.Landscape = R.B(dt.Rows[0], "Landscape");
-				m.DetailsTemplateCurrentlyGrid = R.B(dt.Rows[0], "DetailsTemplateCurrentlyGrid");
+				m.DetailsDataSource = TemplateRow.GetText(dt.Rows[0], "DetailsDataSource");
+				m.Landscape = TemplateRow.GetBool(dt.Rows[0], "Landscape");
+				m.DetailsTemplateCurrentlyGrid = TemplateRow.GetBool(dt.Rows[0], "DetailsTemplateCurrentlyGrid");
 			}
 			dt = ds == null ? null : ds.Tables["Sections"];
 			if (dt != null && dt.Rows.Count > 0)
 				foreach (DataRow dr in dt.Rows)
-					m.Sections.Add(new Section(R.S(dr, "Name"), R.I(dr, "SectionType"), R.B(dr, "Employ", true), R.I(dr, "EditRegionHeight")));
+					m.Sections.Add(new Section(TemplateRow.GetText(dr, "Name"), TemplateRow.GetInt(dr, "SectionType"), TemplateRow.GetBool(dr, "Employ", true), TemplateRow.GetInt(dr, "EditRegionHeight")));
 			else
 			{
 				int[] types = { 0, 1, 5, 2, 7, 6, 3, 4 }, heights = { 0, 40, 0, 24, 0, 0, 24, 0 };
@@ -36,9 +36,9 @@ namespace ZENLEREX.Win.Reporting.Basics
 			if (dt != null)
 				foreach (DataRow dr in dt.Rows)
 				{
-					BaseElement e = BaseElement.Create(R.I(dr, "ElementType", 4));
+					BaseElement e = BaseElement.Create(TemplateRow.GetInt(dr, "ElementType", 4));
 					e.Load(dr);
-					Section s = m.Find(R.S(dr, "SectionName")) ?? m.Sections[0];
+					Section s = m.Find(TemplateRow.GetText(dr, "SectionName")) ?? m.Sections[0];
 					e.Section = s;
 					if (e is ReportGrid)
 						((ReportGrid)e).LoadColumns(ds.Tables["GridColumnElement"], s.Name);

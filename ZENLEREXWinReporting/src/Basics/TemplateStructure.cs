@@ -91,7 +91,7 @@ namespace ZENLEREX.Win.Reporting.Basics
 			DataTable dtSections = dsReportTemplate.Tables["Sections"];
 			DataTable dtElement = dsReportTemplate.Tables["ElementList"];
 			DataTable dtColumns = dsReportTemplate.Tables["GridColumnElement"];
-			string sDetails = dsReportTemplate.Tables["ReportTemplate"].Rows.Count > 0 ? R.S(dsReportTemplate.Tables["ReportTemplate"].Rows[0], "DetailsDataSource") : "";
+			string sDetails = dsReportTemplate.Tables["ReportTemplate"].Rows.Count > 0 ? TemplateRow.GetText(dsReportTemplate.Tables["ReportTemplate"].Rows[0], "DetailsDataSource") : "";
 			string sHeaderSection = SectionOfType(dtSections, 1, "section2"), sDetailSection = SectionOfType(dtSections, 2, "section4");
 			if (HeaderNumber > 3) HeaderNumber = 3;
 			if (HeaderNumber < 1) HeaderNumber = 1;
@@ -99,63 +99,63 @@ namespace ZENLEREX.Win.Reporting.Basics
 			DataRow drHeader = null, drDetail = null;
 			foreach (DataRow dr in dtElement.Rows)
 			{
-				if (R.I(dr, "ElementType") != 6) continue;
-				string sSection = R.S(dr, "SectionName");
+				if (TemplateRow.GetInt(dr, "ElementType") != 6) continue;
+				string sSection = TemplateRow.GetText(dr, "SectionName");
 				if (sSection == sHeaderSection && drHeader == null) drHeader = dr;
 				else if (sSection == sDetailSection && drDetail == null) drDetail = dr;
 			}
 			if (drHeader == null)
 			{
-				drHeader = NewGrid(dtElement, drDetail != null ? R.S(drDetail, "Name") : "Grid1", sHeaderSection, "", SectionHeight(dtSections, sHeaderSection));
+				drHeader = NewGrid(dtElement, drDetail != null ? TemplateRow.GetText(drDetail, "Name") : "Grid1", sHeaderSection, "", SectionHeight(dtSections, sHeaderSection));
 			}
 			if (drDetail == null)
-				drDetail = NewGrid(dtElement, R.S(drHeader, "Name"), sDetailSection, sDetails, 0);
+				drDetail = NewGrid(dtElement, TemplateRow.GetText(drHeader, "Name"), sDetailSection, sDetails, 0);
 			drHeader["Rows"] = HeaderNumber;
 			drHeader["RowsHeight"] = HeaderHeight;
 			drDetail["Rows"] = 1;
 			drDetail["RowsHeight"] = TableHeight;
-			string sGrid = R.S(drHeader, "Name"), sDetailGrid = R.S(drDetail, "Name");
+			string sGrid = TemplateRow.GetText(drHeader, "Name"), sDetailGrid = TemplateRow.GetText(drDetail, "Name");
 
 			//小计、合计表格：保留原来各字段的统计方式和第一列的标题
 			System.Collections.Hashtable htAggregate = new System.Collections.Hashtable();
 			System.Collections.Hashtable htTitle = new System.Collections.Hashtable();
 			System.Collections.ArrayList alSummary = new System.Collections.ArrayList();
 			foreach (DataRow dr in dtElement.Rows)
-				if (R.I(dr, "ElementType") == 6 && dr != drHeader && dr != drDetail)
-					alSummary.Add(new string[] { R.S(dr, "Name"), R.S(dr, "SectionName") });
+				if (TemplateRow.GetInt(dr, "ElementType") == 6 && dr != drHeader && dr != drDetail)
+					alSummary.Add(new string[] { TemplateRow.GetText(dr, "Name"), TemplateRow.GetText(dr, "SectionName") });
 			for (int i = dtColumns.Rows.Count - 1; i >= 0; i--)
 			{
 				DataRow dr = dtColumns.Rows[i];
-				string sKey = R.S(dr, "GridName") + "|" + R.S(dr, "SectionName");
-				if (R.I(dr, "FieldElementType") > 0)
-					htAggregate[sKey + "|" + R.S(dr, "FieldName")] = R.I(dr, "FieldElementType");
-				else if (R.S(dr, "TextRow1") != "" && !htTitle.Contains(sKey))
-					htTitle[sKey] = R.S(dr, "TextRow1");
-				bool bMine = (R.S(dr, "GridName") == sGrid && R.S(dr, "SectionName") == sHeaderSection)
-					|| (R.S(dr, "GridName") == sDetailGrid && R.S(dr, "SectionName") == sDetailSection);
+				string sKey = TemplateRow.GetText(dr, "GridName") + "|" + TemplateRow.GetText(dr, "SectionName");
+				if (TemplateRow.GetInt(dr, "FieldElementType") > 0)
+					htAggregate[sKey + "|" + TemplateRow.GetText(dr, "FieldName")] = TemplateRow.GetInt(dr, "FieldElementType");
+				else if (TemplateRow.GetText(dr, "TextRow1") != "" && !htTitle.Contains(sKey))
+					htTitle[sKey] = TemplateRow.GetText(dr, "TextRow1");
+				bool bMine = (TemplateRow.GetText(dr, "GridName") == sGrid && TemplateRow.GetText(dr, "SectionName") == sHeaderSection)
+					|| (TemplateRow.GetText(dr, "GridName") == sDetailGrid && TemplateRow.GetText(dr, "SectionName") == sDetailSection);
 				foreach (string[] s in alSummary)
-					bMine |= R.S(dr, "GridName") == s[0] && R.S(dr, "SectionName") == s[1];
+					bMine |= TemplateRow.GetText(dr, "GridName") == s[0] && TemplateRow.GetText(dr, "SectionName") == s[1];
 				if (bMine)
 					dtColumns.Rows.RemoveAt(i);
 			}
 
 			foreach (DataRow drDesign in dtGridDesign.Rows)
 			{
-				string sColumnId = R.S(drDesign, "ColumnId"), sField = R.S(drDesign, "FieldsName");
-				int iWidth = R.I(drDesign, "ColumnWidth"), iAlign = R.S(drDesign, "ColumnAlignment") == "" ? 0 : R.I(drDesign, "ColumnAlignment");
+				string sColumnId = TemplateRow.GetText(drDesign, "ColumnId"), sField = TemplateRow.GetText(drDesign, "FieldsName");
+				int iWidth = TemplateRow.GetInt(drDesign, "ColumnWidth"), iAlign = TemplateRow.GetText(drDesign, "ColumnAlignment") == "" ? 0 : TemplateRow.GetInt(drDesign, "ColumnAlignment");
 				DataRow dr = dtColumns.NewRow();
 				dr["Name"] = sColumnId; dr["GridName"] = sGrid; dr["SectionName"] = sHeaderSection;
-				dr["TextRow1"] = R.S(drDesign, "HeaderText1");
-				dr["TextRow2"] = R.S(drDesign, "HeaderText2");
-				dr["TextRow3"] = R.S(drDesign, "HeaderText3");
+				dr["TextRow1"] = TemplateRow.GetText(drDesign, "HeaderText1");
+				dr["TextRow2"] = TemplateRow.GetText(drDesign, "HeaderText2");
+				dr["TextRow3"] = TemplateRow.GetText(drDesign, "HeaderText3");
 				dr["Width"] = iWidth; dr["Alignment"] = 1;
 				dtColumns.Rows.Add(dr);
 
 				dr = dtColumns.NewRow();
 				dr["Name"] = sColumnId; dr["GridName"] = sDetailGrid; dr["SectionName"] = sDetailSection;
-				dr["FieldName"] = sField; dr["DataType"] = R.I(drDesign, "DataType");
-				dr["DataFormat"] = R.S(drDesign, "DataFormat");
-				dr["AllowMerging"] = R.B(drDesign, "AllowMerging");
+				dr["FieldName"] = sField; dr["DataType"] = TemplateRow.GetInt(drDesign, "DataType");
+				dr["DataFormat"] = TemplateRow.GetText(drDesign, "DataFormat");
+				dr["AllowMerging"] = TemplateRow.GetBool(drDesign, "AllowMerging");
 				dr["Width"] = iWidth; dr["Alignment"] = iAlign;
 				dtColumns.Rows.Add(dr);
 
@@ -168,8 +168,8 @@ namespace ZENLEREX.Win.Reporting.Basics
 					if (htAggregate.Contains(sKey + "|" + sField))
 					{
 						dr["FieldName"] = sField;
-						dr["DataType"] = R.I(drDesign, "DataType");
-						dr["DataFormat"] = R.S(drDesign, "DataFormat");
+						dr["DataType"] = TemplateRow.GetInt(drDesign, "DataType");
+						dr["DataFormat"] = TemplateRow.GetText(drDesign, "DataFormat");
 						dr["FieldElementType"] = htAggregate[sKey + "|" + sField];
 					}
 					else if (htTitle.Contains(sKey))	//标题放在第一个不统计的列
@@ -184,14 +184,14 @@ namespace ZENLEREX.Win.Reporting.Basics
 			//表头、明细段的高度跟随表格
 			foreach (DataRow dr in dtSections.Rows)
 			{
-				string sName = R.S(dr, "Name");
+				string sName = TemplateRow.GetText(dr, "Name");
 				if (sName != sHeaderSection && sName != sDetailSection) continue;
 				int iBottom = 0;
 				foreach (DataRow de in dtElement.Rows)
-					if (R.S(de, "SectionName") == sName)
+					if (TemplateRow.GetText(de, "SectionName") == sName)
 					{
-						int h = R.I(de, "ElementType") == 6 ? R.I(de, "Rows") * R.I(de, "RowsHeight") : R.I(de, "SizeHeight");
-						iBottom = Math.Max(iBottom, R.I(de, "LocationY") + h);
+						int h = TemplateRow.GetInt(de, "ElementType") == 6 ? TemplateRow.GetInt(de, "Rows") * TemplateRow.GetInt(de, "RowsHeight") : TemplateRow.GetInt(de, "SizeHeight");
+						iBottom = Math.Max(iBottom, TemplateRow.GetInt(de, "LocationY") + h);
 					}
 				dr["EditRegionHeight"] = iBottom + 1;
 			}
@@ -200,16 +200,16 @@ namespace ZENLEREX.Win.Reporting.Basics
 		private static string SectionOfType(DataTable dtSections, int iType, string sDefault)
 		{
 			foreach (DataRow dr in dtSections.Rows)
-				if (R.I(dr, "SectionType") == iType)
-					return R.S(dr, "Name");
+				if (TemplateRow.GetInt(dr, "SectionType") == iType)
+					return TemplateRow.GetText(dr, "Name");
 			return sDefault;
 		}
 
 		private static int SectionHeight(DataTable dtSections, string sName)
 		{
 			foreach (DataRow dr in dtSections.Rows)
-				if (R.S(dr, "Name") == sName)
-					return R.I(dr, "EditRegionHeight");
+				if (TemplateRow.GetText(dr, "Name") == sName)
+					return TemplateRow.GetInt(dr, "EditRegionHeight");
 			return 0;
 		}
 
@@ -224,28 +224,32 @@ namespace ZENLEREX.Win.Reporting.Basics
 	}
 
 	/// <summary>读模板行：列可能缺失、为空或为字符串。</summary>
-	internal static class R
+	internal static class TemplateRow
 	{
-		internal static string S(DataRow dr, string col)
+		/// <summary>列的文字(数字按不变区域格式)，缺列或空值为 ""。</summary>
+		internal static string GetText(DataRow dr, string col)
 		{
 			if (dr == null || !dr.Table.Columns.Contains(col) || dr[col] == DBNull.Value) return "";
 			object o = dr[col];
 			return o is IFormattable ? ((IFormattable)o).ToString(null, CultureInfo.InvariantCulture) : o.ToString();
 		}
-		internal static int I(DataRow dr, string col, int def = 0)
+		/// <summary>列的整数(小数四舍五入)，读不出时为 def。</summary>
+		internal static int GetInt(DataRow dr, string col, int def = 0)
 		{
 			double d;
-			return double.TryParse(S(dr, col), NumberStyles.Float, CultureInfo.InvariantCulture, out d) ? (int)Math.Round(d) : def;
+			return double.TryParse(GetText(dr, col), NumberStyles.Float, CultureInfo.InvariantCulture, out d) ? (int)Math.Round(d) : def;
 		}
-		internal static float F(DataRow dr, string col, float def)
+		/// <summary>列的正小数，读不出或不大于 0 时为 def。</summary>
+		internal static float GetFloat(DataRow dr, string col, float def)
 		{
 			float f;
-			return float.TryParse(S(dr, col), NumberStyles.Float, CultureInfo.InvariantCulture, out f) && f > 0 ? f : def;
+			return float.TryParse(GetText(dr, col), NumberStyles.Float, CultureInfo.InvariantCulture, out f) && f > 0 ? f : def;
 		}
-		internal static bool B(DataRow dr, string col, bool def = false)
+		/// <summary>列的真假(true/false 或 1/0)，读不出时为 def。</summary>
+		internal static bool GetBool(DataRow dr, string col, bool def = false)
 		{
 			bool b;
-			string s = S(dr, col);
+			string s = GetText(dr, col);
 			return bool.TryParse(s, out b) ? b : (s == "1" || (s != "0" && def));
 		}
 	}

@@ -37,9 +37,9 @@ namespace ZENLEREX.Win.Reporting.Basics.ElementList
 
 		internal virtual void Load(DataRow dr)
 		{
-			Name = R.S(dr, "Name");
-			LocationX = R.I(dr, "LocationX"); LocationY = R.I(dr, "LocationY");
-			SizeWidth = R.I(dr, "SizeWidth"); SizeHeight = R.I(dr, "SizeHeight");
+			Name = TemplateRow.GetText(dr, "Name");
+			LocationX = TemplateRow.GetInt(dr, "LocationX"); LocationY = TemplateRow.GetInt(dr, "LocationY");
+			SizeWidth = TemplateRow.GetInt(dr, "SizeWidth"); SizeHeight = TemplateRow.GetInt(dr, "SizeHeight");
 		}
 
 		internal virtual void Save(DataRow dr, DataTable dtColumns)
@@ -93,9 +93,9 @@ namespace ZENLEREX.Win.Reporting.Basics.ElementList
 		internal override void Load(DataRow dr)
 		{
 			base.Load(dr);
-			FontSize = R.F(dr, "FontSize", 9f); FontBold = R.B(dr, "FontBold");
-			TopLineStyle = R.I(dr, "TopLineStyle"); BottonLineStyle = R.I(dr, "BottonLineStyle");
-			LeftLineStyle = R.I(dr, "LeftLineStyle"); RightLineStyle = R.I(dr, "RightLineStyle");
+			FontSize = TemplateRow.GetFloat(dr, "FontSize", 9f); FontBold = TemplateRow.GetBool(dr, "FontBold");
+			TopLineStyle = TemplateRow.GetInt(dr, "TopLineStyle"); BottonLineStyle = TemplateRow.GetInt(dr, "BottonLineStyle");
+			LeftLineStyle = TemplateRow.GetInt(dr, "LeftLineStyle"); RightLineStyle = TemplateRow.GetInt(dr, "RightLineStyle");
 		}
 
 		internal override void Save(DataRow dr, DataTable dtColumns)
@@ -132,7 +132,7 @@ namespace ZENLEREX.Win.Reporting.Basics.ElementList
 		internal override void Load(DataRow dr)
 		{
 			base.Load(dr);
-			Text = R.S(dr, "Text"); LabelElementType = R.I(dr, "LabelElementType");
+			Text = TemplateRow.GetText(dr, "Text"); LabelElementType = TemplateRow.GetInt(dr, "LabelElementType");
 		}
 
 		internal override void Save(DataRow dr, DataTable dtColumns)
@@ -165,7 +165,7 @@ namespace ZENLEREX.Win.Reporting.Basics.ElementList
 		internal override void Load(DataRow dr)
 		{
 			base.Load(dr);
-			DataSource = R.S(dr, "DataSource"); FieldName = R.S(dr, "FieldName"); DataType = R.I(dr, "DataType");
+			DataSource = TemplateRow.GetText(dr, "DataSource"); FieldName = TemplateRow.GetText(dr, "FieldName"); DataType = TemplateRow.GetInt(dr, "DataType");
 		}
 
 		internal override void Save(DataRow dr, DataTable dtColumns)
@@ -275,21 +275,21 @@ namespace ZENLEREX.Win.Reporting.Basics.ElementList
 		internal override void Load(DataRow dr)
 		{
 			base.Load(dr);
-			DataSource = R.S(dr, "DataSource"); Rows = R.I(dr, "Rows", 1); RowsHeight = R.I(dr, "RowsHeight", 20);
-			FontSize = R.F(dr, "FontSize", 9f);
+			DataSource = TemplateRow.GetText(dr, "DataSource"); Rows = TemplateRow.GetInt(dr, "Rows", 1); RowsHeight = TemplateRow.GetInt(dr, "RowsHeight", 20);
+			FontSize = TemplateRow.GetFloat(dr, "FontSize", 9f);
 		}
 
 		internal void LoadColumns(DataTable dtColumns, string sSection)
 		{
 			if (dtColumns == null) return;
 			foreach (DataRow dr in dtColumns.Rows)
-				if (R.S(dr, "GridName") == Name && R.S(dr, "SectionName") == sSection)
+				if (TemplateRow.GetText(dr, "GridName") == Name && TemplateRow.GetText(dr, "SectionName") == sSection)
 					_Columns.Add(new ReportGridColumn
 					{
-						Name = R.S(dr, "Name"), TextRow1 = R.S(dr, "TextRow1"), TextRow2 = R.S(dr, "TextRow2"),
-						TextRow3 = R.S(dr, "TextRow3"), Width = R.I(dr, "Width"), Alignment = R.I(dr, "Alignment"),
-						FieldName = R.S(dr, "FieldName"), DataType = R.I(dr, "DataType"), DataFormat = R.S(dr, "DataFormat"),
-						AllowMerging = R.B(dr, "AllowMerging"), FieldElementType = R.I(dr, "FieldElementType")
+						Name = TemplateRow.GetText(dr, "Name"), TextRow1 = TemplateRow.GetText(dr, "TextRow1"), TextRow2 = TemplateRow.GetText(dr, "TextRow2"),
+						TextRow3 = TemplateRow.GetText(dr, "TextRow3"), Width = TemplateRow.GetInt(dr, "Width"), Alignment = TemplateRow.GetInt(dr, "Alignment"),
+						FieldName = TemplateRow.GetText(dr, "FieldName"), DataType = TemplateRow.GetInt(dr, "DataType"), DataFormat = TemplateRow.GetText(dr, "DataFormat"),
+						AllowMerging = TemplateRow.GetBool(dr, "AllowMerging"), FieldElementType = TemplateRow.GetInt(dr, "FieldElementType")
 					});
 		}
 
