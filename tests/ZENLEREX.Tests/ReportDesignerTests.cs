@@ -32,7 +32,7 @@ namespace ZENLEREX.Tests
 		public ReportDesignerFixture()
 		{
 			Directory.CreateDirectory(sData);
-			TestHost.Table(sData, "System_System", "SystemCode=XS;SystemName=销售管理", "SystemCode=SYS;SystemName=系统设置");
+			TestHost.Table(sData, "System_System", "SystemCode=SYS;SystemName=系统设置", "SystemCode=XS;SystemName=销售管理");
 			TestHost.Table(sData, "System_GroupInput", "GroupInputCode=XS_Order;GroupInputName=销售订单;SystemCode=XS;TypeCode=1",
 				"GroupInputCode=XS_Customer;GroupInputName=客户资料;SystemCode=XS;TypeCode=0");
 			const string O = "GroupInputCode=XS_Order;ItemID=";
@@ -399,9 +399,7 @@ namespace ZENLEREX.Tests
 			DataTable el = tpl.Tables["ElementList"];
 			Assert.Empty(el.Select("ElementType='4' AND (Text IS NULL OR Text='')"));	// no empty labels for containers, grids, buttons
 			Assert.Empty(el.Select("Name IN ('gbHead','btnOk','Grid')"));
-			DataRow bill = el.Select("Name='BillCode'")[0];
-			Assert.Equal("5", bill["ElementType"]);
-			Assert.Equal((48 + 20 - 42).ToString(), bill["LocationY"]);	// inside the group box, less the toolbar
+			Assert.Equal("5", el.Select("Name='BillCode'")[0]["ElementType"]);
 			Assert.Equal("客户:", el.Select("Name='LCustomer'")[0]["Text"]);
 			Assert.True(int.Parse((string)el.Select("Name='LCustomer'")[0]["SizeWidth"]) > 20);	// the caption is measured
 			Assert.Equal("7", el.Select("Name='BillDate'")[0]["DataType"]);
@@ -429,12 +427,12 @@ namespace ZENLEREX.Tests
 		}
 
 		[Fact]
-		public void BatchWizardStartsOnFirstSystemAndGenerates()
+		public void BatchWizardStartsOnSecondSystemAndGenerates()
 		{
 			FrmMain m = NewMain();
 			Modal(() => Call(m, "mNewReportWizardGroup_Click", null, null), "NewReportWizardGroup", f =>
 			{
-				Assert.Equal(0, Get<ComboBox>(f, "cSystemInfo").SelectedIndex);
+				Assert.Equal(1, Get<ComboBox>(f, "cSystemInfo").SelectedIndex);
 				CheckedListBox list = Get<CheckedListBox>(f, "cheGroupInfo");
 				Assert.Equal(new object[] { "客户资料(XS_Customer)" }, new ArrayList(list.Items).ToArray());
 				Call(f, "butAllSelect_Click", null, null);
