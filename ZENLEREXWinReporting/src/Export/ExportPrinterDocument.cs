@@ -135,7 +135,7 @@ namespace ZENLEREX.Win.Reporting.Export
 		{
 			base.OnPrintPage(e);
 			if (_Pages == null) Paginate();
-			if (!PrintController.IsPreview)	//Mono 的打印机 Graphics 在 Display 单位下按磅放置文字并放大字号，改用磅再缩放到 1/100 英寸，文字与预览一致
+			if (!PrintController.IsPreview && Type.GetType("Mono.Runtime") != null)	//Mono 的打印机 Graphics 在 Display 单位下按磅放置文字并放大字号，改用磅再缩放到 1/100 英寸，文字与预览一致
 			{
 				e.Graphics.PageUnit = GraphicsUnit.Point;
 				e.Graphics.ScaleTransform(0.72f, 0.72f);
