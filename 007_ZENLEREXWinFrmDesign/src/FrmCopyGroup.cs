@@ -141,7 +141,7 @@ namespace ZENLEREX.Win.Frm.Design
             // 
             this.butCopy.BtnShape = ZENLEREX.Win.UserControl.emunType.BtnShape.Rectangle;
             this.butCopy.BtnStyle = ZENLEREX.Win.UserControl.emunType.XPStyle.Default;
-            this.butCopy.DialogResult = System.Windows.Forms.DialogResult.None;
+            this.butCopy.DialogResult = System.Windows.Forms.DialogResult.Cancel;
             this.butCopy.Location = new System.Drawing.Point(98, 148);
             this.butCopy.Name = "butCopy";
             this.butCopy.OperationState = 0;

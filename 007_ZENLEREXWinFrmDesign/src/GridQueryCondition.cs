@@ -77,7 +77,7 @@ namespace ZENLEREX.Win.Frm.Design
         {              
             // Build the condition before closing, because the caller reads QueryCondition after
             // ShowDialog returns.
-            if(!CreateQueryConditionString()) return;
+            CreateQueryConditionString();
             Close();  
         }
           

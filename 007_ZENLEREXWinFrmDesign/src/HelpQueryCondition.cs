@@ -78,7 +78,7 @@ namespace ZENLEREX.Win.Frm.Design
         {              
             // Build the condition before closing, because the list reads Dialog.QueryCondition
             // afterwards.
-            if(!CreateQueryConditionString()) return;
+            CreateQueryConditionString();
             Close();  
         }
 

@@ -87,7 +87,7 @@ namespace ZENLEREX.Win.Frm.Design
 		{
 			// The condition must be built before Close, because the list reads it once ShowDialog
 			// returns.
-			if(!this.CreateQueryConditionString()) return;
+			this.CreateQueryConditionString();
 			this.Close();
 		}
 

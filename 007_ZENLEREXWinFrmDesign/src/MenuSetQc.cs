@@ -101,7 +101,7 @@ namespace ZENLEREX.Win.Frm.Design
 		private void OkButton_Click(object sender, EventArgs e)
 		{
 			//产生查询条件
-			if(!this.CreateQueryConditionString()) return;
+			this.CreateQueryConditionString();
       // Values are read only when OK is pressed. Closing by Escape leaves the system code empty
       // and the move option false, so callers should treat an empty code as cancelled.
       this._GetSystemCode=((MyInputText)this.FindControl("SysNumber")).TextBoxText;

@@ -284,7 +284,7 @@ namespace ZENLEREX.Win.Frm.Design
 
 			// Nothing is added under the root node, which holds no menu code.
 			if(this.treeView1.SelectedNode == null) { return;}
-			if(this.treeView1.SelectedNode == this.treeView1.Nodes[0]) { return; }
+			if(this.treeView1.SelectedNode == this.treeView1.TopNode) { return; }
 
 			// A child code is the parent's code plus a two-digit sequence one past the current
 			// child count, so parent "0102" with 3 children gives "010204". Past 99 children the
@@ -314,10 +314,10 @@ namespace ZENLEREX.Win.Frm.Design
 			int iNum = 0;
 
 			if(this.treeView1.SelectedNode == null) { return;}
-			if(this.treeView1.SelectedNode == this.treeView1.Nodes[0]) { return; }
+			if(this.treeView1.SelectedNode == this.treeView1.TopNode) { return; }
 			// Nodes directly under the root are skipped, so copy, edit and browse only act on
 			// nodes that have a menu parent.
-			if (this.treeView1.SelectedNode.Parent == this.treeView1.Nodes[0]) { return; }
+			if (this.treeView1.SelectedNode.Parent == this.treeView1.TopNode) { return; }
  
 			// The copy code is derived from the parent, so a copy becomes the next sibling: parent
 			// "01" with 5 children gives "0106".
@@ -354,9 +354,9 @@ namespace ZENLEREX.Win.Frm.Design
 		private void DeleteButtonOperation()
 		{
 			if(this.treeView1.SelectedNode == null) { return;}
-			if(this.treeView1.SelectedNode == this.treeView1.Nodes[0]) { return; }
+			if(this.treeView1.SelectedNode == this.treeView1.TopNode) { return; }
 			// First-level nodes cannot be deleted here.
-			if (this.treeView1.SelectedNode.Parent == this.treeView1.Nodes[0]) { return; }
+			if (this.treeView1.SelectedNode.Parent == this.treeView1.TopNode) { return; }
 
 			this.DeleteOperation();
 

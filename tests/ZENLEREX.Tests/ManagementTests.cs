@@ -249,6 +249,8 @@ namespace ZENLEREX.Tests
 			Run(Menu("其他(&E)", "系统菜单"),
 				On<MenuSetQc>(q => { Fill(q, "SysNumber", ""); Press(q, "OkButton"); }),
 				Answer("\"系统编码\"不能为空"),
+				// the chooser closes without a code; the tree's 系统 button opens it again
+				() => Open<MenuSetQc>() == null, On<MenuSetTree>(m => Tool(m, "SysButton")),
 				On<MenuSetQc>(q => { Fill(q, "SysNumber", "XS"); Press(q, "OkButton"); }),
 				() => { MenuSetTree m = Open<MenuSetTree>(); return m != null && Node(m, "XS0201") != null; },
 				On<MenuSetTree>(m => { Node(m, "XS02"); Tool(m, "AddButton"); }),
