@@ -69,7 +69,7 @@ namespace ZENLEREX.Win.Frm.Design
 		{
 			// The condition must be built before closing, because the caller reads it right after
 			// the dialog ends. Esc closes without building it.
-			if(!CreateQueryConditionString()) return;
+			CreateQueryConditionString();
 			Close();
 		}
 

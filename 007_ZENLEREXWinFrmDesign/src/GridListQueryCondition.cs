@@ -78,7 +78,7 @@ namespace ZENLEREX.Win.Frm.Design
 		{
 			// The condition must be built before closing, because the list reads QueryCondition as
 			// soon as ShowDialog returns.
-			if(!base.CreateQueryConditionString()) return;
+			base.CreateQueryConditionString();
 			this.Close();
 		}
 		#endregion

@@ -84,7 +84,7 @@ namespace ZENLEREX.Win.Frm.Design
 		{
 			// The condition must be built before Close, since the list reads it after ShowDialog
 			// returns.
-			if(!this.CreateQueryConditionString()) return;
+			this.CreateQueryConditionString();
 			this.Close();
 		}
 

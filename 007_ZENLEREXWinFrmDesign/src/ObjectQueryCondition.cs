@@ -56,7 +56,7 @@ namespace ZENLEREX.Win.Frm.Design
 		{
 			// The condition string is built before Close, so it is ready when the list screen
 			// reads it.
-			if(!CreateQueryConditionString()) return;
+			CreateQueryConditionString();
 			Close();
 		}
 
