@@ -1,9 +1,6 @@
 using System;
 using System.Data;
-using System.Diagnostics;
 using System.IO;
-using System.Net;
-using System.Net.Sockets;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
@@ -14,22 +11,9 @@ using ZENLEREX.Win.LoginDesktop;
 namespace ZENLEREX.Tests
 {
 	/// <summary>The server host over SOAP on a free 127.0.0.1 port, sessions expiring after 3 s, data in a scratch copy.</summary>
-	public class LoginServerFixture : IDisposable
+	public sealed class LoginServerFixture : TestHost
 	{
-		public readonly string Server;
-		readonly TestHost host;
-		readonly string sData=Path.Combine(Path.GetTempPath(),"zlx-login-"+Guid.NewGuid().ToString("N"));
-
-		public LoginServerFixture()
-		{
-			host=new TestHost(sData,"--timeout 0.05");
-			Server=host.Server;
-		}
-
-		public void Dispose()
-		{
-			host.Dispose();
-		}
+		public LoginServerFixture() : base(null,"--timeout 0.05") { }
 	}
 
 	public class LoginTests : IClassFixture<LoginServerFixture>

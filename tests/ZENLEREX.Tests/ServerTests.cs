@@ -1,9 +1,5 @@
 using System;
-using System.Data;
-using System.Diagnostics;
 using System.IO;
-using System.Net.Sockets;
-using System.Threading;
 using System.Windows.Forms;
 using Xunit;
 using ZENLEREX.Win.Common;
@@ -23,7 +19,7 @@ namespace ZENLEREX.Tests
 			File.WriteAllText(Path.Combine(Files, "ClientVersion.xml"), "<ClientVersion><Version>7.0.0.2</Version></ClientVersion>");
 			File.WriteAllText(Path.Combine(Files, "UpdTestA.txt"), "server A");
 			File.WriteAllText(Path.Combine(Files, "UpdTestB.txt"), "server B");
-			host = new TestHost(Path.Combine(Path.GetTempPath(), "zlx-data-" + Guid.NewGuid().ToString("N")), "--files \"" + Files + "\"");
+			host = new TestHost(null, "--files \"" + Files + "\"");
 			Port = host.Port;
 		}
 

@@ -108,7 +108,7 @@ namespace ZENLEREX.BR.SimulatorWebService
 		{
 			string sKey = "GroupInputCode=" + DataStore.Quote((Param(ds.Tables["QueryCondition"], "GroupCode") ?? "").Trim());
 			DataTable list = Complete(Select("System_GroupInputList", sKey, "System_GroupInputList"), ControlColumns);
-			const string sColumns = ColumnColumns + ";ColumnHidden=False;DataType=0;ColumnAlignment=0;DataTableName=;FixRows=1;FixRowHeight=20";
+			const string sColumns = ColumnColumns + ";ColumnHidden=False;DataTableName=;FixRows=1;FixRowHeight=20";
 			DataTable cols = new DataTable("System_GridList");
 			foreach (DataRow dr in list.Select("ControlType='8'"))
 			{
