@@ -1362,6 +1362,7 @@ namespace ZENLEREX.Win.Reporting.Design
 				rRerportDesign.AddElementEvent +=new EventHandler(this._ReportDesign_AddElementEvent);
 				rRerportDesign.SelectElementChanged +=new SelectElementChangedEventHandler(this._ReportDesign_SelectElementChanged);
 				rRerportDesign.Enter +=new EventHandler(this._ReportDesign_Enter);
+				rRerportDesign.GotFocus +=new EventHandler(this._ReportDesign_Enter);
 				rRerportDesign.DeleteElementEvent +=new EventHandler(this._ReportDesign_DeleteElementEvent);
 				rRerportDesign.Closed+=new EventHandler(this._ReportDesign_Closed);
 				rRerportDesign.MdiParent=this;
@@ -1494,14 +1495,14 @@ namespace ZENLEREX.Win.Reporting.Design
 
 		private bool JudgeOpenReportDesign(string sReportCode)
 		{
-			// Returns false, after focusing the existing window, when a designer for this report
+			// Returns false, after bringing the existing window forward, when a designer for this report
 			// code is already open; true means the caller may open a new one.
 			foreach(Form f in this.MdiChildren) 
 			{
 				if(f.GetType()==typeof(ReportDesign))
 				if(((ReportDesign)f).ReportCode==sReportCode)
 				{
-					f.Focus();
+					f.Activate();
 					return false;
 				}
 			}
@@ -1527,6 +1528,7 @@ namespace ZENLEREX.Win.Reporting.Design
 			rRerportDesign.AddElementEvent +=new EventHandler(this._ReportDesign_AddElementEvent);
 			rRerportDesign.SelectElementChanged +=new SelectElementChangedEventHandler(this._ReportDesign_SelectElementChanged);
 			rRerportDesign.Enter +=new EventHandler(this._ReportDesign_Enter);
+			rRerportDesign.GotFocus +=new EventHandler(this._ReportDesign_Enter);
 			rRerportDesign.DeleteElementEvent+=new EventHandler(this._ReportDesign_DeleteElementEvent);
 			// Closing a designer clears the current designer so the toolbox and property grid are
 			// reset.
@@ -1568,6 +1570,8 @@ namespace ZENLEREX.Win.Reporting.Design
 		{
 			if(this.CurrentReportDesign!=null)
 				CurrentReportDesign.Close();
+			// Mono raises no Enter on the designer that the close brings forward
+			if(this.ActiveMdiChild!=null) _ReportDesign_Enter(this.ActiveMdiChild,e);
 		}
 
 		private void ExitmenuItem_Click(object sender, System.EventArgs e)

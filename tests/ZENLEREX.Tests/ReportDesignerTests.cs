@@ -66,7 +66,7 @@ namespace ZENLEREX.Tests
 			ArrayList alGrid = new ArrayList(ds.Tables["System_GridList"].Select());
 			DataSet tpl = new ReportTemplateTransact().CreateTemplateStructure(ds.Tables["System_GroupInputList"], alGrid, "PageHeaderDataSource", "OrderDetail",
 				true, 20, true, true, "小计", "总计", true, "销售订单", true);
-			foreach (string s in new[] { "XS_Order", "XS_Save", "XS_Del" })
+			foreach (string s in new[] { "XS_Order", "XS_Save", "XS_Del", "XS_Front" })
 				Assert.True(new ReportTemplateTransact().SaveReportTemplateDataBase(s, "XS_Order", tpl, true));
 		}
 
@@ -509,6 +509,50 @@ namespace ZENLEREX.Tests
 			Modal(() => MaximizedCopy(m, "关于").PerformClick(), "About", f => f.Close());
 			MaximizedCopy(m, "垂直平铺(&V)").PerformClick();
 			Assert.Equal(FormWindowState.Normal, d.WindowState);
+			m.Dispose();
+		}
+
+		/// <summary>A double-click on a report in the tree, which has the focus as it does when a user clicks it.</summary>
+		static void DoubleClick(FrmMain m, string sCode)
+		{
+			TreeView tv = Tree(m);
+			((Crownwood.Magic.Controls.TabControl)tv.Parent.Parent).SelectedTab = (Crownwood.Magic.Controls.TabPage)tv.Parent;
+			Assert.True(tv.Focus());
+			tv.SelectedNode = Node(tv, sCode);
+			Call(m, "tv_DoubleClick", null, null);
+			Application.DoEvents();
+		}
+
+		[Fact]
+		public void SavePreviewAndCloseActOnTheDesignerBroughtToFront()
+		{
+			FrmMain m = NewMain();
+			OpenSolution(m);
+			DoubleClick(m, "XS_Front");
+			ReportDesign front = m.CurrentReportDesign;
+			DoubleClick(m, "XS_Save");
+			ReportDesign other = m.CurrentReportDesign;
+			MenuItem window = Get<MenuItem>(m, "miMdiLayout");
+			Call(window, "PopulateWindowMenu");	// what Mono does when it draws the menu
+			foreach (MenuItem i in window.MenuItems) if (i.Text.EndsWith("XS_Front")) i.PerformClick();
+			Assert.Same(front, m.CurrentReportDesign);
+			((BaseElement)Region(front).SelectElement("[section2]BillCode ReportField")).LocationX = 123;
+			Get<MenuItem>(m, "SavemenuItem").PerformClick();
+			Assert.Equal("123", ServerTemplate("XS_Front").Tables["ElementList"].Select("Name='BillCode'")[0]["LocationX"].ToString());
+			ExportPrinterDocument doc = null;
+			Modal(() => Call(m, "mPrintPreview_Click", null, null), "PrintPreviewDialog", f =>
+			{
+				doc = (ExportPrinterDocument)((System.Windows.Forms.PrintPreviewDialog)f).Document;
+				f.Close();
+			});
+			Assert.Equal("123", doc.ReportTemplate.Tables["ElementList"].Select("Name='BillCode'")[0]["LocationX"].ToString());
+			// opening an open report from the tree brings it forward; closing it leaves the other one current
+			DoubleClick(m, "XS_Save");
+			Assert.Same(other, m.CurrentReportDesign);
+			Call(m, "ClosemenuItem_Click", null, null);
+			Application.DoEvents();
+			Assert.Same(front, m.MdiChildren[0]);
+			Assert.Same(front, m.CurrentReportDesign);
 			m.Dispose();
 		}
 
