@@ -185,12 +185,21 @@ namespace ZENLEREX.Tests
 			return null;
 		}
 
-		static ReportDesign OpenReport(FrmMain m, string sCode)
+		/// <summary>A double-click on a report in the tree, which has the focus as it does when a user clicks it.</summary>
+		static void DoubleClick(FrmMain m, string sCode)
 		{
-			TreeView tv = OpenSolution(m);
+			TreeView tv = Tree(m);
+			((Crownwood.Magic.Controls.TabControl)tv.Parent.Parent).SelectedTab = (Crownwood.Magic.Controls.TabPage)tv.Parent;
+			Assert.True(tv.Focus());
 			tv.SelectedNode = Node(tv, sCode);
 			Call(m, "tv_DoubleClick", null, null);
 			Application.DoEvents();
+		}
+
+		static ReportDesign OpenReport(FrmMain m, string sCode)
+		{
+			OpenSolution(m);
+			DoubleClick(m, sCode);
 			return m.CurrentReportDesign;
 		}
 
@@ -512,24 +521,11 @@ namespace ZENLEREX.Tests
 			m.Dispose();
 		}
 
-		/// <summary>A double-click on a report in the tree, which has the focus as it does when a user clicks it.</summary>
-		static void DoubleClick(FrmMain m, string sCode)
-		{
-			TreeView tv = Tree(m);
-			((Crownwood.Magic.Controls.TabControl)tv.Parent.Parent).SelectedTab = (Crownwood.Magic.Controls.TabPage)tv.Parent;
-			Assert.True(tv.Focus());
-			tv.SelectedNode = Node(tv, sCode);
-			Call(m, "tv_DoubleClick", null, null);
-			Application.DoEvents();
-		}
-
 		[Fact]
 		public void SavePreviewAndCloseActOnTheDesignerBroughtToFront()
 		{
 			FrmMain m = NewMain();
-			OpenSolution(m);
-			DoubleClick(m, "XS_Front");
-			ReportDesign front = m.CurrentReportDesign;
+			ReportDesign front = OpenReport(m, "XS_Front");
 			DoubleClick(m, "XS_Save");
 			ReportDesign other = m.CurrentReportDesign;
 			MenuItem window = Get<MenuItem>(m, "miMdiLayout");
@@ -561,9 +557,7 @@ namespace ZENLEREX.Tests
 		{
 			FrmMain m = NewMain();
 			OpenReport(m, "XS_Order");
-			TreeView tv = Tree(m);
-			tv.SelectedNode = Node(tv, "XS_Save");
-			Call(m, "tv_DoubleClick", null, null);
+			DoubleClick(m, "XS_Save");
 			Assert.Equal(2, m.MdiChildren.Length);
 			Call(m, "miMdiLayout_Click", Get<MenuItem>(m, "mItemTileVertical"), null);
 			Call(m, "ClosemenuItem_Click", null, null);
