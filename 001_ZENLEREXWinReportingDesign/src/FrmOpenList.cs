@@ -323,6 +323,11 @@ namespace ZENLEREX.Win.Reporting.Design
 					}
 					return;
 				}
+				DataTable tab2 = ds.Tables["System_SysInfo"];
+				tab2.Rows.InsertAt(tab2.NewRow(), 0);
+				this.cbSysInfo.DisplayMember = "SystemName";
+				this.cbSysInfo.ValueMember = "SystemCode";
+				this.cbSysInfo.DataSource = tab2;
 			}
 			else
 			{
