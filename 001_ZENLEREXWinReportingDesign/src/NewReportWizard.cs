@@ -684,6 +684,8 @@ namespace ZENLEREX.Win.Reporting.Design
         /// <param name="e"></param>
         private void wizardCReport_FinishClick(object sender, System.EventArgs e)
         {
+            if (this.dtGroupInputList == null || this.dtGridList == null)
+                return;
             int count = this.dtGroupInputList.Rows.Count;
             for(int i=0;i<count;i++)
             {
