@@ -33,9 +33,8 @@ namespace ZENLEREX.Win.Reporting.Design
 		{
 			MemoryStream MS = new MemoryStream();
 			dsReportTemplate.WriteXml(MS);
-			// GetBuffer returns the whole internal buffer, which can be longer than the written
-			// XML; the unused tail is encoded too.
-			byte[] bReport = MS.GetBuffer();
+			// ToArray returns only the written XML bytes, without the unused buffer tail.
+			byte[] bReport = MS.ToArray();
 			DataSet dsInParameter;
 			if(bNew)
 				dsInParameter = new AccessDataSet().CreatInDataSet("Report_InsertOperation");
