@@ -151,7 +151,19 @@ namespace ZENLEREX.Client.ClientUpdater
 
 			Stream ResponseStream = Info.ResponseStream;
 
-			int bytesReadSoFar = ResponseStream.EndRead(asyncResult);
+			int bytesReadSoFar;
+			try
+			{
+				bytesReadSoFar = ResponseStream.EndRead(asyncResult);
+			}
+			catch
+			{
+				try { ResponseStream.Close(); } catch { }
+				Info.useFastBuffers = true;
+				Info.dataBufferFast = null;
+				allDone.Set();
+				return;
+			}
 			if (bytesReadSoFar > 0) 
 			{	
 				if (Info.useFastBuffers) 
