@@ -175,15 +175,15 @@ namespace ZENLEREX.Win.Common {
 
         public static Decimal NumberDeci(decimal dValue)
         {
-            return decimal.Parse(dValue.ToString("###." + new string('0', StaticVariable.NumberDecimalDigits)));
+            return decimal.Parse(dValue.ToString("##0." + new string('0', StaticVariable.NumberDecimalDigits)));
         }
         public static Decimal UnitPriceDeci(decimal dValue)
         {
-            return decimal.Parse(dValue.ToString("###." + new string('0', StaticVariable.UnitPriceDecimalDigits)));
+            return decimal.Parse(dValue.ToString("##0." + new string('0', StaticVariable.UnitPriceDecimalDigits)));
         }
         public static Decimal MoneyDeci(decimal dValue)
         {
-            return decimal.Parse(dValue.ToString("###." + new string('0', StaticVariable.MoneyDecimalDigits)));
+            return decimal.Parse(dValue.ToString("##0." + new string('0', StaticVariable.MoneyDecimalDigits)));
         }
 
         public static string ChangeMoneyToChinese(decimal MoneyValue)
@@ -265,7 +265,7 @@ namespace ZENLEREX.Win.Common {
                 int isYuan = tmpStr4.IndexOf("元", 0) + 1;
                 int isJiao = tmpStr4.IndexOf("角", 0) + 1;
 
-                if (isYuan != -1 && isJiao != -1)
+                if (isYuan != 0 && isJiao != 0)
                 {
                     int haveZero = tmpStr4.IndexOf("零", isYuan);
                     if (haveZero != -1)
