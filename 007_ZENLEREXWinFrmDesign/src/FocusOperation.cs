@@ -697,6 +697,8 @@ namespace ZENLEREX.Win.Frm.Design
                 // obj_MouseMove. The flag stays set until obj_MouseUp.
                 this.iObjMoveX = e.X;
                 this.iObjMoveY = e.Y;
+                this.iObjAlreadyMoveX = 0;
+                this.iObjAlreadyMoveY = 0;
                 this.bObjClick = true;
             }
         }
@@ -755,6 +757,7 @@ namespace ZENLEREX.Win.Frm.Design
                 if (this.obj.Dock == DockStyle.None || this.obj.Dock == DockStyle.Bottom)
                 {
                     this.iTopDotMoveY = e.Y;
+                    this.iTopDotAlreadyMoveY = 0;
                     this.bTopDotClick = true;
                 }
             }
@@ -802,6 +805,7 @@ namespace ZENLEREX.Win.Frm.Design
                 if (this.obj.Dock == DockStyle.None || this.obj.Dock == DockStyle.Top)
                 {
                     this.iDownDotMoveY = e.Y;
+                    this.iDownDotAlreadyMoveY = 0;
                     this.bDownDotClick = true;
                 }
             }
@@ -841,6 +845,7 @@ namespace ZENLEREX.Win.Frm.Design
             if (e.Button == System.Windows.Forms.MouseButtons.Left)
             {
                 this.iLeftDotMoveX = e.X;
+                this.iLeftDotAlreadyMoveX = 0;
                 this.bLeftDotClick = true;
             }
         }
@@ -884,6 +889,7 @@ namespace ZENLEREX.Win.Frm.Design
             if (e.Button == System.Windows.Forms.MouseButtons.Left)
             {
                 this.iRightDotMoveX = e.X;
+                this.iRightDotAlreadyMoveX = 0;
                 this.bRightDotClick = true;
             }
         }
@@ -924,6 +930,8 @@ namespace ZENLEREX.Win.Frm.Design
             {
                 this.iLeftTopDotMoveX = e.X;
                 this.iLeftTopDotMoveY = e.Y;
+                this.iLeftTopDotAlreadyMoveX = 0;
+                this.iLeftTopDotAlreadyMoveY = 0;
                 this.bLeftTopDotClick = true;
             }
         }
@@ -975,6 +983,8 @@ namespace ZENLEREX.Win.Frm.Design
             {
                 this.iRightTopDotDotMoveX = e.X;
                 this.iRightTopDotDotMoveY = e.Y;
+                this.iRightTopDotAlreadyMoveX = 0;
+                this.iRightTopDotAlreadyMoveY = 0;
                 this.bRightTopDotDotClick = true;
             }
         }
@@ -1026,6 +1036,8 @@ namespace ZENLEREX.Win.Frm.Design
             {
                 this.iLeftDownDotMoveX = e.X;
                 this.iLeftDownDotMoveY = e.Y;
+                this.iLeftDownDotAlreadyMoveX = 0;
+                this.iLeftDownDotAlreadyMoveY = 0;
                 this.bLeftDownDotClick = true;
             }
         }
@@ -1079,6 +1091,8 @@ namespace ZENLEREX.Win.Frm.Design
             {
                 this.iRightDownDotMoveX = e.X;
                 this.iRightDownDotMoveY = e.Y;
+                this.iRightDownDotAlreadyMoveX = 0;
+                this.iRightDownDotAlreadyMoveY = 0;
                 this.bRightDownDotClick = true;
             }
         }

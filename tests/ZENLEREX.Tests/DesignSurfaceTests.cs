@@ -165,6 +165,20 @@ namespace ZENLEREX.Tests
 		}
 
 		[Fact]
+		public void EachDragMovesTheControlByThePointerOnly()
+		{
+			Control maker = Find<Control>(Open("XS_Order"), "Maker");
+			int left = maker.Left;
+			foreach (int x in new[] { 15, 8 })
+			{
+				Call(maker, "OnMouseDown", new MouseEventArgs(MouseButtons.Left, 1, 5, 5, 0));
+				Call(maker, "OnMouseMove", new MouseEventArgs(MouseButtons.Left, 0, x, 5, 0));
+				Call(maker, "OnMouseUp", new MouseEventArgs(MouseButtons.Left, 1, x, 5, 0));
+			}
+			Assert.Equal(left + 10 + 3, maker.Left);
+		}
+
+		[Fact]
 		public void SaveStoresPositionsLockAndColumnWidthsAndReopenShowsThem()
 		{
 			FrmEdit e = Open("XS_Customer");
