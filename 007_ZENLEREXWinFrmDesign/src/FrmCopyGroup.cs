@@ -141,7 +141,7 @@ namespace ZENLEREX.Win.Frm.Design
             // 
             this.butCopy.BtnShape = ZENLEREX.Win.UserControl.emunType.BtnShape.Rectangle;
             this.butCopy.BtnStyle = ZENLEREX.Win.UserControl.emunType.XPStyle.Default;
-            this.butCopy.DialogResult = System.Windows.Forms.DialogResult.Cancel;
+            this.butCopy.DialogResult = System.Windows.Forms.DialogResult.None;
             this.butCopy.Location = new System.Drawing.Point(98, 148);
             this.butCopy.Name = "butCopy";
             this.butCopy.OperationState = 0;
@@ -602,6 +602,7 @@ namespace ZENLEREX.Win.Frm.Design
 			if(StaticVariable.sZENLEREXWebService.Execute(dataset, out msg))
 			{
 				MessageWindow.Show("复制成功！", StaticVariable.MessageBoxTitle ,MessageBoxButtons.OK, MessageBoxIcon.Information);
+				this.DialogResult = System.Windows.Forms.DialogResult.OK;
 				Close();
 			}
 			else

@@ -303,8 +303,7 @@ namespace ZENLEREX.Tests
 			Assert.True(((MenuItem)Get(main, "TvCopyGroupItem")).Visible);
 			Modal(() => Call(main, "TvPropertymenuItem_Click", null, null), Fill("GroupInputName", "客户"), Save);
 			Assert.Equal("客户", Row("GroupInput_QueryOneOperation", "BaseSetDataTable", "GroupInputCode", "XS_Customer")["GroupInputName"]);
-			Modal(() => Call(main, "TvCopyGroupItem_Click", null, null), Press("butCopy"));	// refused, and the dialog closes
-			Modal(() => Call(main, "TvCopyGroupItem_Click", null, null),
+			Modal(() => Call(main, "TvCopyGroupItem_Click", null, null), Press("butCopy"),
 				Fill("myInputText1", "XS_", "texTargetCode", "XS_Copy", "texTargetName", "客户副本"), Press("butCopy"));
 			Assert.EndsWith("\"不能为空！", messages[1]);
 			Assert.Equal("复制成功！", messages[2]);
