@@ -300,8 +300,8 @@ namespace ZENLEREX.Win.Frm.Design
 		{
 			if(CurrentlyGridInput != null)
 			{
-				// A copy needs an existing column as its source.
-				if(bCopy && lBGridColumns.Items.Count==0)
+				// A copy or an edit needs an existing column as its source.
+				if((bCopy || iOperationState==1) && lBGridColumns.Items.Count==0)
 					return;
 				int iIndex = lBGridColumns.SelectedIndex;
 				GridListEdit dialogGridListEdit = new GridListEdit();
