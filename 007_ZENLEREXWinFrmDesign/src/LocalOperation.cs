@@ -86,7 +86,7 @@ namespace ZENLEREX.Win.Frm.Design
 			bool result = false;
 			foreach (DataRow row in _dsFormCtrls.Tables["InputControl"].Rows)
 			{
-				if (row["GroupInputCode"].ToString().Trim().ToUpper() == sFrmCode && bool.Parse(row["isDirty"].ToString()))
+				if (row["GroupInputCode"].ToString().Trim().ToUpper() == sFrmCode && row["isDirty"] is bool && (bool)row["isDirty"])
 				{
 					return true;
 				}
@@ -102,7 +102,7 @@ namespace ZENLEREX.Win.Frm.Design
 			bool result = false;
 			foreach (DataRow row in _dsFormCtrls.Tables["InputControl"].Rows)
 			{
-				if (bool.Parse(row["isDirty"].ToString()))
+				if (row["isDirty"] is bool && (bool)row["isDirty"])
 				{
 					return true;
 				}
@@ -173,7 +173,7 @@ namespace ZENLEREX.Win.Frm.Design
 			{
 				// Only dirty forms and their control rows go into the batch; if nothing is dirty,
 				// empty tables are still sent.
-				if (bool.Parse(row["isDirty"].ToString()))
+				if (row["isDirty"] is bool && (bool)row["isDirty"])
 				{
 					string formCode = row["GroupInputCode"].ToString().ToUpper();
 					dataTable.ImportRow(row);
@@ -240,13 +240,13 @@ namespace ZENLEREX.Win.Frm.Design
 			bool flag = false;
 			for (int i = 0; i < FormCtrls.Tables["InputControl"].Rows.Count; i++)
 			{
-				if (FormCtrls.Tables["InputControl"].Rows[i].ToString().Trim().ToUpper() == sFrmCode.ToUpper())
+				if (FormCtrls.Tables["InputControl"].Rows[i]["GroupInputCode"].ToString().Trim().ToUpper() == sFrmCode.ToUpper())
 				{
 					num = i;
 					break;
 				}
 			}
-			foreach (DataRow row in FormCtrls.Tables["InputControlList"].Rows)
+			foreach (DataRow row in FormCtrls.Tables["InputControlList"].Select())
 			{
 				if (row["GroupInputCode"].ToString().Trim().ToUpper() != sFrmCode.ToUpper())
 				{
@@ -257,12 +257,13 @@ namespace ZENLEREX.Win.Frm.Design
 				{
 					if (row["GroupInputCode"].ToString().Trim().ToUpper() == text.ToUpper())
 					{
-						ClipFormCtrls.Tables["InputControlList"].Rows.Remove(row);
+						FormCtrls.Tables["InputControlList"].Rows.Remove(row);
 						flag = true;
+						break;
 					}
 				}
 			}
-			if (flag && num > 0)
+			if (flag && num >= 0)
 			{
 				FormCtrls.Tables["InputControl"].Rows[num]["isDirty"] = true;
 			}
