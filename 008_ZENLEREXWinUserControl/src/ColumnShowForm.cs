@@ -170,12 +170,12 @@ namespace ZENLEREX.Win.UserControl
 					// A header level equal to the one above it is dropped; otherwise it is joined
 					// with a backslash, e.g. "Sales","Sales","Q1" gives "Sales\Q1" with three
 					// fixed rows.
-					if (GridColumnName1==GridColumnName2)	GridColumnName2=string.Empty; else GridColumnName2="\\"+GridColumnName2;
 					if (GridColumnName2==GridColumnName3)	GridColumnName3=string.Empty; else GridColumnName3="\\"+GridColumnName3;
-					// FixedRows picks which joined part follows the first header; any value other
+					if (GridColumnName1==GridColumnName2)	GridColumnName2=string.Empty; else GridColumnName2="\\"+GridColumnName2;
+					// FixedRows picks how many joined parts follow the first header; any value other
 					// than 2 or 3 shows only HeaderText1.
 					if (this.FixedRows==2) GridColumnName1=GridColumnName1+GridColumnName2;
-					if (this.FixedRows==3) GridColumnName1=GridColumnName1+GridColumnName3;
+					if (this.FixedRows==3) GridColumnName1=GridColumnName1+GridColumnName2+GridColumnName3;
 
 					this.flexGrid.Rows.Count++;
 					this.flexGrid[this.flexGrid.Rows.Count-1,1]=GridColumnName1;
