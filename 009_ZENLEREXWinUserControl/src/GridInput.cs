@@ -729,7 +729,7 @@ namespace ZENLEREX.Win.UserControl
                 base.Rows[base.Row + 1].AllowEditing = true;
                 // This numbers the row just added in column 0, counting from 1 below the fixed
                 // rows.
-                base[base.Rows.Count - base.Rows.Fixed, 0] = base.Rows.Count - base.Rows.Fixed;
+                base[base.Rows.Count - 1, 0] = base.Rows.Count - base.Rows.Fixed;
             }
         }
         //调整实际输入后带出的值
@@ -2291,7 +2291,7 @@ namespace ZENLEREX.Win.UserControl
                 bool flag = false;
                 if (!this.ShowFixedRowInput)
                 {
-                    if (base.Rows[i].AllowEditing && base.Rows[i + 1].AllowEditing)
+                    if (base.Rows[i].AllowEditing && (i + 1 < base.Rows.Count) && base.Rows[i + 1].AllowEditing)
                     {
                         flag = true;
                     }
