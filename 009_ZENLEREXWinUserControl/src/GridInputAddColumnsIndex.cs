@@ -49,6 +49,7 @@ namespace ZENLEREX.Win.UserControl
         {
             // Hashtable.Add throws ArgumentException if the key already exists, so remove the old
             // entry before replacing it.
+            _AddColumnAttribut.Remove(index);
             _AddColumnAttribut.Add(index, GriColAtt);
         }
 
