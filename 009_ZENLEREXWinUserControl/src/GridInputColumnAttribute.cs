@@ -653,7 +653,7 @@ namespace ZENLEREX.Win.UserControl
                 // A new row is appended. An existing row has its whole "row=old;" text swapped for
                 // "row=new;". With "3=A;5=B;", setting "3" to "C" gives "3=C;5=B;".
                 if (NameValue == "") StrName = StrName + sRow + "=" + sValue + ";";
-                else StrName = StrName.Replace(sRow + "=" + NameValue + ";", sRow + "=" + sValue + ";");
+                else StrName = (";" + StrName).Replace(";" + sRow + "=" + NameValue + ";", ";" + sRow + "=" + sValue + ";").Substring(1);
             }
 
             /// <summary>
