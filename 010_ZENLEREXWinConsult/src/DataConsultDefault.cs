@@ -483,8 +483,8 @@ namespace ZENLEREX.Win.Consult
 			DataSet dsRet=new DataSet();
 			if(ZENLEREX.Win.Common.StaticVariable.sZENLEREXWebService.Execute(dsIn,out dsRet))
 			{
-				gridQuery1.DataInitialize(dsRet.Tables["HelpData"]);
-				if(this.gridQuery1.Cols.Count>1)this.gridQuery1.Col=1;
+				gridQuery2.DataInitialize(dsRet.Tables["HelpData"]);
+				if(this.gridQuery2.Cols.Count>1)this.gridQuery2.Col=1;
 			}
 			else
 			{

@@ -176,6 +176,8 @@ namespace ZENLEREX.Tests
 					Assert.Equal(20, p.Grid.Rows.Count - p.Grid.Rows.Fixed);
 					F<XPButton>(p, "butNext").PerformClick();
 					Assert.Equal(5, p.Grid.Rows.Count - p.Grid.Rows.Fixed);
+					Call(d, "DataConsultDefault_KeyDown", d, new KeyEventArgs(Keys.F3));	// F3 queries into the page grid
+					Assert.Equal(25, p.Grid.Rows.Count - p.Grid.Rows.Fixed);
 					Call(d, "DataConsultDefault_Activated", d, EventArgs.Empty); // no window manager under Xvfb
 					F<TextBox>(d, "tCondition").Text = "G023";
 					Assert.Equal("G023", p.Grid[p.Grid.Row, "GoodsCode"].ToString());
