@@ -360,9 +360,10 @@ namespace ZENLEREX.Win.UserControl
                 if (ARSDialog.bAutoRefreshFlag)//如果选择了自动刷新则直接生效
                 {
                     // Minutes are converted to milliseconds. For example, 5 minutes gives 300000.
-                    // A Windows Forms timer rejects an interval below 1, so an interval of 0
-                    // throws here.
-                    this.TimerAutoRefresh.Interval = 60000 * ARSDialog.iRefreshInterval;
+                    // A Windows Forms timer rejects an interval below 1, so with an interval of 0
+                    // the timer keeps its previous interval.
+                    if (ARSDialog.iRefreshInterval > 0)
+                        this.TimerAutoRefresh.Interval = 60000 * ARSDialog.iRefreshInterval;
                     this.TimerAutoRefresh.Enabled = true;
                 }
                 else if (!ARSDialog.bAutoRefreshFlag)//如果不要求则时间参数失效
