@@ -325,6 +325,7 @@ namespace ZENLEREX.Win.UserControl
                     this.DownRowButton.Enabled = false;
                     this.EndRowButton.Enabled = false;
                     this.BillButton.Enabled = false;
+                    this.ObjectButton.Enabled = true;
                     break;
                 //修改模式
                 case 1:
@@ -497,6 +498,7 @@ namespace ZENLEREX.Win.UserControl
                         // Switching to browse fires OperationStateChange, which refreshes the
                         // toolbar. The ID is then fetched again to show the stored record's
                         // number.
+                        sEventFlag = "Browse";
                         OperationState = 2;
                         GetBillIdCodeOperation();
                     }
@@ -573,6 +575,7 @@ namespace ZENLEREX.Win.UserControl
         {
             // Setting new mode first fires OperationStateChange, which fetches a fresh MsgID. The
             // fields below are filled after that, so the reply builds on the cached original row.
+            if (QueryReturnTable == null) return;
             OperationState = 0;
             // QueryReturnTable comes from the last successful BrowseOperation. Before any record
             // is loaded it is null.
@@ -605,6 +608,7 @@ namespace ZENLEREX.Win.UserControl
         {
             // Entering new mode here also assigns a new MsgID before the forwarded content is
             // copied in.
+            if (QueryReturnTable == null) return;
             OperationState = 0;
             if (QueryReturnTable.Rows[0]["SendObjectMail"] == System.DBNull.Value)
             {

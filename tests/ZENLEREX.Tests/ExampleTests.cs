@@ -262,10 +262,23 @@ namespace ZENLEREX.Tests
 		{
 			TaskCenter tc = main.ShowTaskCenter();
 			Select(tc, "3");
-			string sTo = null, sName = null;
-			Modal<TaskCenterEdit>(() => Bar(tc, "ReplyButton"), f => { sTo = f.FindControl("Email").Text; sName = f.FindControl("MsgName").Text; f.Close(); });
+			string sTo = null, sName = null, sFirst = null;
+			bool bObject = false;
+			Modal<TaskCenterEdit>(() => Bar(tc, "ReplyButton"), f =>
+			{
+				sTo = f.FindControl("Email").Text; sName = f.FindControl("MsgName").Text;
+				// after sending, the first message is shown as it is, and a new one can pick its recipients
+				Press(f.toolBarBase, "SendButton");
+				Press(f.toolBarBase, "HeadRowButton");
+				sFirst = f.FindControl("MsgName").Text;
+				Press(f.toolBarBase, "AddButton");
+				bObject = F<XPButton>(f, "ObjectButton").Enabled;
+				f.Close();
+			});
 			Assert.Equal("zhang@zenlerex.local", sTo);
 			Assert.Equal("Re:新商品到货", sName);
+			Assert.Equal("请审核接口单据", sFirst);
+			Assert.True(bObject);
 		}
 
 		[Fact]
