@@ -630,7 +630,7 @@ namespace ZENLEREX.Win.Frm
 								while(true)
 								{
 									mControl= mControl.Parent ;
-									if(mControl.GetType()==typeof(Form))
+									if(mControl is Form)
 									{
 										break;
 									}
@@ -649,8 +649,10 @@ namespace ZENLEREX.Win.Frm
 				}
 				_OutDataSet = null;			
 			}
-			catch 
-			{}
+			catch(Exception ex)
+			{
+				MessageWindow.Show(ex.Message,StaticVariable.MessageBoxTitle,MessageBoxButtons.OK,MessageBoxIcon.Error);
+			}
 		}
 
 		/// <summary>
