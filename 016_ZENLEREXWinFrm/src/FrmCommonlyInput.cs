@@ -293,8 +293,9 @@ namespace ZENLEREX.Win.Frm
 			if(this.OperationState==1)
 			{
 				// The returned row is null when the condition values no longer match a row, and
-				// setting ItemArray on it then throws.
+				// nothing is updated then.
 				DataRow dr=FindCurrentRecordNo();
+				if(dr==null) return;
 				int nColumns=this.QueryData.Columns.Count;
                 object[] objValues = new object[nColumns];
 				for (int i = 0; i < nColumns; i++)
