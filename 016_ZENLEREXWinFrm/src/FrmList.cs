@@ -570,9 +570,11 @@ namespace ZENLEREX.Win.Frm
                         {
                             dt2.Rows.Add(dr.ItemArray);
                         }
-                        // The new table is a copy with no row handlers attached. Rows added to it
-                        // later do not reach the grid.
+                        // The new table is a copy, so the row handlers are attached to it again
+                        // and later changes still reach the grid.
                         this.QueryReturnTable = dt2.Copy();
+                        this.QueryReturnTable.RowChanged += new System.Data.DataRowChangeEventHandler(Row_Changed);
+                        this.QueryReturnTable.RowDeleting += new System.Data.DataRowChangeEventHandler(Row_RowDeleting);
                     }
                 }
             }
