@@ -826,10 +826,9 @@ namespace ZENLEREX.Win.Frm
                 // scheme back rebuilds the tables with their column types instead of guessing them
                 // from the data.
                 QenConditionDs.WriteXml(MyStream, XmlWriteMode.WriteSchema);
-                // The bytes sent as SchemeFile are the whole buffer behind the stream, so their
-                // count follows the buffer's capacity rather than the position the XML writer
-                // reached.
-                byte[] Data = MyStream.GetBuffer();
+                // The bytes sent as SchemeFile are only those the XML writer put into the stream,
+                // without the unused tail of its buffer.
+                byte[] Data = MyStream.ToArray();
                 Dr["Value"] = Convert.ToBase64String(Data);
                 Dt.Rows.Add(Dr);
 
