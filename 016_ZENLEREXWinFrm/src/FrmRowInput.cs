@@ -368,10 +368,15 @@ namespace ZENLEREX.Win.Frm
 			this.BillInitialize();
 			if(this.QueryCondition!=null)
 				this.BrowseData(this.QueryConditionGroupBox,this.QueryCondition);
-			// With the query button hidden, the query runs once on load using the conditions
-			// already filled in.
+			// With the query button hidden, the query runs once after the form is shown using the
+			// conditions already filled in.
+			this.BeginInvoke(new MethodInvoker(this.RunQueryIfButtonHidden));
+		}
+
+		private void RunQueryIfButtonHidden()
+		{
 			if(!this.QueryButton.Visible)
-				this.QueryButton_Click(sender,e);
+				this.QueryButton_Click(this,EventArgs.Empty);
 		}
 		#endregion
 
