@@ -411,6 +411,8 @@ namespace ZENLEREX.Win.Frm
             if(e.Action==System.Data.DataRowAction.Delete )
             {
                 TreeNode tempNode=ZENLEREX.Win.Common.CommonFunction.TreeCallRecursive ( treeView1,e.Row[TreeCodeFieldCode].ToString().Trim() ) ;
+                if (tempNode==null)
+                    return;
                 TreeNode treeNodeEnd=tempNode.Parent ;
                 // When this is the parent's last child, the parent gets image 3, the image used
                 // for end nodes, because it no longer has children.
@@ -466,6 +468,8 @@ namespace ZENLEREX.Win.Frm
                  if(Row [TreeParentFieldCode].ToString ().Trim ()!="")
                  {
                      TreeNode tempNode=ZENLEREX.Win.Common.CommonFunction.TreeCallRecursive ( treeView1,Row [TreeParentFieldCode].ToString ().Trim () ) ;
+                     if(tempNode==null)
+                         return;
                      TreeNode treeNode;
                      if(HideNodeCode)
                          treeNode=new TreeNode (sNodeText);
