@@ -449,9 +449,9 @@ namespace ZENLEREX.Win.UserControl
                             // point.
                             string strFormat = "#0." + new string('0', this.DecimalLength);
                             // With ShowKilobit the value is rounded first, then shown with "N",
-                            // which uses the current culture's separators and default decimal
-                            // count rather than DecimalLength.
-                            this.Text = this.ShowKilobit ? decimal.Parse(num.ToString(strFormat)).ToString("N") : num.ToString(strFormat);
+                            // which uses the current culture's separators and DecimalLength
+                            // decimal places.
+                            this.Text = this.ShowKilobit ? decimal.Parse(num.ToString(strFormat)).ToString("N" + this.DecimalLength) : num.ToString(strFormat);
                             break;
                         case 3:
                             // DateTime.Parse uses the current culture. Dates outside the fixed
@@ -492,9 +492,9 @@ namespace ZENLEREX.Win.UserControl
                 try
                 {
                     // On entry, decimals lose trailing zeros and separators for editing. With
-                    // DecimalLength 4, "1,234.5000" becomes "1234.5". Zero gives an empty string
-                    // under the "#." pattern.
-                    this.Text = decimal.Parse(this.Text).ToString("#." + new string('#', this.DecimalLength));
+                    // DecimalLength 4, "1,234.5000" becomes "1234.5". Zero stays "0" under the
+                    // "0." pattern.
+                    this.Text = decimal.Parse(this.Text).ToString("0." + new string('#', this.DecimalLength));
                 }
                 catch
                 {
@@ -533,6 +533,7 @@ namespace ZENLEREX.Win.UserControl
                     }
                     int intStart = this.SelectionStart;
                     int intPoint = strIN.IndexOf('.');
+                    bool blnGrouped = this.ShowKilobit && strIN.IndexOf(System.Globalization.NumberFormatInfo.CurrentInfo.NumberGroupSeparator) != -1;
                     if (intPoint != -1)
                     {
                         // Trims surplus decimal digits. With DecimalLength 2, "12.3456" has point
@@ -545,12 +546,12 @@ namespace ZENLEREX.Win.UserControl
                         // Trims surplus integer digits by dropping the ones just before the point.
                         // With IntLength 3, "12345.6" keeps its first three digits and becomes
                         // "123.6".
-                        if (intPoint > this.IntLength)
+                        if (intPoint > this.IntLength && !blnGrouped)
                         {
                             strIN = strIN.Remove(this.IntLength, intPoint - this.IntLength);
                         }
                     }
-                    else if (strIN.Trim().Length > this.IntLength)
+                    else if (strIN.Trim().Length > this.IntLength && !blnGrouped)
                     {
                         strIN = strIN.Remove(this.IntLength, strIN.Trim().Length - this.IntLength);
                     }

@@ -115,6 +115,13 @@ namespace ZENLEREX.Tests
             Assert.Equal("2024-02-05", t.TextBoxText);
             t.TextBoxText = "1700-01-01";
             Assert.Equal("null", t.TextBoxText);
+
+            t.DataType = 2; t.MinLimit = 0; t.ReturnNull = false; t.ZeroClear = false; t.IntLength = 7; t.ShowKilobit = true;
+            t.TextBoxText = "1234567.5";
+            Assert.Equal(1234567.5m.ToString("N2"), t.myTextBox1.baseTextBox1.Text);
+            t.TextBoxText = "0";
+            t.myTextBox1.baseTextBox1.MyTextBox_GotFocus(null, EventArgs.Empty);
+            Assert.Equal("0", t.myTextBox1.baseTextBox1.Text);
         }
 
         [Fact]
