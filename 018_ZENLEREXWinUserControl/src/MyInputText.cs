@@ -1103,9 +1103,9 @@ namespace ZENLEREX.Win.UserControl
                                     else
                                         myInputTextBox.SelectedValue = sourceData[0][dataField].ToString().Trim();
                                 }
-                                // Non-MyInputText controls also get Text assigned, including combo
-                                // boxes after their SelectedValue or SelectedIndex is set.
-                                if (dataField == "null")
+                                // Other non-MyInputText controls, but not combo boxes, get Text
+                                // assigned.
+                                else if (dataField == "null")
                                     control.Text = "";
                                 else
                                     control.Text = sourceData[0][dataField].ToString().Trim();
