@@ -193,7 +193,11 @@ namespace ZENLEREX.Win.UserControl
             // Goes through ToString and DateTime.Parse, so any value whose text parses as a date
             // is accepted. A null value throws, and the parse follows the current culture. Values
             // outside MinDate or MaxDate are rejected by the picker with an exception.
-            set { this.Value= DateTime.Parse(value.ToString()); }
+            set
+            {
+                if (value is DBNull || value.ToString().Trim() == "") { ResumeDefaultValue(); return; }
+                this.Value= DateTime.Parse(value.ToString());
+            }
         }
 
 
