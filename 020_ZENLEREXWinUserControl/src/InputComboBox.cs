@@ -723,6 +723,7 @@ namespace ZENLEREX.Win.UserControl
 			}
 			catch (Exception ex)
 			{
+				this._ValidityValue = ex.Message;
 				MessageBox.Show(ex.Message,"Error",MessageBoxButtons.OK,MessageBoxIcon.Error);
 			}
 		}
