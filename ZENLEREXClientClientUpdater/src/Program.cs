@@ -176,7 +176,7 @@ namespace ZENLEREX.Client.ClientUpdater
 						Info.dataBufferSlow.Add(Info.BufferRead[i]);
 				}
 
-				Info.bytesProcessed += (int)bytesReadSoFar;
+				Info.bytesProcessed += bytesReadSoFar;
 
 				if (Info.ProgressCallback != null) 
 				{

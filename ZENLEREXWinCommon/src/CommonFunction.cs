@@ -195,7 +195,6 @@ namespace ZENLEREX.Win.Common {
 
             int tmpLength = 0;
             int tmpMoneyTemp = 0;
-            int tmpMoneyUnit = 0;
             int tmpMoneyValue = 0;
 
             int i = 0;

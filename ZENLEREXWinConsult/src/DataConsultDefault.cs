@@ -712,7 +712,6 @@ namespace ZENLEREX.Win.Consult
 				{
 					for(int i=1;i<=(iColCount-1);i++)
 					{
-						Type oType=gridQuery1.Cols[i].DataType;			
 						int j=0;
 						for(j=gridQuery1.Rows.Fixed;j<=(iRowCount-1);j++)
 						{														

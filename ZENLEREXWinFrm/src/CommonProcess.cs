@@ -2982,7 +2982,6 @@ namespace ZENLEREX.Win.Frm
                         MessageWindow.Show("当前打印机不可用！", StaticVariable.MessageBoxTitle, MessageBoxButtons.OK, MessageBoxIcon.Error);
                         return;
                     }
-                    string sCode = dtReports.Rows[0]["GroupInputCode"].ToString().Trim();
                     // The template is held as Base64 text of a serialized DataSet in the
                     // ReportFile column, and only the first row of the table is used.
                     MemoryStream memoryStream = new MemoryStream(Convert.FromBase64String(dtReports.Rows[0]["ReportFile"].ToString()));
@@ -2992,7 +2991,6 @@ namespace ZENLEREX.Win.Frm
                     //从栏位设置获得ColumnId、HeaderText、FieldsName、ColumnWidth、DataType、Anchor
                     CreateDetailsTemplateCurrentlyGrid(dtReport, cGrid);
 
-                    PrintPreviewDialog ppd = new PrintPreviewDialog();
                     DataSet source;
                     // A caller-supplied PrintDataSource takes priority. Otherwise the header
                     // values are read from the form under the table name "PageHeaderDataSource".
@@ -3034,7 +3032,6 @@ namespace ZENLEREX.Win.Frm
                 return;
             if (dtReportTemplate.Rows[0]["ReportFile"].ToString() != string.Empty)
             {
-                string sCode = dtReportTemplate.Rows[0]["GroupInputCode"].ToString().Trim();
                 MemoryStream memoryStream = new MemoryStream(Convert.FromBase64String(dtReportTemplate.Rows[0]["ReportFile"].ToString()));
                 DataSet dtReport = new DataSet();
                 dtReport.ReadXml(memoryStream);
@@ -3042,7 +3039,6 @@ namespace ZENLEREX.Win.Frm
                 //从栏位设置获得ColumnId、HeaderText、FieldsName、ColumnWidth、DataType、Anchor
                 CreateDetailsTemplateCurrentlyGrid(dtReport, cGrid);
                 
-                PrintPreviewDialog ppd = new PrintPreviewDialog();
                 DataSet source = null;
                 if (PrintDataSource != null)
                     source = PrintDataSource;

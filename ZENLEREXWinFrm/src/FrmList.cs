@@ -417,7 +417,7 @@ namespace ZENLEREX.Win.Frm
 		public void DelQueryReturnTableRow(int iRow)
 		{
 			string sFieldRelation = this.gridQuery1.Colmns[this.BrowseQueryConditionColmnsCode].FieldsName;
-			string sValue = ((object)this.gridQuery1[iRow,this.BrowseQueryConditionColmnsCode]).ToString().Trim();
+			string sValue = this.gridQuery1[iRow,this.BrowseQueryConditionColmnsCode].ToString().Trim();
 
             string sOneFieldRelation = String.Empty;
             string sOneValue = String.Empty;
@@ -425,7 +425,7 @@ namespace ZENLEREX.Win.Frm
             if (this.BrowseQueryConditionComColmnsCode.Trim() != string.Empty)
             {
                 sOneFieldRelation = this.gridQuery1.Colmns[this.BrowseQueryConditionComColmnsCode].FieldsName;
-                sOneValue = ((object)this.gridQuery1[iRow, this.BrowseQueryConditionComColmnsCode]).ToString().Trim();
+                sOneValue = this.gridQuery1[iRow, this.BrowseQueryConditionComColmnsCode].ToString().Trim();
             }
 
 			int iRows =  this.QueryReturnTable.Rows.Count;

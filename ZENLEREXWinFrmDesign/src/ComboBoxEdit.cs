@@ -115,7 +115,7 @@ namespace ZENLEREX.Win.Frm.Design
 					UpdateQueryCondition();
                     System.Data.DataSet MainTable;
 					if(QueryOperation(ServerQueryOperationObjectCode, out MainTable))
-						UpdateQueryData((System.Data.DataTable)MainTable.Tables[MainTableName]);
+						UpdateQueryData(MainTable.Tables[MainTableName]);
 				}
 
 				Success = true;
@@ -125,7 +125,7 @@ namespace ZENLEREX.Win.Frm.Design
 			{
 				// When the call fails, the server reports the reason in row 0 of the "Exception"
 				// table.
-				MessageWindow.Show(((System.Data.DataTable)ReceiveDataSet.Tables["Exception"]).Rows[0]["Message"].ToString().Trim() , StaticVariable.MessageBoxTitle , MessageBoxButtons.OK , MessageBoxIcon.Warning);
+				MessageWindow.Show(ReceiveDataSet.Tables["Exception"].Rows[0]["Message"].ToString().Trim() , StaticVariable.MessageBoxTitle , MessageBoxButtons.OK , MessageBoxIcon.Warning);
 			}
 			return Success;
 		}
@@ -140,7 +140,7 @@ namespace ZENLEREX.Win.Frm.Design
 			if (QueryOperation(ServerQueryOperationObjectCode, out OutDataSet))
 			{
 				//如果记录已被清除则提示并返回
-				if (((System.Data.DataTable)OutDataSet.Tables[MainTableName]).Rows.Count == 0)
+				if (OutDataSet.Tables[MainTableName].Rows.Count == 0)
 				{
 					MessageWindow.Show("此记录已被其他用户删除,不能操作！"  , StaticVariable.MessageBoxTitle , MessageBoxButtons.OK , MessageBoxIcon.Error);
 					return false;

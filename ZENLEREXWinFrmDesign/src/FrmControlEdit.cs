@@ -147,7 +147,7 @@ namespace ZENLEREX.Win.Frm.Design
 					UpdateQueryCondition();
                     System.Data.DataSet MainTable;
 					if(QueryOperation(ServerQueryOperationObjectCode, out MainTable))
-						UpdateQueryData((System.Data.DataTable)MainTable.Tables[MainTableName]);
+						UpdateQueryData(MainTable.Tables[MainTableName]);
 				}
 
 				// Read only after the server accepted the record. This lets the caller take the
@@ -162,7 +162,7 @@ namespace ZENLEREX.Win.Frm.Design
 			{
 				// On failure the server's reason is in row 0 of the "Exception" table, and the
 				// size properties keep their previous values.
-				MessageWindow.Show(((System.Data.DataTable)ReceiveDataSet.Tables["Exception"]).Rows[0]["Message"].ToString().Trim() , StaticVariable.MessageBoxTitle , MessageBoxButtons.OK , MessageBoxIcon.Warning);
+				MessageWindow.Show(ReceiveDataSet.Tables["Exception"].Rows[0]["Message"].ToString().Trim() , StaticVariable.MessageBoxTitle , MessageBoxButtons.OK , MessageBoxIcon.Warning);
 				return false;
 			}
 		}
@@ -177,7 +177,7 @@ namespace ZENLEREX.Win.Frm.Design
 			if (QueryOperation(ServerQueryOperationObjectCode, out OutDataSet))
 			{
 				//如果记录已被清除则提示并返回
-				if (((System.Data.DataTable)OutDataSet.Tables[MainTableName]).Rows.Count == 0)
+				if (OutDataSet.Tables[MainTableName].Rows.Count == 0)
 				{
 					MessageWindow.Show("此记录已被其他用户删除,不能操作！"  , StaticVariable.MessageBoxTitle , MessageBoxButtons.OK , MessageBoxIcon.Error);
 					return false;

@@ -232,7 +232,6 @@ namespace ZENLEREX.Win.Frm.Design
                 return;
             }
 
-            int CurrentRow=gridQuery1.Row;
 
             InterfaceInfoBill Model_OrderBill = new InterfaceInfoBill();
 	

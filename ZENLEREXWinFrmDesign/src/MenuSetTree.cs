@@ -332,7 +332,6 @@ namespace ZENLEREX.Win.Frm.Design
 				return;
 			}
 
-			int iRowIndex = this.gridQuery1.Row;
 			MenuSetEdit frmUI = new MenuSetEdit();
 
 			// The query condition is refreshed from the current grid row before the edit form

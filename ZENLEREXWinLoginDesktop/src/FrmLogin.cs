@@ -131,7 +131,7 @@ namespace ZENLEREX.Win.LoginDesktop
 			{
 			}
 			if(this.txtServer.Text!=string.Empty)Connect();
-			if(ws!=null)this.ActiveControl=this.txtUser.Text==string.Empty?(Control)this.txtUser:this.txtPassword;
+			if(ws!=null)this.ActiveControl=this.txtUser.Text==string.Empty?this.txtUser:this.txtPassword;
 		}
 
 		#region 取数据服务器、账套、公司
