@@ -516,9 +516,9 @@ namespace ZENLEREX.Win.Consult
 					treeView1.Nodes.Add(tmpNode);
 				else
 				{
-                    TreeNode PrentNode = CommonFunction.TreeCallRecursive(treeView1, ParentCode);
-					if(PrentNode != null)
-						PrentNode.Nodes.Add(tmpNode);
+                    TreeNode parentNode = CommonFunction.TreeCallRecursive(treeView1, ParentCode);
+					if(parentNode != null)
+						parentNode.Nodes.Add(tmpNode);
 				}
 			}
 

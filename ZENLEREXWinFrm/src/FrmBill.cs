@@ -355,8 +355,8 @@ namespace ZENLEREX.Win.Frm
 				// BillInitialize, so setting the state before load just changes the caption.
 				if (bInitialize)
 				{
-					CommonProcess e = new CommonProcess();
-					e.ControlOperationState(this, _OperationState);//输入界面中各个控件的状态
+					CommonProcess commonProcess = new CommonProcess();
+					commonProcess.ControlOperationState(this, _OperationState);//输入界面中各个控件的状态
 					//激发OperationStateChange事件
 					if (OperationStateChange != null)
 						OperationStateChange(this, System.EventArgs.Empty);
@@ -1218,7 +1218,6 @@ namespace ZENLEREX.Win.Frm
 		{
 			try
 			{
-				CommonProcess gd = new CommonProcess();
 				Control SummaryGrid = ZENLEREX.Win.Common.CommonFunction.FindControl(this, GridInputName);
 				PrintViewOperation(InputTextStylesCode, SummaryGrid);
 			}
@@ -1332,13 +1331,13 @@ namespace ZENLEREX.Win.Frm
 			else
 			{
 				// State 0 saves through the insert service and state 1 through the update service.
-				string SericeCode = OperationState == 0 ? ServerInsertOperationObjectCode : ServerUpdateOperationObjectCode;
+				string sServiceCode = OperationState == 0 ? ServerInsertOperationObjectCode : ServerUpdateOperationObjectCode;
 				if (ZENLEREX.Win.Common.MessageWindow.Show("单据数据已改变,是否保存？",StaticVariable.MessageBoxTitle,MessageBoxButtons.YesNo, MessageBoxIcon.Question,MessageBoxDefaultButton.Button2) == DialogResult.Yes)
 				{
 					if (BillDataValidity())
 					{
 						DataSet OutDataSet;
-						if (SaveOperation(SericeCode, GetBillData, out OutDataSet))
+						if (SaveOperation(sServiceCode, GetBillData, out OutDataSet))
 							base.OnClosing(e);
 						else
 							e.Cancel = true;

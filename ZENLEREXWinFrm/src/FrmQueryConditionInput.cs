@@ -819,13 +819,13 @@ namespace ZENLEREX.Win.Frm
                 CommonProcess QueryCondition = new CommonProcess();
                 QueryCondition.CreateQueryConditionType = 1;
                 
-                DataSet QenConditionDs = QueryCondition.CreateQueryCondition(this);
+                DataSet dsQueryCondition = QueryCondition.CreateQueryCondition(this);
                 System.IO.MemoryStream MyStream = new MemoryStream();
 
                 // WriteSchema puts the column layout inside the XML, so the reader that loads a
                 // scheme back rebuilds the tables with their column types instead of guessing them
                 // from the data.
-                QenConditionDs.WriteXml(MyStream, XmlWriteMode.WriteSchema);
+                dsQueryCondition.WriteXml(MyStream, XmlWriteMode.WriteSchema);
                 // The bytes sent as SchemeFile are only those the XML writer put into the stream,
                 // without the unused tail of its buffer.
                 byte[] Data = MyStream.ToArray();

@@ -253,8 +253,8 @@ namespace ZENLEREX.Win.Frm
 			{
 				// A new DataSet is built from the form's input controls on every read, under the
 				// table name QueryReturnTableName.
-				CommonProcess dataset = new CommonProcess();
-				return dataset.GetData(this,this.QueryReturnTableName);
+				CommonProcess commonProcess = new CommonProcess();
+				return commonProcess.GetData(this,this.QueryReturnTableName);
 			}
 		}
 		#endregion
@@ -266,9 +266,9 @@ namespace ZENLEREX.Win.Frm
 	
 		public void BillBrowseData(DataSet OutDataSet,bool bReferenceDataOperation)
 		{
-			CommonProcess commlyinput = new CommonProcess();
-			commlyinput.ReferenceDataOperation=bReferenceDataOperation;
-			commlyinput.BrowseData(this,this.QueryReturnTableName, OutDataSet);
+			CommonProcess commonProcess = new CommonProcess();
+			commonProcess.ReferenceDataOperation=bReferenceDataOperation;
+			commonProcess.BrowseData(this,this.QueryReturnTableName, OutDataSet);
 		}
 		
 		public void BillInitialize()
@@ -352,10 +352,10 @@ namespace ZENLEREX.Win.Frm
 		#region 事件
 		private void QueryButton_Click(object sender, System.EventArgs e)
 		{
-			CommonProcess datavalidity = new CommonProcess();
-			if(!datavalidity.DataValidity(this.QueryConditionGroupBox))
+			CommonProcess commonProcess = new CommonProcess();
+			if(!commonProcess.DataValidity(this.QueryConditionGroupBox))
 				return;
-			DataSet QueryConditionDataSet=datavalidity.CreateQueryCondition(this.QueryConditionGroupBox);
+			DataSet QueryConditionDataSet=commonProcess.CreateQueryCondition(this.QueryConditionGroupBox);
 			DataTable tbconditionpriority=QueryConditionDataSet.Tables["QueryCondition"];
 			// The condition table has to leave QueryConditionDataSet before QueryOperation adds it
 			// to the request set, because a table cannot be in two DataSets at once.

@@ -600,7 +600,7 @@ namespace ZENLEREX.Win.Frm.Design
                 // nothing is selected, this control becomes the first and main selection.
                 if (this.CtrlObj.IsCtrl)
                 {
-                    Control parentntrol = null;
+                    Control parentControl = null;
                     for (int i = 0; i < objHashtable.Count; i++)
                     {
                         FocusOperation inFocusOperation = (FocusOperation)objHashtable[i];
@@ -610,16 +610,16 @@ namespace ZENLEREX.Win.Frm.Design
                             // The loop keeps the parent of the last selected entry in table order
                             // and removes the handles from every selected entry. obj_MouseUp
                             // restores the handles for whatever is still selected.
-                            parentntrol = inFocusOperation.obj.Parent;
+                            parentControl = inFocusOperation.obj.Parent;
                         }
                     }
 
-                    if (parentntrol == null)
+                    if (parentControl == null)
                     {
                         this.IsFocus = true;
                         this.IsMainFocus = true;
                     }
-                    else if (this.obj.Parent.Equals(parentntrol))
+                    else if (this.obj.Parent.Equals(parentControl))
                     {
                         if (this.IsFocus)
                         {
@@ -644,7 +644,7 @@ namespace ZENLEREX.Win.Frm.Design
                             this.IsMainFocus = true;
                         }
                     }
-                    parentntrol = null;
+                    parentControl = null;
                 }
                 else
                 {

@@ -305,8 +305,8 @@ namespace ZENLEREX.Win.Frm.Design
 			// Builds the controls from the service first. The scan below can only register
 			// controls that already exist.
 			this.CommonlyInputInitialize(this.GroupInputCode,this);
-			Extension currentForm = new Extension(this,this,htControls);
-			currentForm.EditPropertyGrid = _EditPropertyGrid;
+			Extension extension = new Extension(this,this,htControls);
+			extension.EditPropertyGrid = _EditPropertyGrid;
 			int iCount = this.Controls.Count;
 			for(int i = 0;i<iCount;i++)
 			{
@@ -360,15 +360,15 @@ namespace ZENLEREX.Win.Frm.Design
 			// would take this control.
 			if (obj.GetType() == typeHNumericUpDownDesign.GetType())
 			{
-				FocusOperation NO = new FocusOperation(obj,this,htControls);
-				NO.EditPropertyGrid = _EditPropertyGrid;
+				FocusOperation focusOperation = new FocusOperation(obj,this,htControls);
+				focusOperation.EditPropertyGrid = _EditPropertyGrid;
 				if (bSingular) 
 				{
-					htControls.Add(htControls.Count,NO);
+					htControls.Add(htControls.Count,focusOperation);
 				}
 				else
 				{
-					htControls.Add(index,NO);
+					htControls.Add(index,focusOperation);
 					index++;
 				}
 				
@@ -1032,9 +1032,9 @@ namespace ZENLEREX.Win.Frm.Design
 			else
 			{
 				FrmGridColumns gridColEdit = new FrmGridColumns();
-				((FrmGridColumns)gridColEdit).CurrentlyGridInput = typeGridInput;
-				((FrmGridColumns)gridColEdit).GroupInputCode = this.GroupInputCode;
-				((FrmGridColumns)gridColEdit).ShowDialog();
+				gridColEdit.CurrentlyGridInput = typeGridInput;
+				gridColEdit.GroupInputCode = this.GroupInputCode;
+				gridColEdit.ShowDialog();
 			}
 		}
         

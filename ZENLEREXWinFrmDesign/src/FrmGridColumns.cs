@@ -390,7 +390,7 @@ namespace ZENLEREX.Win.Frm.Design
 			//底层的主键组合
 			if (lBGridColumns.Items.Count == 0)
 				return;
-			FrmExpressionEdit frmExploreEdit = new FrmExpressionEdit();
+			FrmExpressionEdit frmExpressionEdit = new FrmExpressionEdit();
 			// The expression is keyed by the project code, the grid name as ItemID, and the
 			// selected column id.
 			DataTable myCondition = new CreatorQueryConditionTable().Creator();
@@ -407,14 +407,14 @@ namespace ZENLEREX.Win.Frm.Design
 			er["Value"] = lBGridColumns.SelectedValue.ToString();
 			myCondition.Rows.Add(er);
 
-			frmExploreEdit.InputControlsStylesCode = "GridColExpressionEdit";
-			frmExploreEdit.GroupInputCode = GroupInputCode;
-			frmExploreEdit.ItemID = CurrentlyGridInput.Name;
-			frmExploreEdit.ColumnId = lBGridColumns.SelectedValue.ToString();
-			frmExploreEdit.QueryCondition = myCondition;
-			frmExploreEdit.OperationState = 1;
-			frmExploreEdit.ShowDialog();
-			frmExploreEdit.Dispose();
+			frmExpressionEdit.InputControlsStylesCode = "GridColExpressionEdit";
+			frmExpressionEdit.GroupInputCode = GroupInputCode;
+			frmExpressionEdit.ItemID = CurrentlyGridInput.Name;
+			frmExpressionEdit.ColumnId = lBGridColumns.SelectedValue.ToString();
+			frmExpressionEdit.QueryCondition = myCondition;
+			frmExpressionEdit.OperationState = 1;
+			frmExpressionEdit.ShowDialog();
+			frmExpressionEdit.Dispose();
 		}
 
         private void lBGridColumns_DoubleClick(object sender, System.EventArgs e)

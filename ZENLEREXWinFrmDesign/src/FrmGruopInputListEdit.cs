@@ -207,15 +207,15 @@ namespace ZENLEREX.Win.Frm.Design
 						}
 						else
 						{
-							Control Ptemp=CommonFunction.FindControl(OperationForm,p);
-							if(Ptemp==null)
+							Control parentControl=CommonFunction.FindControl(OperationForm,p);
+							if(parentControl==null)
 							{
 								OperationObject.Parent=OperationForm;
 							}
 							else
 							{
 
-								OperationObject.Parent=Ptemp;
+								OperationObject.Parent=parentControl;
 							}
 						}
 						
@@ -325,7 +325,7 @@ namespace ZENLEREX.Win.Frm.Design
 				NewRow["Name"]="GroupInputCode";
 				NewRow["Value"]=((MyInputText)FindControl("GroupInputCode")).TextBoxText.Trim();
 				QueryParame.Rows.Add(NewRow);			
-				((MyInputText)ControlTemp).ValidityCheckParameter=QueryParame;					
+				ControlTemp.ValidityCheckParameter=QueryParame;					
 			}
 		}
 

@@ -105,22 +105,22 @@ namespace ZENLEREX.Win.Frm.Design
             {
                 // Called before the re-query, which reads QueryCondition.
                 UpdateQueryCondition();
-                DataSet tmphQueryDS;
+                DataSet dsQuery;
 
-                if (QueryOperation(ServerQueryOperationObjectCode, out tmphQueryDS))
+                if (QueryOperation(ServerQueryOperationObjectCode, out dsQuery))
                 {
                     // A successful save refreshes the caller's table when one was given. When
                     // OperationObject is set, it also restyles the live grid. OperationObject must
                     // be a GridInput or the cast throws.
                     if (QueryData != null)
                     {
-                        UpdateQueryData(tmphQueryDS.Tables[MainTableName]);
+                        UpdateQueryData(dsQuery.Tables[MainTableName]);
                     }
                     if (OperationObject != null)
                     {
                         ZENLEREX.Win.UserControl.GridInput gridOperationObject = (ZENLEREX.Win.UserControl.GridInput)OperationObject;
 
-                        gridOperationObject.StylesData = tmphQueryDS.Tables[MainTableName];
+                        gridOperationObject.StylesData = dsQuery.Tables[MainTableName];
                         gridOperationObject.GridInitialize();
                     }
                 }
@@ -141,16 +141,16 @@ namespace ZENLEREX.Win.Frm.Design
 
         private bool BrowseOperation()
         {
-            DataSet tmphQueryDS;
+            DataSet dsQuery;
 
-            if (QueryOperation(ServerQueryOperationObjectCode, out tmphQueryDS))
+            if (QueryOperation(ServerQueryOperationObjectCode, out dsQuery))
             {
-                if (tmphQueryDS.Tables[MainTableName].Rows.Count == 0)
+                if (dsQuery.Tables[MainTableName].Rows.Count == 0)
                 {
                     MessageWindow.Show("此记录已被其他用户删除,不能操作！", StaticVariable.MessageBoxTitle, MessageBoxButtons.OK, MessageBoxIcon.Error);
                     return false;
                 }
-                CommonlyInputBrowseData(tmphQueryDS);
+                CommonlyInputBrowseData(dsQuery);
                 return true;
             }
             else

@@ -109,7 +109,7 @@ namespace ZENLEREX.Win.Frm.Design
 				return false;
 			}
 
-			bool Sucess=false;
+			bool bSucceed=false;
 			DataSet  OperationDataSet=null;
 			DataSet OutDataSet;
 
@@ -152,7 +152,7 @@ namespace ZENLEREX.Win.Frm.Design
 						base.UpdateQueryData(QueryOutDataSet.Tables[base.MainTableName]);
 					}
 				}
-				Sucess=true;
+				bSucceed=true;
 				MessageWindow.Show("保存完毕！", ZENLEREX.Win.Common.StaticVariable.MessageBoxTitle, MessageBoxButtons.OK, MessageBoxIcon.Information);
 			}
 			else
@@ -161,7 +161,7 @@ namespace ZENLEREX.Win.Frm.Design
 				// table.
 				MessageWindow.Show(OutDataSet.Tables["Exception"].Rows[0]["Message"].ToString().Trim(), ZENLEREX.Win.Common.StaticVariable.MessageBoxTitle, MessageBoxButtons.OK, MessageBoxIcon.Error);
 			}
-			return Sucess;
+			return bSucceed;
 		}
 		
 		/// <summary>

@@ -129,7 +129,7 @@ namespace ZENLEREX.Win.Frm.Design
       if (!this.CommonlyInputDataValidity())
         return false;
         
-      bool Stadus = false;
+      bool bSucceed = false;
       string ParentCode = null; 
       Int32 CodeLevel = 0;
       string ErrorString = null;
@@ -152,7 +152,7 @@ namespace ZENLEREX.Win.Frm.Design
         // On an invalid code nothing is sent to the server and focus returns to the code box.
         MessageWindow.Show(ErrorString, StaticVariable.MessageBoxTitle, MessageBoxButtons.OK, MessageBoxIcon.Error);
         mytext.Focus();
-        return Stadus;
+        return bSucceed;
       }
 
       //数据处理
@@ -185,12 +185,12 @@ namespace ZENLEREX.Win.Frm.Design
           if (QueryOperation(this.ServerQueryOperationObjectCode, out QueryOneResult))
             this.UpdateQueryData(QueryOneResult.Tables[MainTableName]);
         }        
-        Stadus=true;
+        bSucceed=true;
         MessageWindow.Show("保存完毕!", StaticVariable.MessageBoxTitle, MessageBoxButtons.OK, MessageBoxIcon.Information);
       }
       else
         MessageWindow.Show(dsAfterInvoke.Tables["Exception"].Rows[0]["Message"].ToString().Trim(), StaticVariable.MessageBoxTitle, MessageBoxButtons.OK, MessageBoxIcon.Error);
-      return Stadus;
+      return bSucceed;
     }
     /// <summary>
     /// 浏览

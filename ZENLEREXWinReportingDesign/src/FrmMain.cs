@@ -1062,9 +1062,9 @@ namespace ZENLEREX.Win.Reporting.Design
 			{
 				// The combo text is passed to the designer as the element key, so it has to keep
 				// the format built by AddElementComList.
-				object toSlectObj=CurrentReportDesign.SelectElement(cbObjList.Text);
+				object selectedElement=CurrentReportDesign.SelectElement(cbObjList.Text);
 
-				propertyGrid1.SelectedObject=toSlectObj;
+				propertyGrid1.SelectedObject=selectedElement;
 			}	
 
 		}
@@ -1356,19 +1356,19 @@ namespace ZENLEREX.Win.Reporting.Design
 						return;
 					}
 				}
-				ReportDesign rRerportDesign=new ReportDesign();
-				rRerportDesign.Text=openFileDialog.FileName;
-				rRerportDesign.FileName=openFileDialog.FileName;
-				rRerportDesign.AddElementEvent +=new EventHandler(this._ReportDesign_AddElementEvent);
-				rRerportDesign.SelectElementChanged +=new SelectElementChangedEventHandler(this._ReportDesign_SelectElementChanged);
-				rRerportDesign.Enter +=new EventHandler(this._ReportDesign_Enter);
-				rRerportDesign.GotFocus +=new EventHandler(this._ReportDesign_Enter);
-				rRerportDesign.DeleteElementEvent +=new EventHandler(this._ReportDesign_DeleteElementEvent);
-				rRerportDesign.Closed+=new EventHandler(this._ReportDesign_Closed);
-				rRerportDesign.MdiParent=this;
-				rRerportDesign.InputReportTemplate(ds,true);
-				CurrentReportDesign=rRerportDesign;
-				rRerportDesign.Show();
+				ReportDesign reportDesign=new ReportDesign();
+				reportDesign.Text=openFileDialog.FileName;
+				reportDesign.FileName=openFileDialog.FileName;
+				reportDesign.AddElementEvent +=new EventHandler(this._ReportDesign_AddElementEvent);
+				reportDesign.SelectElementChanged +=new SelectElementChangedEventHandler(this._ReportDesign_SelectElementChanged);
+				reportDesign.Enter +=new EventHandler(this._ReportDesign_Enter);
+				reportDesign.GotFocus +=new EventHandler(this._ReportDesign_Enter);
+				reportDesign.DeleteElementEvent +=new EventHandler(this._ReportDesign_DeleteElementEvent);
+				reportDesign.Closed+=new EventHandler(this._ReportDesign_Closed);
+				reportDesign.MdiParent=this;
+				reportDesign.InputReportTemplate(ds,true);
+				CurrentReportDesign=reportDesign;
+				reportDesign.Show();
 
 			}  
 		}
@@ -1457,11 +1457,10 @@ namespace ZENLEREX.Win.Reporting.Design
 						DataRow[] drTemp=dtReport.Select("GroupInputCode='"+sGroupInputCode.Replace("'","''")+"'");
 						for(int j=0;j<drTemp.Length;j++)
 						{
-							string seGroupInputCode=drTemp[j]["GroupInputCode"].ToString().Trim();
-							string esReportCode=drTemp[j]["ReportCode"].ToString().Trim();
+							string sReportCode=drTemp[j]["ReportCode"].ToString().Trim();
 
-							TreeNode tnReport=new TreeNode(esReportCode);
-							tnReport.Tag=esReportCode;
+							TreeNode tnReport=new TreeNode(sReportCode);
+							tnReport.Tag=sReportCode;
 							tnReport.ImageIndex=3;
 							tnReport.SelectedImageIndex=3;
 							tnGroupInput.Nodes.Add(tnReport);
@@ -1521,25 +1520,25 @@ namespace ZENLEREX.Win.Reporting.Design
 
 		private void OpenReportDesign(DataSet dsReportTemplate,string sReportCode, string sGroupCode)
 		{
-			ReportDesign rRerportDesign=new ReportDesign();
-			rRerportDesign.ReportCode=sReportCode;
-			rRerportDesign.GroupCode=sGroupCode;
-			rRerportDesign.Text=sReportCode;
-			rRerportDesign.AddElementEvent +=new EventHandler(this._ReportDesign_AddElementEvent);
-			rRerportDesign.SelectElementChanged +=new SelectElementChangedEventHandler(this._ReportDesign_SelectElementChanged);
-			rRerportDesign.Enter +=new EventHandler(this._ReportDesign_Enter);
-			rRerportDesign.GotFocus +=new EventHandler(this._ReportDesign_Enter);
-			rRerportDesign.DeleteElementEvent+=new EventHandler(this._ReportDesign_DeleteElementEvent);
+			ReportDesign reportDesign=new ReportDesign();
+			reportDesign.ReportCode=sReportCode;
+			reportDesign.GroupCode=sGroupCode;
+			reportDesign.Text=sReportCode;
+			reportDesign.AddElementEvent +=new EventHandler(this._ReportDesign_AddElementEvent);
+			reportDesign.SelectElementChanged +=new SelectElementChangedEventHandler(this._ReportDesign_SelectElementChanged);
+			reportDesign.Enter +=new EventHandler(this._ReportDesign_Enter);
+			reportDesign.GotFocus +=new EventHandler(this._ReportDesign_Enter);
+			reportDesign.DeleteElementEvent+=new EventHandler(this._ReportDesign_DeleteElementEvent);
 			// Closing a designer clears the current designer so the toolbox and property grid are
 			// reset.
-			rRerportDesign.Closed+=new EventHandler(this._ReportDesign_Closed);
+			reportDesign.Closed+=new EventHandler(this._ReportDesign_Closed);
 
-			rRerportDesign.MdiParent=this;
+			reportDesign.MdiParent=this;
 			// The second argument is false here but true for file imports; the designer sees which
 			// source the template came from.
-			rRerportDesign.InputReportTemplate(dsReportTemplate,false);
-			CurrentReportDesign=rRerportDesign;
-			rRerportDesign.Show();
+			reportDesign.InputReportTemplate(dsReportTemplate,false);
+			CurrentReportDesign=reportDesign;
+			reportDesign.Show();
 		}
 
 		private void ToolsBoxInsertTypeInitialize()

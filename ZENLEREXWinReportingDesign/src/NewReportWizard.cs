@@ -496,18 +496,18 @@ namespace ZENLEREX.Win.Reporting.Design
             // three.
             this.tReportCode.Text = GroupCode;
             AccessDataSet ds = new AccessDataSet();
-            DataSet quiryDataSet = ds.CreatInDataSet("Report_NewReportWizardCQO");
+            DataSet dsQuery = ds.CreatInDataSet("Report_NewReportWizardCQO");
             CreatorQueryConditionTable c = new CreatorQueryConditionTable();
             DataTable QueryCondition = c.Creator();
             DataRow newDr = QueryCondition.NewRow();
             newDr["Name"] = "GroupCode";
             newDr["Value"] = GroupCode;
             QueryCondition.Rows.Add(newDr);
-            quiryDataSet.Tables.Add(QueryCondition);
+            dsQuery.Tables.Add(QueryCondition);
             DataSet dataSetRes = null;
             // The query set carries one condition row, Name "GroupCode" with the current
             // GroupCode, so GroupCode must be set before the form loads.
-            if (StaticVariable.sZENLEREXWebService.Execute(quiryDataSet, out dataSetRes))
+            if (StaticVariable.sZENLEREXWebService.Execute(dsQuery, out dataSetRes))
             {
                 dtGroupInputList = dataSetRes.Tables["System_GroupInputList"];
                 if (dtGroupInputList != null)

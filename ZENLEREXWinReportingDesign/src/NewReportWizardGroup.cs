@@ -541,11 +541,11 @@ namespace ZENLEREX.Win.Reporting.Design
 																																	sGroupName,							// 添加组名代表标题事件显示完整
 																																	chePrintDate.Checked);		// 添加打印日期
 
-				ReportTemplateTransact rtCheckTableEquals = new ReportTemplateTransact();
+				ReportTemplateTransact reportTemplateTransact = new ReportTemplateTransact();
 				
 				// The group code is given as both arguments, and true makes the save replace an
 				// existing template.
-				rtCheckTableEquals.SaveReportTemplateDataBase(sGroupCode ,sGroupCode, dsNewReportTemplate,true);		// 直接替换一般录入和列表
+				reportTemplateTransact.SaveReportTemplateDataBase(sGroupCode ,sGroupCode, dsNewReportTemplate,true);		// 直接替换一般录入和列表
 			}
 			else
 			{

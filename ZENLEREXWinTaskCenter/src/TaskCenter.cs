@@ -27,7 +27,7 @@ namespace ZENLEREX.Win.UserControl
         /// <summary>
         /// 自动刷新标志
         /// </summary>
-        private bool bAutuRefreshFlag = false;
+        private bool bAutoRefreshFlag = false;
         /// <summary>
         /// 自动刷新间隔(分钟)
         /// </summary>
@@ -184,8 +184,8 @@ namespace ZENLEREX.Win.UserControl
             else//否则则需要查询当前用户的邮箱地址信息
 
             {
-                AccessDataSet smregistry=new AccessDataSet();
-                DataSet dsSendObject = smregistry.CreatInDataSet("TaskCenter_SendObject");
+                AccessDataSet accessDataSet=new AccessDataSet();
+                DataSet dsSendObject = accessDataSet.CreatInDataSet("TaskCenter_SendObject");
                 DataTable QueryCondition_User = new DataTable("dtUser");
                 QueryCondition_User.Columns.Add("UserCode");
 
@@ -246,9 +246,9 @@ namespace ZENLEREX.Win.UserControl
             // Only an explicit No cancels the delete. Any other result goes on to delete.
             if (MessageWindow.Show("确定删除当前选择的邮件吗？", StaticVariable.MessageBoxTitle, MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.No)
                 return;//如果选择不删除则返回
-            AccessDataSet smregistry=new AccessDataSet();
+            AccessDataSet accessDataSet=new AccessDataSet();
             //根据Table中的标识保存结构文件创建Delete数据集
-            DataSet dsDelete = smregistry.CreatInDataSet("TaskCenter_Delete");
+            DataSet dsDelete = accessDataSet.CreatInDataSet("TaskCenter_Delete");
             //定义一个输出数据集用于保存返回信息
             DataSet sOutDs = new DataSet();
             //定义一个条件表
@@ -354,7 +354,7 @@ namespace ZENLEREX.Win.UserControl
                 AutoRefreshSet ARSDialog = new AutoRefreshSet();//初始化设置对话框
                 // The fields are only read for the dialog. The dialog's result changes the timer
                 // but is not written back to these fields.
-                ARSDialog.bAutoRefreshFlag = this.bAutuRefreshFlag;//向该对话框设置当前值
+                ARSDialog.bAutoRefreshFlag = this.bAutoRefreshFlag;//向该对话框设置当前值
                 ARSDialog.iRefreshInterval = this.iRefreshInterval;
                 ARSDialog.ShowDialog();//显示设置对话框
                 if (ARSDialog.bAutoRefreshFlag)//如果选择了自动刷新则直接生效
@@ -490,7 +490,7 @@ namespace ZENLEREX.Win.UserControl
             //获取自动刷新设置
             GetAutoRefreshFlag();
             //根据设置装入自动刷新操作
-            TimerAutoRefresh.Enabled = bAutuRefreshFlag;
+            TimerAutoRefresh.Enabled = bAutoRefreshFlag;
             // When the stored interval is 0, the timer keeps its previous interval. Note that
             // Enabled is set before the interval.
             if (iRefreshInterval > 0)
@@ -521,10 +521,10 @@ namespace ZENLEREX.Win.UserControl
         /// </summary>
         private void QueryOperation()
         {
-            AccessDataSet smregistry=new AccessDataSet();
+            AccessDataSet accessDataSet=new AccessDataSet();
             //根据Table中的标识保存结构文件创建查询数据集
 
-            DataSet dsQuery = smregistry.CreatInDataSet("TaskCenter_QueryCondition");
+            DataSet dsQuery = accessDataSet.CreatInDataSet("TaskCenter_QueryCondition");
             //定义一个输出数据集用于返回数据
             DataSet sOutDs = new DataSet();
             //增加查询条件                
@@ -561,8 +561,8 @@ namespace ZENLEREX.Win.UserControl
             NewQueryConditionRow["Value"] = StaticVariable.OperationUserCode;
             QueryCondition.Rows.Add(NewQueryConditionRow);
 
-            AccessDataSet smregistry=new AccessDataSet();
-            DataSet dsGetRefreshFlag = smregistry.CreatInDataSet("TaskCenter_GetRefreshFlag");
+            AccessDataSet accessDataSet=new AccessDataSet();
+            DataSet dsGetRefreshFlag = accessDataSet.CreatInDataSet("TaskCenter_GetRefreshFlag");
             dsGetRefreshFlag.Tables.Add(QueryCondition);
 
             DataSet sOutDs = new DataSet();
@@ -572,7 +572,7 @@ namespace ZENLEREX.Win.UserControl
                 {
                     // The direct casts need the backend to return a bool and an int. A DBNull or
                     // any other type throws here.
-                    bAutuRefreshFlag = (bool)sOutDs.Tables["ReturnTable"].Rows[0]["AutoRefreshFlag"];
+                    bAutoRefreshFlag = (bool)sOutDs.Tables["ReturnTable"].Rows[0]["AutoRefreshFlag"];
                     iRefreshInterval = (int)sOutDs.Tables["ReturnTable"].Rows[0]["RefreshInterval"];
                     return true;
                 }

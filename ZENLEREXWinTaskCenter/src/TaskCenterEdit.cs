@@ -690,13 +690,13 @@ namespace ZENLEREX.Win.UserControl
                 try
                 {
                     // The assembly is looked up by file name in the application's start-up folder.
-                    Assembly asble = Assembly.LoadFrom(Application.StartupPath + "\\" + sDLLFile);
+                    Assembly assembly = Assembly.LoadFrom(Application.StartupPath + "\\" + sDLLFile);
                     Type type = null;
                     Object obj = null;
 
                     // Case-insensitive lookup that throws if the type is missing. The catch below
                     // turns that into one message.
-                    type = asble.GetType(sClassName, true, true);
+                    type = assembly.GetType(sClassName, true, true);
                     // Creates the form through its parameterless constructor.
                     obj = type.InvokeMember(null, BindingFlags.DeclaredOnly | BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.CreateInstance, null, null, null);
 

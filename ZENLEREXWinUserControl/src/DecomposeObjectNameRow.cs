@@ -28,8 +28,8 @@ namespace ZENLEREX.Win.UserControl
             int iIndex = 0;
             while (true)
             {
-                int iFirtSignIndex = sExpression.LastIndexOf("[[");
-                if (iFirtSignIndex == -1)
+                int iOpenSignIndex = sExpression.LastIndexOf("[[");
+                if (iOpenSignIndex == -1)
                 {
                     break;
                 }
@@ -40,7 +40,7 @@ namespace ZENLEREX.Win.UserControl
                 }
                 // The name is taken from the last "[[" to the last "]]", so the innermost pair
                 // when pairs are nested; for "[[A]] x [[B]]" it is "B".
-                string sColumnName = sExpression.Substring(iFirtSignIndex + 2, iLastSignIndex - iFirtSignIndex - 2);
+                string sColumnName = sExpression.Substring(iOpenSignIndex + 2, iLastSignIndex - iOpenSignIndex - 2);
                 htList.Add(iIndex, sColumnName);
                 iIndex++;
                 // Replace removes every copy of the marker, so a name repeated in the expression
@@ -54,8 +54,8 @@ namespace ZENLEREX.Win.UserControl
             iIndex = 0;
             while (true)
             {
-                int iFirtSignIndex = sExpression.LastIndexOf("[");
-                if (iFirtSignIndex == -1)
+                int iOpenSignIndex = sExpression.LastIndexOf("[");
+                if (iOpenSignIndex == -1)
                 {
                     break;
                 }
@@ -66,7 +66,7 @@ namespace ZENLEREX.Win.UserControl
                 }
                 // Only single-bracket markers remain here, so "[Code]" yields the control name
                 // "Code".
-                string sColumnName = sExpression.Substring(iFirtSignIndex + 1, iLastSignIndex - iFirtSignIndex - 1);
+                string sColumnName = sExpression.Substring(iOpenSignIndex + 1, iLastSignIndex - iOpenSignIndex - 1);
                 htList_Rule.Add(iIndex, sColumnName);
                 iIndex++;
                 sExpression = sExpression.Replace("[" + sColumnName + "]", "");

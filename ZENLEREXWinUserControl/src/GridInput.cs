@@ -1985,18 +1985,18 @@ namespace ZENLEREX.Win.UserControl
                     DecomposeObjectNameRow row3 = new DecomposeObjectNameRow();
                     string validityCheckSql = attribute.ValidityCheckSql;
                     validityCheckParameter = (DataTable)row3.Execute(validityCheckSql, base.Rows[base.Row], validityCheckParameter, base.Parent);
-                    DataSet bible = new DataSet();
-                    bible.Tables.Add(table);
-                    bible.Tables.Add(validityCheckParameter);
-                    DataSet bible2 = null;
+                    DataSet dsRequest = new DataSet();
+                    dsRequest.Tables.Add(table);
+                    dsRequest.Tables.Add(validityCheckParameter);
+                    DataSet dsResult = null;
                     // On success, each returned object names a grid column. That column in this
                     // row gets the field from the first JudgeData row, or null when the field is
                     // "null" or empty. Its stored message is cleared.
-                    if (StaticVariable.sZENLEREXWebService.Execute(bible, out bible2))
+                    if (StaticVariable.sZENLEREXWebService.Execute(dsRequest, out dsResult))
                     {
                         //当确认更改时，将返回值注入相应网格
-                        DataView view = bible2.Tables["JudgeData"].DefaultView;
-                        DataView view2 = bible2.Tables["System_JudgeReturnObject"].DefaultView;
+                        DataView view = dsResult.Tables["JudgeData"].DefaultView;
+                        DataView view2 = dsResult.Tables["System_JudgeReturnObject"].DefaultView;
                         for (int i = 0; i < view2.Count; i++)
                         {
                             string str3 = view2[i]["ObjectName"].ToString().Trim();
@@ -2029,10 +2029,10 @@ namespace ZENLEREX.Win.UserControl
                             attribute3.ValidityValue["{" + iRow + "}"] = "Empty";
                         }
                     }
-                    else if (bible2.Tables["Exception"].Rows[0]["Code"].ToString().Trim() == "JudgeDataError")
+                    else if (dsResult.Tables["Exception"].Rows[0]["Code"].ToString().Trim() == "JudgeDataError")
                     {
                         //当取消更改，将空值注入相应网格
-                        DataView view3 = bible2.Tables["System_JudgeReturnObject"].DefaultView;
+                        DataView view3 = dsResult.Tables["System_JudgeReturnObject"].DefaultView;
                         for (int j = 0; j < view3.Count; j++)
                         {
                             string str2 = view3[j]["ObjectName"].ToString().Trim();
@@ -2040,7 +2040,7 @@ namespace ZENLEREX.Win.UserControl
                             GridInputColumnAttribute attribute2 = this._AddColmnsIndex[str2];
                             attribute2.ValidityValue["{" + iRow + "}"] = "Empty";
                         }
-                        string str6 = bible2.Tables["Exception"].Rows[0]["Message"].ToString();
+                        string str6 = dsResult.Tables["Exception"].Rows[0]["Message"].ToString();
                         if ((ParameterValue.Trim() != "") && (ParameterValue.Trim() != "null"))
                         {
                             attribute.ValidityValue["{" + iRow + "}"] = str6;
@@ -2048,13 +2048,13 @@ namespace ZENLEREX.Win.UserControl
                     }
                     else
                     {
-                        string str7 = bible2.Tables["Exception"].Rows[0]["Message"].ToString();
+                        string str7 = dsResult.Tables["Exception"].Rows[0]["Message"].ToString();
                         attribute.ValidityValue["{" + iRow + "}"] = str7;
                         MessageWindow.Show(str7, StaticVariable.MessageBoxTitle, MessageBoxButtons.OK, MessageBoxIcon.Error);
                     }
                     table.Dispose();
-                    bible.Dispose();
-                    bible2.Dispose();
+                    dsRequest.Dispose();
+                    dsResult.Dispose();
                 }
             }
         }
@@ -2111,7 +2111,7 @@ namespace ZENLEREX.Win.UserControl
                 for (int i = 0; i < count; i++)
                 {
                     int num6 = i + fixRowNo;
-                    DataRow bible = this._GridDataSource.Rows[i];
+                    DataRow drSource = this._GridDataSource.Rows[i];
                     for (int j = num2; j < c_C; j++)
                     {
                         string str2;
@@ -2142,13 +2142,13 @@ namespace ZENLEREX.Win.UserControl
                                     if (iCol == 3)
                                     {
                                         //日期
-                                        if ((bible[str2] == null) || (bible[str2].ToString().Trim() == ""))
+                                        if ((drSource[str2] == null) || (drSource[str2].ToString().Trim() == ""))
                                         {
                                             base[num6, colName] = null;
                                         }
                                         else
                                         {
-                                            DateTime time = DateTime.Parse(bible[str2].ToString());
+                                            DateTime time = DateTime.Parse(drSource[str2].ToString());
                                             base[num6, colName] = time.ToString("yyyy-MM-dd");
                                         }
                                     }
@@ -2157,39 +2157,39 @@ namespace ZENLEREX.Win.UserControl
                                     if ((iCol == 1) || (iCol == 2))
                                     {
                                         //整型、小数
-                                        if ((bible[str2] == null) || (bible[str2].ToString().Trim() == "") || (decimal.Parse(bible[str2].ToString()) == 0M))
+                                        if ((drSource[str2] == null) || (drSource[str2].ToString().Trim() == "") || (decimal.Parse(drSource[str2].ToString()) == 0M))
                                         {
                                             base[num6, colName] = null;
                                         }
                                         else
                                         {
-                                            base[num6, colName] = bible[str2];
+                                            base[num6, colName] = drSource[str2];
                                         }
                                     }
                                     if ((iCol == 0) || (iCol == 5))
                                     {
                                         //字符
-                                        if (bible[str2] == null)
+                                        if (drSource[str2] == null)
                                         {
-                                            base[num6, colName] = bible[str2];
+                                            base[num6, colName] = drSource[str2];
                                         }
-                                        else if (bible[str2].ToString().Trim() == "null")
+                                        else if (drSource[str2].ToString().Trim() == "null")
                                         {
                                             base[num6, colName] = "";
                                         }
                                         else
                                         {
-                                            base[num6, colName] = bible[str2].ToString().Trim();
+                                            base[num6, colName] = drSource[str2].ToString().Trim();
                                         }
                                     }
                                     if (iCol == 4)
                                     {
                                         //布尔
-                                        if (bible[str2] == null)
+                                        if (drSource[str2] == null)
                                         {
                                             base[num6, colName] = null;
                                         }
-                                        else if ((bible[str2].ToString().Trim() == "0") || (bible[str2].ToString().Trim() == "False"))
+                                        else if ((drSource[str2].ToString().Trim() == "0") || (drSource[str2].ToString().Trim() == "False"))
                                         {
                                             base[num6, colName] = false;
                                         }
@@ -2209,7 +2209,7 @@ namespace ZENLEREX.Win.UserControl
                     // for each row. Other codes leave the row style unchanged.
                     if (flag)
                     {
-                        object objStyleRow = bible["GridRowBackColor"];
+                        object objStyleRow = drSource["GridRowBackColor"];
                         if (objStyleRow != null)
                         {
                             string sGridRowBackColor = objStyleRow.ToString();
@@ -2268,7 +2268,6 @@ namespace ZENLEREX.Win.UserControl
                 {
                     //FieldName 实际表格列名 和 fielname 外观里的名称是对应的
                     string fieldName = attribute.FieldsName.Trim();
-                    int iCol = this._AddColmnsIndex[str].DataType;
                     this._GridDataSource.Columns.Add(new DataColumn(fieldName, typeof(string)));
                 }
             }
@@ -2320,7 +2319,7 @@ namespace ZENLEREX.Win.UserControl
                 }
                 if (flag)
                 {
-                    DataRow bible = this._GridDataSource.NewRow();
+                    DataRow drNew = this._GridDataSource.NewRow();
                     for (int k = num2; k < c_C; k++)
                     {
                         str = base.Cols[k].Name.Trim();
@@ -2330,7 +2329,7 @@ namespace ZENLEREX.Win.UserControl
                             int dataType;
                             string fieldName = attribute.FieldsName.Trim();
                             string columnDatasourceObject = attribute.ColumnDatasourceObject;
-                            int iCol = dataType = attribute.DataType;
+                            dataType = attribute.DataType;
                             bool isIdColumn = attribute.IdColumn;
                             bool returnNull = attribute.ReturnNull;
                             Control iControl = null;
@@ -2345,12 +2344,12 @@ namespace ZENLEREX.Win.UserControl
                                 if (iControl != null)
                                 {
                                     base[i, k] = iControl.Text;
-                                    bible[fieldName] = iControl.Text;
+                                    drNew[fieldName] = iControl.Text;
                                 }
                                 else if (isIdColumn)
                                 {
                                     base[i, k] = i;
-                                    bible[fieldName] = i;
+                                    drNew[fieldName] = i;
                                 }
                                 else if ((base[i, k] == null) || (base[i, k].ToString().Trim() == ""))
                                 {
@@ -2359,7 +2358,7 @@ namespace ZENLEREX.Win.UserControl
                                     // booleans, and "null" for dates.
                                     if (returnNull)
                                     {
-                                        bible[fieldName] = "null";
+                                        drNew[fieldName] = "null";
                                     }
                                     else
                                     {
@@ -2367,23 +2366,23 @@ namespace ZENLEREX.Win.UserControl
                                         {
                                             case 0:
                                             case 5:
-                                                bible[fieldName] = "";
+                                                drNew[fieldName] = "";
                                                 break;
 
                                             case 1:
-                                                bible[fieldName] = "0";
+                                                drNew[fieldName] = "0";
                                                 break;
 
                                             case 2:
-                                                bible[fieldName] = "0";
+                                                drNew[fieldName] = "0";
                                                 break;
 
                                             case 3:
-                                                bible[fieldName] = "null";
+                                                drNew[fieldName] = "null";
                                                 break;
 
                                             case 4:
-                                                bible[fieldName] = "0";
+                                                drNew[fieldName] = "0";
                                                 break;
                                         }
                                     }
@@ -2391,16 +2390,16 @@ namespace ZENLEREX.Win.UserControl
                                 else if (dataType == 4)
                                 {
                                     // Booleans are returned as 1 or 0, not as True or False.
-                                    bible[fieldName] = bool.Parse(base[i, k].ToString()) ? 1 : 0;
+                                    drNew[fieldName] = bool.Parse(base[i, k].ToString()) ? 1 : 0;
                                 }
                                 else
                                 {
-                                    bible[fieldName] = base[i, k];
+                                    drNew[fieldName] = base[i, k];
                                 }
                             }
                         }
                     }
-                    this._GridDataSource.Rows.Add(bible);
+                    this._GridDataSource.Rows.Add(drNew);
                 }
             }
         }
@@ -2419,20 +2418,20 @@ namespace ZENLEREX.Win.UserControl
                 this.Colmns.Clear();
                 base.Cols.Count = 1;
                 //网格外观数据
-                DataRow bible = this.StylesData.Rows[0];
-                int iFixRowHeight = int.Parse(bible["FixRowHeight"].ToString());
-                int iDataRowHeight = int.Parse(bible["DataRowHeight"].ToString());
-                fixiRows = int.Parse(bible["FixRows"].ToString());
-                int iKeepDataRows = int.Parse(bible["KeepDataRows"].ToString());
-                iFrozenColmns = int.Parse(bible["FrozenColmns"].ToString());
-                string dataTableName = bible["DataTableName"].ToString().Trim();
-                string sumLabel = bible["SumLabel"].ToString().Trim();
-                bool showSum = bool.Parse(bible["ShowSum"].ToString());
-                bool showDelete = bool.Parse(bible["ShowDelete"].ToString());
-                bool showInsert = bool.Parse(bible["ShowInsert"].ToString());
-                bool showSelectionRow = bool.Parse(bible["ShowSelectionRow"].ToString());
-                bool flag3 = bool.Parse(bible["ShowErrMessage"].ToString());
-                bool showFixedRowInput = bool.Parse(bible["ShowFixedRowInput"].ToString());
+                DataRow drStyle = this.StylesData.Rows[0];
+                int iFixRowHeight = int.Parse(drStyle["FixRowHeight"].ToString());
+                int iDataRowHeight = int.Parse(drStyle["DataRowHeight"].ToString());
+                fixiRows = int.Parse(drStyle["FixRows"].ToString());
+                int iKeepDataRows = int.Parse(drStyle["KeepDataRows"].ToString());
+                iFrozenColmns = int.Parse(drStyle["FrozenColmns"].ToString());
+                string dataTableName = drStyle["DataTableName"].ToString().Trim();
+                string sumLabel = drStyle["SumLabel"].ToString().Trim();
+                bool showSum = bool.Parse(drStyle["ShowSum"].ToString());
+                bool showDelete = bool.Parse(drStyle["ShowDelete"].ToString());
+                bool showInsert = bool.Parse(drStyle["ShowInsert"].ToString());
+                bool showSelectionRow = bool.Parse(drStyle["ShowSelectionRow"].ToString());
+                bool flag3 = bool.Parse(drStyle["ShowErrMessage"].ToString());
+                bool showFixedRowInput = bool.Parse(drStyle["ShowFixedRowInput"].ToString());
                 this.SumLabel = sumLabel;
                 base.Rows.Count = fixiRows;
                 this.FixedRowHeigth = iFixRowHeight;
@@ -2511,7 +2510,7 @@ namespace ZENLEREX.Win.UserControl
             // is missing.
             for (int i = 0; i < iRowsCount; i++)
             {
-                DataRow bible = dtStylesDataColmns.Rows[i];
+                DataRow drColumnStyle = dtStylesDataColmns.Rows[i];
                 GridInputColumnAttribute attribute = new GridInputColumnAttribute();
                 int row = iBeginCol + i;
                 base.Cols[row].AllowMerging = true;
@@ -2519,189 +2518,189 @@ namespace ZENLEREX.Win.UserControl
                 int iColumnType = 0;
                 if (dtStylesDataColmns.Columns.Contains("DataType"))
                 {
-                    iColumnType = int.Parse(bible["DataType"].ToString());
+                    iColumnType = int.Parse(drColumnStyle["DataType"].ToString());
                 }
                 int iColumnLength = 100;
                 if (dtStylesDataColmns.Columns.Contains("Columnwidth"))
                 {
-                    iColumnLength = int.Parse(bible["Columnwidth"].ToString());
+                    iColumnLength = int.Parse(drColumnStyle["Columnwidth"].ToString());
                 }
                 string caption = string.Empty;
                 if (dtStylesDataColmns.Columns.Contains("HeaderText1"))
                 {
-                    caption = bible["HeaderText1"].ToString().Trim();
+                    caption = drColumnStyle["HeaderText1"].ToString().Trim();
                 }
                 string sValue = string.Empty;
                 if (dtStylesDataColmns.Columns.Contains("HeaderText2"))
                 {
-                    sValue = bible["HeaderText2"].ToString().Trim();
+                    sValue = drColumnStyle["HeaderText2"].ToString().Trim();
                 }
                 string str4 = string.Empty;
                 if (dtStylesDataColmns.Columns.Contains("HeaderText3"))
                 {
-                    str4 = bible["HeaderText3"].ToString().Trim();
+                    str4 = drColumnStyle["HeaderText3"].ToString().Trim();
                 }
                 // Without a ColumnId, the column name is its grid index as text, and FieldsName
                 // falls back to that name.
                 string str5 = row.ToString();
                 if (dtStylesDataColmns.Columns.Contains("ColumnId"))
                 {
-                    str5 = bible["ColumnId"].ToString().Trim();
+                    str5 = drColumnStyle["ColumnId"].ToString().Trim();
                 }
                 bool flag = true;
                 if (dtStylesDataColmns.Columns.Contains("ColumnHidden"))
                 {
-                    flag = !bool.Parse(bible["ColumnHidden"].ToString());
+                    flag = !bool.Parse(drColumnStyle["ColumnHidden"].ToString());
                 }
                 string fieldsName = str5;
                 if (dtStylesDataColmns.Columns.Contains("FieldsName"))
                 {
-                    fieldsName = bible["FieldsName"].ToString().Trim();
+                    fieldsName = drColumnStyle["FieldsName"].ToString().Trim();
                 }
                 int iColumnAlign = 0;
                 if (dtStylesDataColmns.Columns.Contains("ColumnAlignment"))
                 {
-                    iColumnAlign = int.Parse(bible["ColumnAlignment"].ToString());
+                    iColumnAlign = int.Parse(drColumnStyle["ColumnAlignment"].ToString());
                 }
                 bool flag2 = false;
                 if (dtStylesDataColmns.Columns.Contains("ColumnFormat"))
                 {
-                    flag2 = bool.Parse(bible["ColumnFormat"].ToString());
+                    flag2 = bool.Parse(drColumnStyle["ColumnFormat"].ToString());
                 }
                 int inputDeciLength = 0;
                 if (dtStylesDataColmns.Columns.Contains("InputDeciLength"))
                 {
-                    inputDeciLength = int.Parse(bible["InputDeciLength"].ToString());
+                    inputDeciLength = int.Parse(drColumnStyle["InputDeciLength"].ToString());
                 }
                 int inputLength = 0;
                 if (dtStylesDataColmns.Columns.Contains("InputLength"))
                 {
-                    inputLength = int.Parse(bible["InputLength"].ToString());
+                    inputLength = int.Parse(drColumnStyle["InputLength"].ToString());
                 }
                 bool edit = false;
                 if (dtStylesDataColmns.Columns.Contains("EditFlag"))
                 {
-                    edit = bool.Parse(bible["EditFlag"].ToString());
+                    edit = bool.Parse(drColumnStyle["EditFlag"].ToString());
                 }
                 bool flag4 = false;
                 if (dtStylesDataColmns.Columns.Contains("HelpFlag"))
                 {
-                    flag4 = bool.Parse(bible["HelpFlag"].ToString());
+                    flag4 = bool.Parse(drColumnStyle["HelpFlag"].ToString());
                 }
                 bool showSum = false;
                 if (dtStylesDataColmns.Columns.Contains("ColumnSum"))
                 {
-                    showSum = bool.Parse(bible["ColumnSum"].ToString());
+                    showSum = bool.Parse(drColumnStyle["ColumnSum"].ToString());
                 }
                 bool showSumOperation = false;
                 if (dtStylesDataColmns.Columns.Contains("ColumnSumOperation"))
                 {
-                    showSumOperation = bool.Parse(bible["ColumnSumOperation"].ToString());
+                    showSumOperation = bool.Parse(drColumnStyle["ColumnSumOperation"].ToString());
                 }
                 string consultCode = string.Empty;
                 if (dtStylesDataColmns.Columns.Contains("HelpCode"))
                 {
-                    consultCode = bible["HelpCode"].ToString().Trim();
+                    consultCode = drColumnStyle["HelpCode"].ToString().Trim();
                 }
                 string validityCheckCode = string.Empty;
                 if (dtStylesDataColmns.Columns.Contains("JudgeCode"))
                 {
-                    validityCheckCode = bible["JudgeCode"].ToString().Trim();
+                    validityCheckCode = drColumnStyle["JudgeCode"].ToString().Trim();
                 }
                 int iLen = 7;
                 if (dtStylesDataColmns.Columns.Contains("InputIntLength"))
                 {
-                    iLen = int.Parse(bible["InputIntLength"].ToString());
+                    iLen = int.Parse(drColumnStyle["InputIntLength"].ToString());
                 }
                 bool flag5 = false;
                 if (dtStylesDataColmns.Columns.Contains("NotAllowEmptyType"))
                 {
-                    flag5 = bool.Parse(bible["NotAllowEmptyType"].ToString());
+                    flag5 = bool.Parse(drColumnStyle["NotAllowEmptyType"].ToString());
                 }
                 bool isIdColumn = false;
                 if (dtStylesDataColmns.Columns.Contains("IdColumn"))
                 {
-                    isIdColumn = bool.Parse(bible["IdColumn"].ToString());
+                    isIdColumn = bool.Parse(drColumnStyle["IdColumn"].ToString());
                 }
                 bool returnNull = false;
                 if (dtStylesDataColmns.Columns.Contains("ReturnNull"))
                 {
-                    returnNull = bool.Parse(bible["ReturnNull"].ToString());
+                    returnNull = bool.Parse(drColumnStyle["ReturnNull"].ToString());
                 }
                 string iColumn = string.Empty;
                 if (dtStylesDataColmns.Columns.Contains("InputColumnId"))
                 {
-                    iColumn = bible["InputColumnId"].ToString().Trim();
+                    iColumn = drColumnStyle["InputColumnId"].ToString().Trim();
                 }
                 string controlName = string.Empty;
                 if (dtStylesDataColmns.Columns.Contains("ColumnDatasourceObject"))
                 {
-                    controlName = bible["ColumnDatasourceObject"].ToString().Trim();
+                    controlName = drColumnStyle["ColumnDatasourceObject"].ToString().Trim();
                 }
                 string expressionCode = string.Empty;
                 if (dtStylesDataColmns.Columns.Contains("ExpressionCode"))
                 {
-                    expressionCode = bible["ExpressionCode"].ToString().Trim();
+                    expressionCode = drColumnStyle["ExpressionCode"].ToString().Trim();
                 }
                 string consultSql = string.Empty;
                 if (dtStylesDataColmns.Columns.Contains("HelpSql"))
                 {
-                    consultSql = bible["HelpSql"].ToString().Trim();
+                    consultSql = drColumnStyle["HelpSql"].ToString().Trim();
                 }
                 string judgeSql = string.Empty;
                 if (dtStylesDataColmns.Columns.Contains("JudgeSql"))
                 {
-                    judgeSql = bible["JudgeSql"].ToString().Trim();
+                    judgeSql = drColumnStyle["JudgeSql"].ToString().Trim();
                 }
                 int maxLimit = 0;
                 if (dtStylesDataColmns.Columns.Contains("MaxLimit"))
                 {
-                    maxLimit = int.Parse(bible["MaxLimit"].ToString());
+                    maxLimit = int.Parse(drColumnStyle["MaxLimit"].ToString());
                 }
                 decimal maxValue = 0M;
                 if (dtStylesDataColmns.Columns.Contains("MaxValue"))
                 {
-                    maxValue = decimal.Parse(bible["MaxValue"].ToString());
+                    maxValue = decimal.Parse(drColumnStyle["MaxValue"].ToString());
                 }
                 int minLimit = 0;
                 if (dtStylesDataColmns.Columns.Contains("MinLimit"))
                 {
-                    minLimit = int.Parse(bible["MinLimit"].ToString());
+                    minLimit = int.Parse(drColumnStyle["MinLimit"].ToString());
                 }
                 decimal minValue = 0M;
                 if (dtStylesDataColmns.Columns.Contains("MinValue"))
                 {
-                    minValue = decimal.Parse(bible["MinValue"].ToString());
+                    minValue = decimal.Parse(drColumnStyle["MinValue"].ToString());
                 }
                 bool flag6 = false;
                 if (dtStylesDataColmns.Columns.Contains("Positive"))
                 {
-                    flag6 = bool.Parse(bible["Positive"].ToString());
+                    flag6 = bool.Parse(drColumnStyle["Positive"].ToString());
                 }
                 bool copyData = true;
                 if (dtStylesDataColmns.Columns.Contains("CopyData"))
                 {
-                    copyData = bool.Parse(bible["CopyData"].ToString());
+                    copyData = bool.Parse(drColumnStyle["CopyData"].ToString());
                 }
                 bool returnData = true;
                 if (dtStylesDataColmns.Columns.Contains("ReturnData"))
                 {
-                    returnData = bool.Parse(bible["ReturnData"].ToString());
+                    returnData = bool.Parse(drColumnStyle["ReturnData"].ToString());
                 }
                 bool returnClientData = true;
                 if (dtStylesDataColmns.Columns.Contains("ReturnClientData"))
                 {
-                    returnClientData = bool.Parse(bible["ReturnClientData"].ToString());
+                    returnClientData = bool.Parse(drColumnStyle["ReturnClientData"].ToString());
                 }
                 string referenceFieldName = string.Empty;
                 if (dtStylesDataColmns.Columns.Contains("ReferenceFieldName"))
                 {
-                    referenceFieldName = bible["ReferenceFieldName"].ToString().Trim();
+                    referenceFieldName = drColumnStyle["ReferenceFieldName"].ToString().Trim();
                 }
                 bool repeatValidity = false;
                 if (dtStylesDataColmns.Columns.Contains("RepeatValidity"))
                 {
-                    repeatValidity = bool.Parse(bible["RepeatValidity"].ToString());
+                    repeatValidity = bool.Parse(drColumnStyle["RepeatValidity"].ToString());
                 }
                 base.Cols[row].Caption = caption;
                 // Header texts 2 and 3 are written into fixed rows 1 and 2 when those rows exist.
@@ -2928,10 +2927,10 @@ namespace ZENLEREX.Win.UserControl
             // The column index is created new, and any totals strip from an earlier run is
             // removed, so GridInitialize can be called again.
             this._AddColmnsIndex = new GridInputAddColumnsIndex(this);
-            C1FlexGrid bible = (C1FlexGrid)CommonFunction.FindControl(this, "Sum_FlexGrid");
-            if (bible != null)
+            C1FlexGrid sumGrid = (C1FlexGrid)CommonFunction.FindControl(this, "Sum_FlexGrid");
+            if (sumGrid != null)
             {
-                base.Controls.Remove(bible);
+                base.Controls.Remove(sumGrid);
             }
             this.StylesInitialize();
             // BorderWidth is the number of pixels the layout takes off for the border. It is 4 by
