@@ -66,6 +66,8 @@ namespace ZENLEREX.Win.Frm.Design
 				// Values are written as strings and converted by the target column's type.
 				dataRow2[i] = dataRow[i].ToString();
 			}
+			// isDirty is not among the incoming columns, so a form added here starts clean.
+			dataRow2["isDirty"] = false;
 			_dsFormCtrls.Tables["InputControl"].Rows.Add(dataRow2);
 			foreach (DataRow row in set.Tables["InputControlList"].Rows)
 			{
@@ -86,7 +88,7 @@ namespace ZENLEREX.Win.Frm.Design
 			bool result = false;
 			foreach (DataRow row in _dsFormCtrls.Tables["InputControl"].Rows)
 			{
-				if (row["GroupInputCode"].ToString().Trim().ToUpper() == sFrmCode && row["isDirty"] is bool && (bool)row["isDirty"])
+				if (row["GroupInputCode"].ToString().Trim().ToUpper() == sFrmCode && bool.Parse(row["isDirty"].ToString()))
 				{
 					return true;
 				}
@@ -102,7 +104,7 @@ namespace ZENLEREX.Win.Frm.Design
 			bool result = false;
 			foreach (DataRow row in _dsFormCtrls.Tables["InputControl"].Rows)
 			{
-				if (row["isDirty"] is bool && (bool)row["isDirty"])
+				if (bool.Parse(row["isDirty"].ToString()))
 				{
 					return true;
 				}
@@ -173,7 +175,7 @@ namespace ZENLEREX.Win.Frm.Design
 			{
 				// Only dirty forms and their control rows go into the batch; if nothing is dirty,
 				// empty tables are still sent.
-				if (row["isDirty"] is bool && (bool)row["isDirty"])
+				if (bool.Parse(row["isDirty"].ToString()))
 				{
 					string formCode = row["GroupInputCode"].ToString().ToUpper();
 					dataTable.ImportRow(row);
