@@ -227,7 +227,7 @@ namespace ZENLEREX.Win.Frm.Design
 					string[] array = sCtrlCode;
 					foreach (string text in array)
 					{
-						if (row["GroupInputCode"].ToString().Trim().ToUpper() == text.ToUpper())
+						if (row["ItemID"].ToString().Trim().ToUpper() == text.ToUpper())
 						{
 							ClipFormCtrls.Tables["InputControlList"].ImportRow(row);
 						}
@@ -257,7 +257,7 @@ namespace ZENLEREX.Win.Frm.Design
 				string[] array = sCtrlCode;
 				foreach (string text in array)
 				{
-					if (row["GroupInputCode"].ToString().Trim().ToUpper() == text.ToUpper())
+					if (row["ItemID"].ToString().Trim().ToUpper() == text.ToUpper())
 					{
 						FormCtrls.Tables["InputControlList"].Rows.Remove(row);
 						flag = true;

@@ -194,6 +194,21 @@ namespace ZENLEREX.Tests
 		}
 
 		[Fact]
+		public void CacheCopiesAndDeletesControlsByTheirCode()
+		{
+			Open("XS_Customer");
+			DataTable list = main.lo.FormCtrls.Tables["InputControlList"];
+			int iCount = list.Rows.Count;
+			main.lo.CopyCtrls("XS_Customer", new[] { "Name" });
+			DataSet clip = (DataSet)typeof(LocalOperation).GetProperty("ClipFormCtrls", Any).GetValue(main.lo, null);
+			Assert.Equal("Name", clip.Tables["InputControlList"].Rows.Cast<DataRow>().Single()["ItemID"]);
+			main.lo.DeleteCtrls("XS_Customer", new[] { "Name" });
+			Assert.Equal(iCount - 1, list.Rows.Count);
+			Assert.Empty(list.Select("ItemID='Name'"));
+			Assert.Equal(true, main.lo.FormCtrls.Tables["InputControl"].Rows[0]["isDirty"]);
+		}
+
+		[Fact]
 		public void AddControlRefusesAnEmptyIdThenBuildsItOnTheSurface()
 		{
 			FrmEdit e = Open("XS_Customer");
