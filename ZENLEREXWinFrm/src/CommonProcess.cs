@@ -1743,7 +1743,7 @@ namespace ZENLEREX.Win.Frm
                     return true;
 				//录入框是不可为空
                 if (typeMyInputText.NotAllowEmpty)
-                    if (typeMyInputText.TextBoxText.Trim() == "" || (typeMyInputText.DataType == 1 && int.Parse(typeMyInputText.TextBoxText.Trim()) == 0) || (typeMyInputText.DataType == 2 && decimal.Parse(typeMyInputText.TextBoxText.Trim()) == 0))
+                    if (typeMyInputText.TextBoxText.Trim() == "" || (typeMyInputText.DataType == 1 && long.Parse(typeMyInputText.TextBoxText.Trim()) == 0) || (typeMyInputText.DataType == 2 && decimal.Parse(typeMyInputText.TextBoxText.Trim()) == 0))
 					{
                         string s = typeMyInputText.LabelText.Replace(":", "");
                         // When the label holds only a colon, ErrorMessageName names the field in

@@ -372,10 +372,10 @@ namespace ZENLEREX.Win.UserControl
                         case 1:
                             // This parse exists only to throw on non-integers before the checks
                             // below; the result is discarded.
-                            int.Parse(this.Text);
+                            long.Parse(this.Text);
                             // A zero value is cleared before the limit checks, so a zero never
                             // gets clamped up to MinValue.
-                            if (this.ZeroClear && int.Parse(this.Text) == 0)
+                            if (this.ZeroClear && long.Parse(this.Text) == 0)
                             {
                                 base.Clear();
                                 return;
@@ -385,31 +385,31 @@ namespace ZENLEREX.Win.UserControl
                             // MinValue.
                             if (this.MaxLimit != 0)
                             {
-                                // Convert.ToInt32 rounds MaxValue to the nearest integer with
+                                // Convert.ToInt64 rounds MaxValue to the nearest integer with
                                 // banker's rounding, so a decimal limit such as 2.5 compares as 2.
-                                if (this.MaxLimit == 1 && System.Convert.ToInt32(this.MaxValue) < System.Convert.ToInt32(this.Text))
+                                if (this.MaxLimit == 1 && System.Convert.ToInt64(this.MaxValue) < System.Convert.ToInt64(this.Text))
                                 {
                                     this.Text = "";
                                 }
-                                if (this.MaxLimit == 2 && System.Convert.ToInt32(this.MaxValue) <= System.Convert.ToInt32(this.Text))
+                                if (this.MaxLimit == 2 && System.Convert.ToInt64(this.MaxValue) <= System.Convert.ToInt64(this.Text))
                                 {
-                                    this.Text = System.Convert.ToInt32(this.MaxValue).ToString();
+                                    this.Text = System.Convert.ToInt64(this.MaxValue).ToString();
                                 }
                             }
                             if (this.MinLimit != 0)
                             {
-                                if (this.MinLimit == 1 && System.Convert.ToInt32(this.MinValue) > System.Convert.ToInt32(this.Text))
+                                if (this.MinLimit == 1 && System.Convert.ToInt64(this.MinValue) > System.Convert.ToInt64(this.Text))
                                 {
                                     this.Text = "";
                                 }
-                                if (this.MinLimit == 2 && System.Convert.ToInt32(this.MinValue) >= System.Convert.ToInt32(this.Text))
+                                if (this.MinLimit == 2 && System.Convert.ToInt64(this.MinValue) >= System.Convert.ToInt64(this.Text))
                                 {
-                                    this.Text = System.Convert.ToInt32(this.MinValue).ToString();
+                                    this.Text = System.Convert.ToInt64(this.MinValue).ToString();
                                 }
                             }
                             // Text may have been emptied by a limit check; this conversion then
                             // throws and the catch clears the box.
-                            System.Convert.ToInt32(this.Text);
+                            System.Convert.ToInt64(this.Text);
                             break;
                         case 2:
                             Decimal num = decimal.Parse(this.Text);

@@ -201,6 +201,9 @@ namespace ZENLEREX.Tests
 			Assert.True(Find<MyInputText>(f, "BillCode").ContainsFocus);
 			Find<MyInputText>(f, "BillCode").Text = "B001";
 			Assert.True(f.BillDataValidity());
+			MyInputText t = Find<MyInputText>(f, "BillCode");
+			t.DataType = 1; t.IntLength = 10; t.Text = "9876543210";
+			Assert.True(f.BillDataValidity());
 			f.Close();
 		}
 

@@ -100,6 +100,9 @@ namespace ZENLEREX.Tests
             Assert.Equal("100", t.TextBoxText);
             t.TextBoxText = "12x";
             Assert.Equal("0", t.Text);
+            t.MaxLimit = 0; t.IntLength = 10;
+            t.TextBoxText = "9876543210";
+            Assert.Equal("9876543210", t.Text);
 
             t.DataType = 2; t.DecimalLength = 2; t.MaxLimit = 0;
             t.TextBoxText = "3.5";
